@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Braravex.Extensions.Testing
+{
+    public class TestComponentMB : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.IO;
+
+////////////////////////////////////////////////////////////
+// Persistent Data Classes
+////////////////////////////////////////////////////////////
+
+namespace Braravex.IO
+{
+    /// <summary>
+    /// Reads Application.persistentDataPath joined with FullFilename, the same path
+    /// PersistentSaveHandler writes to.
+    /// </summary>
+    public class PersistentLoadHandler: LoadHandler 
+    {
+        public PersistentLoadHandler() {}
+
+        private static string DataPath
+        {
+            get 
+            {
+                return Application.persistentDataPath;
+            }
+        }
+
+        #region implemented abstract members of LoadHandler
+
+        public override byte[] ReadAllBytes(SaveFileInfo fileType) 
+        {
+            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            // A missing file gives null rather than an exception, and IOSystem passes that on as
+            // null or default(T).
+            if (!File.Exists(path))
+            {
+                return null;
+            }
+            var bytes = File.ReadAllBytes(path);
+            return bytes;
+        }
+
+        public override string ReadAllText(SaveFileInfo fileType) 
+        {
+            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            if (!File.Exists(path))
+            {
+                return null;
+            }
+            var text = File.ReadAllText(path);
+            return text;
+        }
+
+        protected override bool TryGetFallbackHandler(out LoadHandler saveHandler) 
+        {
+            saveHandler = null;
+            return false;
+        }
+
+        protected override bool DoesFileExist(SaveFileInfo fileType)
+        {
+            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            return File.Exists(path);
+        }
+        #endregion
+
+    }
+}

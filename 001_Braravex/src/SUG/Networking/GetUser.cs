@@ -1,0 +1,16 @@
+using Braravex.Engine.Networking;
+
+using UnityEngine.Assertions;
+
+namespace Braravex.SUG.Networking
+{
+	public class GetUser : GetRequest<UserResponse>
+	{
+		/// <summary>
+		/// The player id goes in the query itself, so any player can be requested.
+		/// </summary>
+		public GetUser(long playerId) : base("getUser", "pid="+ playerId)
+		{
+		}
+	}
+}

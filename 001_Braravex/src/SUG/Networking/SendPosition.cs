@@ -1,0 +1,30 @@
+using BestHTTP.Forms;
+using Braravex.Engine.Map;
+using Braravex.Engine.Networking;
+
+namespace Braravex.SUG.Networking
+{
+	public class SendPosition : GetRequest<SimpleResponse>
+	{
+		/// <summary>
+		/// Latitude, longitude and timestamp are formatted with the current culture.
+		/// </summary>
+		public SendPosition(int tournamentId, GeoPoint geoPoint) : base("sendPosition", string.Format("tid={0}&lat={1}&lng={2}&ts={3}", tournamentId, geoPoint.Latitude, geoPoint.Longitude, geoPoint.TimeStamp))
+		{
+		}
+
+		public override bool DoAppendPID {
+			get {
+				return true;
+			}
+		}
+
+		public override bool DoAppendPSK {
+			get {
+				return true;
+			}
+		}
+
+
+	}
+}

@@ -1,0 +1,40 @@
+using Braravex.Unity.SceneManagement;
+using Braravex.Core;
+using Braravex.Core.UI;
+using UnityEngine.UI;
+using Braravex.SUG.SMF1;
+using Braravex.Unity.Extensions;
+using Braravex.Unity.Engine.Logging;
+
+namespace Braravex.SUG
+{
+	/// <summary>
+	/// Bar with back and menu buttons; both only fire game-state triggers.
+	/// </summary>
+	public class PnlMenuBar : UIPanel
+	{
+		public PnlMenuBar () { }
+
+		public override void Init()
+		{
+			base.Init ();
+
+			GameStateSystem gsSystem = Main.GetSystem<GameStateSystem> ();
+
+			// The variable is named btnSettings but holds the BtnBack button, which fires ON_BACK.
+			Button btnSettings = FindComponent<Button> ("BtnBack");
+			btnSettings.onClick.AddListener (() => {
+				gsSystem.Fire(GameStateSystem.ON_BACK);
+			});
+
+			Button btnMenu = FindComponent<Button> ("BtnMenu");
+			btnMenu.onClick.AddListener (() => { gsSystem.Fire(SUGGameStateTriggers.ON_BURGER_MENU); });
+		}
+
+		public override void Show () { base.Show (); }
+		
+		public override void Hide () { base.Hide (); }
+		
+		public override void UpdateView () { base.UpdateView (); }
+	}
+}

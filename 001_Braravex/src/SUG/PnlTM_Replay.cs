@@ -1,0 +1,94 @@
+using Braravex.Core;
+using Braravex.Core.UI;
+using Braravex.Networking;
+using Braravex.SUG;
+using Braravex.SUG.Networking;
+using Braravex.SUG.TM;
+using SUG.Localization;
+using System;
+using UnityEngine;
+
+namespace Braravex.SUG
+{
+    /// <summary>
+    /// Replay screen; playback starts as soon as replay data arrives, and everything subscribed in
+    /// Show is undone in Hide.
+    /// </summary>
+    public class PnlTM_Replay : UIPanel
+    {
+        System.Random rnd;
+        MapControlSystem mapControlSystem;
+
+        // [Initialization Groups]
+        public override void Init()
+        {
+            base.Init();
+
+            rnd = new System.Random();
+
+            mapControlSystem = Main.GetSystem<MapControlSystem>();
+        }
+
+        // [External Input Handling]
+        public override void Show()
+        {
+            base.Show();
+
+            ReplayPlaybackSystem pbs = Main.GetSystem<ReplayPlaybackSystem>();
+
+            // Handlers are added in Show and removed in Hide, so Show and Hide must stay paired or
+            // the handlers are added twice.
+            pbs.OnReplayDataReceived += PlaybackSystem_OnReplayDataReceived;
+            pbs.OnStartPlayback += HandleOnStartPlayback;
+            pbs.OnEndPlayback += PlaybackSystem_OnEndPlayback;
+
+            mapControlSystem.SetActive(true);
+        }
+
+        public override void Hide()
+        {
+            base.Hide();
+
+
+            ReplayPlaybackSystem pbs = Main.GetSystem<ReplayPlaybackSystem>();
+
+            pbs.OnReplayDataReceived -= PlaybackSystem_OnReplayDataReceived;
+            pbs.OnStartPlayback -= HandleOnStartPlayback;
+            pbs.OnEndPlayback -= PlaybackSystem_OnEndPlayback;
+
+            // Playback state is cleaned up only after the handlers are removed, so cleanup cannot
+            // set off callbacks into this hidden panel.
+            pbs.CleanUp();
+
+            mapControlSystem.SetActive(false);
+        }
+
+        // [PER FRAME UPDATING]
+        public override void UpdateView()
+        {
+            base.UpdateView();
+        }
+
+        void HandleOnReplayComplete()
+        {
+        }
+
+        void HandleOnStartPlayback(ReplayData data)
+        {
+        }
+
+        // Triggered when the selected replay data arrives over the network.
+        void PlaybackSystem_OnReplayDataReceived(ReplayData data)
+        {
+            // This start the playback.
+            Main.GetSystem<ReplayPlaybackSystem>().StartPlayback();
+        }
+
+
+        // Triggered when the playback ends.
+        void PlaybackSystem_OnEndPlayback(ReplayData data)
+        {
+            HandleOnReplayComplete();
+        }
+    }
+}

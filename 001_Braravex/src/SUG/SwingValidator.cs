@@ -1,0 +1,52 @@
+using Braravex.Engine.Input;
+using System;
+using System.Linq;
+
+namespace Braravex.SUG
+{
+    /// <summary>
+    /// A swing is valid only if it has enough samples and enough of them exceed the strength
+    /// threshold on some gravity-filtered axis.
+    /// </summary>
+    public class SwingValidator
+    {
+        private readonly float minStrengthTreshold;
+        private readonly int minSampleCount;
+        private readonly int minSampleCountAboveStrengthTreshold;
+
+        public SwingValidator(float minStrengthTreshold, int minSampleCount, int minSampleCountAboveStrengthTreshold)
+        {
+            this.minStrengthTreshold = minStrengthTreshold;
+            this.minSampleCount = minSampleCount;
+            this.minSampleCountAboveStrengthTreshold = minSampleCountAboveStrengthTreshold;
+        }
+
+        public bool Validate(RawSwing swing)
+        {
+            int sampleCount = swing.SampleCount;
+            // make sure a min amount of samples exist
+            if (sampleCount < minSampleCount)
+                return false;
+            
+            //make sure a min amount of samples exist above a certain treshold
+            var count =
+                swing.Samples
+                    .Select(sample => new { x = sample.GravityFilteredX,
+                        y = sample.GravityFilteredY, z = sample.GravityFilteredZ })
+                    .Select(result => new
+                    {
+                        absX = Math.Abs(result.x),
+                        absY = Math.Abs(result.y),
+                        absZ = Math.Abs(result.z)
+                    })
+                    .Select(result => MathUtils.Max(result.absX, result.absY, result.absZ))
+                    .Count(result => result > minStrengthTreshold);
+
+            // Samples exactly at the threshold do not count.
+            if (count < minSampleCountAboveStrengthTreshold)
+                return false;
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Ear-clipping triangulator for a simple polygon given as an outline of points; returns indices
+/// into that outline, three per triangle.
+/// </summary>
+public class Triangulator {
+    private List<Vector2> m_points = new List<Vector2>();
+    
+    public Triangulator(Vector2[] points) {
+        m_points = new List<Vector2>( points );
+    }
+
+    public int[] Triangulate() {
+        List<int> indices = new List<int>();
+        int n = m_points.Count;
+
+        if (n < 3) {
+            return indices.ToArray();
+        }
+
+        // V holds the still-unclipped vertices in counter-clockwise order, so a clockwise outline
+        // (non-positive area) is walked backwards.
+        int[] V = new int[n];
+        if (Area() > 0) {
+            for (int v = 0; v < n; v++) {
+                V[v] = v;
+            }
+        } else {
+            for (int v = 0; v < n; v++) {
+                V[v] = (n - 1) - v;
+            }
+        }
+
+        int nv = n;
+        // Guard against endless looping: if 2 * nv tries pass without clipping an ear, the outline
+        // is degenerate and the triangles found so far are returned.
+        int count = 2 * nv;
+
+        int m = 0;
+        for (int v = nv - 1; nv > 2; ) {
+            if ((count--) <= 0) {
+                return indices.ToArray();
+            }
+
+            // u, v, w are three consecutive remaining vertices, each wrapped back to 0 past the
+            // end of V.
+            int u = v; 
+            
+            if (nv <= u) {
+                u = 0;
+            }
+        
+            v = u + 1;
+            
+            if (nv <= v) {
+                v = 0;
+            }
+            
+            int w = v + 1;
+            
+            if (nv <= w) {
+                w = 0;
+            }
+            
+            if (Snip(u, v, w, nv, V)) {
+                int a, b, c, s, t;
+
+                a = V[u];
+                b = V[v];
+                c = V[w];
+
+                indices.Add(a);
+                indices.Add(b);
+                indices.Add(c);
+                
+                m++;
+                
+                // Drop the clipped ear tip from V by shifting the later entries down one slot.
+                for (s = v, t = v + 1; t < nv; s++, t++) {
+                    V[s] = V[t];
+                }
+                
+                nv--;
+                // Clipping made progress, so the retry budget is reset for the smaller polygon.
+                count = 2 * nv;
+            }
+        }
+        // Reversing the whole list flips each triangle's winding as well as the triangle order.
+        indices.Reverse();
+        return indices.ToArray();
+    }
+
+    /// <summary>
+    /// Signed shoelace area: positive for a counter-clockwise outline, e.g. the unit square
+    /// (0,0),(1,0),(1,1),(0,1) gives 1.
+    /// </summary>
+    private float Area() {
+        int n = m_points.Count;
+
+        float A = 0.0f;
+        
+        for (int p = n - 1, q = 0; q < n; p = q++) {
+            Vector2 pval = m_points[p];
+            Vector2 qval = m_points[q];
+            A += pval.x * qval.y - qval.x * pval.y;
+        }
+        
+        return (A * 0.5f);
+    }
+
+    /// <summary>
+    /// True when u-v-w is a convex corner with no other remaining vertex inside it, so it can be
+    /// cut off as a triangle.
+    /// </summary>
+    private bool Snip(int u, int v, int w, int n, int[] V) {
+        int p;
+        Vector2 A = m_points[V[u]];
+        Vector2 B = m_points[V[v]];
+        Vector2 C = m_points[V[w]];
+
+        // A cross product below Epsilon means a reflex or collinear corner, which is never an ear.
+        if (Mathf.Epsilon > (((B.x - A.x) * (C.y - A.y)) - ((B.y - A.y) * (C.x - A.x)))) {
+            return false;
+        }
+        
+        for (p = 0; p < n; p++) {
+            if ((p == u) || (p == v) || (p == w)) {
+                continue;
+            }
+            
+            Vector2 P = m_points[V[p]];
+            
+            if (InsideTriangle(A, B, C, P)) {
+                return false;
+            }
+        }
+        
+        return true;
+    }
+
+    /// <summary>
+    /// Point-in-triangle test for a counter-clockwise triangle; points on an edge count as inside
+    /// because the tests use &gt;= 0.
+    /// </summary>
+    private bool InsideTriangle(Vector2 A, Vector2 B, Vector2 C, Vector2 P) {
+        float ax, ay, bx, by, cx, cy, apx, apy, bpx, bpy, cpx, cpy;
+        float cCROSSap, bCROSScp, aCROSSbp;
+
+        ax = C.x - B.x; 
+        ay = C.y - B.y;
+        bx = A.x - C.x; 
+        by = A.y - C.y;
+        cx = B.x - A.x; 
+        cy = B.y - A.y;
+        
+        apx = P.x - A.x; 
+        apy = P.y - A.y;
+        bpx = P.x - B.x; 
+        bpy = P.y - B.y;
+        cpx = P.x - C.x; 
+        cpy = P.y - C.y;
+    
+        aCROSSbp = ax * bpy - ay * bpx;
+        cCROSSap = cx * apy - cy * apx;
+        bCROSScp = bx * cpy - by * cpx;
+
+        return ((aCROSSbp >= 0.0f) && (bCROSScp >= 0.0f) && (cCROSSap >= 0.0f));
+    }
+}

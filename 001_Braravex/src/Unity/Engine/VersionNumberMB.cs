@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.UI;
+using Braravex.Unity.Engine;
+
+namespace Braravex.Unity.Engine
+{
+    public class VersionNumberMB : MonoBehaviour
+    {
+    }
+}
