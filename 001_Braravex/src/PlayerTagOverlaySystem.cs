@@ -1,21 +1,16 @@
 using Braravex.Core.UI;
-using Braravex.Core.Version;
 using Braravex.Engine.Map;
 using Braravex.SUG;
 using Braravex.SUG.Networking;
 using Braravex.SUG.Persistency;
 using System;
 using System.Collections.Generic;
-using Braravex.SUG.Core.UI.PopupStack.PopupPages;
-using Braravex.SUG.ViewModel;
 using UnityEngine;
 using UnityEngine.UI;
-using Braravex.Core.Networking;
 using Braravex.Utility;
 using Braravex.Extensions;
 using Braravex.SUG.TM;
 using Braravex.SUG.UI;
-using Braravex.SUG.Util;
 
 /// <summary>
 /// Shows at most one tag overlay at a time for another player, keyed by player id; a new overlay

@@ -1,5 +1,10 @@
 namespace Braravex.Engine
 {
+    /// <summary>
+    /// The callback receives the whole Progress object, not only a TProgress value.
+    /// </summary>
+    public delegate void ProgressHandler<TProgress>(Progress<TProgress> progress);
+
     public class FloatProgress : Progress<float>
     {
         public FloatProgress(float value, float max) : base(value, max)

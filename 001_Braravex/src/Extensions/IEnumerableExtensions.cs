@@ -28,5 +28,16 @@ namespace Braravex.Extensions {
 				}
 			}
 		}
+
+		/// <summary>
+		/// The items' ToString joined by the separator, e.g. [1, 2, 3] with "," gives "1,2,3".
+		/// </summary>
+		public static string ToString<T>(this IEnumerable<T> enumerable, string separator) {
+			var items = new List<string>();
+			foreach (var item in enumerable) {
+				items.Add(item == null ? "null" : item.ToString());
+			}
+			return string.Join(separator, items.ToArray());
+		}
 	}
 }

@@ -1,11 +1,6 @@
 using Braravex.Core;
-using Braravex.Core.Localization;
-using Braravex.Core.Networking;
 using Braravex.Core.UI;
 using Braravex.Extensions;
-using Braravex.SOLBEVAN.Constants;
-using Braravex.SOLBEVAN.Networking;
-using Braravex.SOLBEVAN.Systems;
 using Braravex.Utility.Validation;
 using System;
 using System.Collections.Generic;
@@ -18,6 +13,9 @@ using DG.Tweening;
 using UnityEngine.Events;
 using Facebook.Unity;
 using I2.Loc;
+using Braravex.SUG.Networking;
+using Braravex.SUG.Constants;
+using Braravex.SUG.Systems;
 
 namespace Braravex.SOLBEVAN
 {
@@ -35,7 +33,7 @@ namespace Braravex.SOLBEVAN
 			birthDate;
 		private Button btnProceed;
 		private GameStateSystem gameStateSystem;
-		private SOLBEVANUserManagementSystem userManager;
+		private SUGUserManagementSystem userManager;
 
 		/// <summary>
 		/// These are static because the validation lambdas in the static-context array initializer
@@ -105,8 +103,8 @@ namespace Braravex.SOLBEVAN
         private Dictionary<string, string> inputNameResultMap = new Dictionary<string, string>();
 
 
-		private SOLBEVANPersistentDataSystem persistentDataSys;
-		private Persistency.PersistentData persistentData;
+		private SUGPersistentDataSystem persistentDataSys;
+		private Braravex.SUG.Persistency.PersistentData persistentData;
 		private ScrollRect scrollView;
 
 		private Toggle tglButtonHandLeft, tglButtonHandRight;
@@ -122,8 +120,8 @@ namespace Braravex.SOLBEVAN
 			base.Init();
 
 			gameStateSystem = Main.GetSystem<GameStateSystem>();
-			userManager = Main.GetSystem<SOLBEVANUserManagementSystem>();
-			persistentDataSys = Main.GetSystem<SOLBEVANPersistentDataSystem>();
+			userManager = Main.GetSystem<SUGUserManagementSystem>();
+			persistentDataSys = Main.GetSystem<SUGPersistentDataSystem>();
 			persistentData = persistentDataSys.GetData();
 			scrollView = FindComponent<ScrollRect>("PnlScrollView");
 			txtFeedback = FindComponent<Text>("TxtFeedback");
@@ -146,7 +144,7 @@ namespace Braravex.SOLBEVAN
 
 			// Setup terms button
 			var btnTerms = FindComponent<Button>("BtnTerms");
-			btnTerms.onClick.AddListener(() => gameStateSystem.Fire(SOLBEVANGameStateTriggers.ON_GOTO_TERMS));
+			btnTerms.onClick.AddListener(() => gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_TERMS));
 
 			// FindComponent throwing for an absent field is swallowed, so a panel can leave out
 			// any configured input.
@@ -178,7 +176,7 @@ namespace Braravex.SOLBEVAN
 			Main.GetSystem<FacebookIntegrationSystem>().OnFacebookDataReceived +=
 				OnFacebookDataReceived;
 
-			var suggss = (SOLBEVANGameStateSystem)Main.GetSystem<GameStateSystem>();
+			var suggss = (SUGGameStateSystem)Main.GetSystem<GameStateSystem>();
 			suggss.OnBackFromRootCreateUser += ResetForm;
 		}
 
@@ -303,13 +301,13 @@ namespace Braravex.SOLBEVAN
         private void HandleServerResponse(RegisterResponse response)
         {
             // Other response codes, including success, leave txtFeedback unchanged.
-            if (response.Response == Networking.Response.USERNAME_OR_EMAIL_TAKEN)
+            if (response.Response == Braravex.SUG.Networking.Response.USERNAME_OR_EMAIL_TAKEN)
             {
                 var localizationKey = new LocalizationKey("GENERATED_Exportable/0_3_ERROR_USER_EXISTS");
                 txtFeedback.text = localizationKey.GetTranslation();
             }
 
-            if (response.Response == Networking.Response.VALPENTRY_RESPONSE_ERROR || response.Response == Networking.Response.INCORRECT_PARAMETERS)
+            if (response.Response == Braravex.SUG.Networking.Response.GENERIC_ERROR || response.Response == Braravex.SUG.Networking.Response.INCORRECT_PARAMETERS)
             {
                 var localizationKey = new LocalizationKey("GENERATED_Exportable/0_3_ERROR_SERVER");
                 txtFeedback.text = localizationKey.GetTranslation();
@@ -321,12 +319,12 @@ namespace Braravex.SOLBEVAN
             HandleServerResponse(response);
 
             // Let server do a login
-            if (response.Response == Networking.Response.ACCOUNT_CREATED)
+            if (response.Response == Braravex.SUG.Networking.Response.ACCOUNT_CREATED)
             {
                 // The handler is removed again in OnLoginComplete. Each further successful
                 // registration adds it again before the login.
                 userManager.OnLoginResponse += OnLoginComplete;
-                userManager.Login(new SOLBEVANLoginData(inputNameResultMap[InpEmail], inputNameResultMap[InpPassword]));
+                userManager.Login(new SUGLoginData(inputNameResultMap[InpEmail], inputNameResultMap[InpPassword]));
             }
         }
 
@@ -335,7 +333,7 @@ namespace Braravex.SOLBEVAN
         	HandleServerResponse(response);
 
         	// Let server do a login
-        	if (response.Response == Networking.Response.ACCOUNT_CREATED || response.Response == Networking.Response.ACCOUNT_MERGED)
+        	if (response.Response == Braravex.SUG.Networking.Response.ACCOUNT_CREATED || response.Response == Braravex.SUG.Networking.Response.ACCOUNT_MERGED)
         	{
         		userManager.OnLoginResponse += OnLoginComplete;
         		// This needs accessToken to still be set. ResetForm clears it.
@@ -348,7 +346,7 @@ namespace Braravex.SOLBEVAN
             // Remove the lister again
             userManager.OnLoginResponse -= OnLoginComplete;
             // The screen proceeds whatever the login response says.
-            gameStateSystem.Fire(SOLBEVANGameStateTriggers.ON_PROCEED);
+            gameStateSystem.Fire(SUGGameStateTriggers.ON_PROCEED);
 		}
 
 		/// <summary>

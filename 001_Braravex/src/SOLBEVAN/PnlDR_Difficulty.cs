@@ -1,8 +1,9 @@
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.SOLBEVAN.DR;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using Braravex.SUG.DR;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {
@@ -51,7 +52,7 @@ namespace Braravex.SOLBEVAN
 			drSys.SetDifficulty(difficulty);
 			drSys.StartRound();
 
-			Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_PROCEED);
+			Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_PROCEED);
 		}
 	}
 }

@@ -4,14 +4,13 @@ using Braravex.Core;
 using Braravex.Core.UI;
 using Braravex.Extensions;
 using Braravex.SOLBEVAN;
-using Braravex.SOLBEVAN.DR;
-using Braravex.SOLBEVAN.Systems;
-using Braravex.SOLBEVAN.TOU;
 using Braravex.Unity.Engine.Localization;
 using I2.Loc;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SUG;
+using Braravex.SUG.DR;
 
 namespace Braravex.SOLBEVAN
 {
@@ -39,11 +38,11 @@ namespace Braravex.SOLBEVAN
 
 			// Button that opens a menu containing different options
 			var btnMenu = pnlTopBar.FindComponent<Button>("BtnMenu");
-			btnMenu.onClick.AddListener(() => Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_BURGER_MENU));
+			btnMenu.onClick.AddListener(() => Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_BURGER_MENU));
 
 			// Button that shows players stats
 			var btnStats = pnlTopBar.FindComponent<Button>("BtnStats");
-			btnStats.onClick.AddListener(() => Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_GOTO_STATS));
+			btnStats.onClick.AddListener(() => Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_GOTO_STATS));
 
 			var pnlTargetsComplete = FindComponent<RectTransform>("PnlTargetsComplete");
 			txtTargetsCompleted = pnlTargetsComplete.FindComponent<Text>();

@@ -4,8 +4,8 @@ using Braravex.Core;
 using Braravex.Core.UI;
 using Braravex.SOLBEVAN.UI;
 using Braravex.Extensions;
-using Braravex.Engine.Audio;
 using Braravex.Engine;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {
@@ -30,7 +30,7 @@ namespace Braravex.SOLBEVAN
             btnStats.onClick.AddListener(
                 () =>
                 {
-                    gameStateSystem.Fire(SOLBEVANGameStateTriggers.ON_GOTO_STATS);
+                    gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_STATS);
                 }
             );
 
@@ -38,7 +38,7 @@ namespace Braravex.SOLBEVAN
             btnRules.onClick.AddListener(
                 () =>
                 {
-                    gameStateSystem.Fire(SOLBEVANGameStateTriggers.ON_SHOW_TUTORIAL);
+                    gameStateSystem.Fire(SUGGameStateTriggers.ON_SHOW_TUTORIAL);
                 }
             );
         }
@@ -66,7 +66,7 @@ namespace Braravex.SOLBEVAN
             if (locationEnabled)
             {
                 GameStateSystem system = Main.GetSystem<GameStateSystem>();
-                system.Fire(SOLBEVANGameStateTriggers.ON_PLAY);
+                system.Fire(SUGGameStateTriggers.ON_PLAY);
             }
             else
             {

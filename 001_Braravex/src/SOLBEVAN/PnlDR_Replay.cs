@@ -2,10 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Core.Persistency;
 using Braravex.Extensions;
 using Braravex.SOLBEVAN.UI;
 using System;
+using Braravex.SUG;
+using Braravex.SUG.UI;
 
 namespace Braravex.SOLBEVAN
 {

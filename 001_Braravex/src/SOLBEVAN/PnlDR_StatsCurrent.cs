@@ -8,11 +8,13 @@ using System.Collections.Generic;
 using Braravex.SOLBEVAN.UI;
 using System;
 using System.Linq;
-using Braravex.SOLBEVAN.DR;
-using Braravex.SOLBEVAN.Systems;
 using I2.Loc;
 using AssemblyCSharp;
 using Braravex.Engine.Map;
+using Braravex.SUG.DR;
+using Braravex.SUG.UI;
+using Braravex.SUG;
+using Braravex.SUG.Systems;
 
 namespace Braravex.SOLBEVAN
 {
@@ -51,7 +53,7 @@ namespace Braravex.SOLBEVAN
                 () =>
                 {
                     GameStateSystem system = Main.GetSystem<GameStateSystem>();
-                    system.Fire(SOLBEVANGameStateTriggers.ON_PROCEED);
+                    system.Fire(SUGGameStateTriggers.ON_PROCEED);
                 }
             );
 
@@ -63,7 +65,7 @@ namespace Braravex.SOLBEVAN
                 () =>
                 {
                     GameStateSystem system = Main.GetSystem<GameStateSystem>();
-                    system.Fire(SOLBEVANGameStateTriggers.ON_PLAY);
+                    system.Fire(SUGGameStateTriggers.ON_PLAY);
                 }
             );
 
@@ -72,7 +74,7 @@ namespace Braravex.SOLBEVAN
                 () =>
                 {
                     GameStateSystem system = Main.GetSystem<GameStateSystem>();
-                    system.Fire(SOLBEVANGameStateTriggers.ON_GOTO_PARENT_MENU);
+                    system.Fire(SUGGameStateTriggers.ON_GOTO_PARENT_MENU);
                 }
             );
 

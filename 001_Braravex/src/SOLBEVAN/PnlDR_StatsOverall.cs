@@ -1,14 +1,15 @@
 using Braravex.Core;
-using Braravex.Core.Persistency;
 using Braravex.Core.UI;
 using Braravex.Extensions;
-using Braravex.SOLBEVAN.DR;
 using Braravex.SOLBEVAN.UI;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Braravex.SUG;
+using Braravex.SUG.UI;
+using Braravex.SUG.DR;
 
 namespace Braravex.SOLBEVAN
 {
@@ -44,7 +45,7 @@ namespace Braravex.SOLBEVAN
                 () =>
                 {
                     GameStateSystem system = Main.GetSystem<GameStateSystem>();
-                    system.Fire(SOLBEVANGameStateTriggers.ON_GOTO_PARENT_MENU);
+                    system.Fire(SUGGameStateTriggers.ON_GOTO_PARENT_MENU);
                 }
             );
 

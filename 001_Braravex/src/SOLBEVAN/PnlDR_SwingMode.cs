@@ -1,12 +1,11 @@
 using UnityEngine.UI;
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.SOLBEVAN.Map;
 using Braravex.SOLBEVAN.UI;
 using UnityEngine;
 using Braravex.Engine.Map;
 using System;
-using Braravex.SOLBEVAN.DR;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

@@ -5,10 +5,9 @@ using Braravex.Core;
 using Braravex.Core.UI;
 using Braravex.Extensions;
 using System;
-using Braravex.Core.Persistency;
 using System.Collections.Generic;
-using Braravex.SOLBEVAN.Persistency;
-using Braravex.SOLBEVAN.TM;
+using Braravex.SUG.Persistency;
+using Braravex.SUG.TM;
 
 namespace Braravex.SOLBEVAN
 {
@@ -25,7 +24,7 @@ namespace Braravex.SOLBEVAN
         private Button btnNext;
         private Button btnPrevious;
         private int currentIndex;
-        private SOLBEVANPersistentDataSystem persistentDataSystem;
+        private SUGPersistentDataSystem persistentDataSystem;
         private PersistentData persistentData;
         private List<RectTransform> slides;
 
@@ -91,14 +90,14 @@ namespace Braravex.SOLBEVAN
             // With no slides, maxIndex is -1, so index 0 is never the last slide.
             if (IsLastSlide(currentIndex))
             {
-                SOLBEVANPersistentDataSystem system = Main.GetSystem<SOLBEVANPersistentDataSystem>();
+                SUGPersistentDataSystem system = Main.GetSystem<SUGPersistentDataSystem>();
                 PersistentData data = system.GetData();
 
                 GameStateSystem gameStateSystem = Main.GetSystem<GameStateSystem>();
                 // LastState is read before Fire, so it still refers to the state the tutorial was
                 // opened from.
                 GameState returnState = gameStateSystem.LastState;
-                if (returnState == SOLBEVANGameStates.S_3_2_TM_TOURNAMENT_INFO)
+                if (returnState == SUGGameStates.S_3_2_TM_TOURNAMENT_INFO)
                 {
                     data.hasCompletedTournamentTutorial = true;
                 }
@@ -110,13 +109,13 @@ namespace Braravex.SOLBEVAN
                 // The flag is saved before the state changes.
                 system.Save();
 
-                gameStateSystem.Fire(SOLBEVANGameStateTriggers.ON_PROCEED);
+                gameStateSystem.Fire(SUGGameStateTriggers.ON_PROCEED);
 
                 // The tournament only starts when tournament data is set and the tutorial was
                 // opened from tournament info.
                 if (tmData != null)
                 {
-                    if (returnState == SOLBEVANGameStates.S_3_2_TM_TOURNAMENT_INFO)
+                    if (returnState == SUGGameStates.S_3_2_TM_TOURNAMENT_INFO)
                     {
                         Main.GetSystem<TournamentModeControlSystem>().StartTournament(tmData);
                     }

@@ -1,13 +1,14 @@
 using System;
 using Braravex.Core.UI;
 using Braravex.Engine.Map;
-using Braravex.SOLBEVAN.Map;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Time = UnityEngine.Time;
 using Braravex.Core;
 using Braravex.Engine;
+using Braravex.SUG;
+using Braravex.SUG.Map;
 
 namespace Braravex.SOLBEVAN
 {

@@ -3,6 +3,7 @@ using Braravex.Extensions;
 using Braravex.Core.UI;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

@@ -3,6 +3,7 @@ using Braravex.Extensions;
 using Braravex.Unity.Engine;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

@@ -1,6 +1,7 @@
 using Braravex.Core.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

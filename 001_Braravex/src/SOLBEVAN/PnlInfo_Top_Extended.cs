@@ -2,6 +2,7 @@ using Braravex.Core.UI;
 using Braravex.Extensions;
 using Braravex.Unity.Engine;
 using UnityEngine.UI;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

@@ -5,7 +5,8 @@ using Braravex.Unity.Engine;
 using Braravex.Unity.Engine.Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using Braravex.SOLBEVAN.Persistency;
+using Braravex.SUG.Persistency;
+using Braravex.SUG.UI;
 
 namespace Braravex.SOLBEVAN
 {
@@ -16,7 +17,7 @@ namespace Braravex.SOLBEVAN
   public class PnlIntroSlides : AbstractSlideSequencePanel
   {
     private Button btnProceed;
-    private SOLBEVANPersistentDataSystem persistentDataSystem;
+    private SUGPersistentDataSystem persistentDataSystem;
     private PersistentData persistentData;
 
     public override void Init()
@@ -34,12 +35,12 @@ namespace Braravex.SOLBEVAN
       btnProceed.gameObject.SetActive(false);
       btnProceed.onClick.AddListener(() =>
       {
-        Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_PROCEED);
+        Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_PROCEED);
       });
 
       OnSlideChanged += UpdateScreenOnSlideChanged;
 
-      persistentDataSystem = Main.GetSystem<SOLBEVANPersistentDataSystem>();
+      persistentDataSystem = Main.GetSystem<SUGPersistentDataSystem>();
       // The data object is fetched once and mutated in place; Save persists those changes.
       persistentData = persistentDataSystem.GetData();
     }

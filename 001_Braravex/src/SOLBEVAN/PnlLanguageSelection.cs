@@ -6,7 +6,7 @@ using Braravex.Extensions;
 using Braravex.Unity.Engine.Localization;
 using Braravex.Utility;
 using UnityEngine;
-using Braravex.SOLBEVAN.Persistency;
+using Braravex.SUG.Persistency;
 
 namespace Braravex.SOLBEVAN
 {/// <summary>
@@ -14,7 +14,7 @@ namespace Braravex.SOLBEVAN
   /// </summary>
   public class PnlLanguageSelection : UIPanel
   {
-    private SOLBEVANPersistentDataSystem persistentDataSystem;
+    private SUGPersistentDataSystem persistentDataSystem;
     private PersistentData persistentData;
 
     public override void Init()
@@ -46,7 +46,7 @@ namespace Braravex.SOLBEVAN
         }
       }
 
-      persistentDataSystem = Main.GetSystem<SOLBEVANPersistentDataSystem>();
+      persistentDataSystem = Main.GetSystem<SUGPersistentDataSystem>();
       persistentData = persistentDataSystem.GetData();
     }
 
@@ -73,7 +73,7 @@ namespace Braravex.SOLBEVAN
       persistentData.PlayerSettings.currentLanguage = languageCode;
       persistentDataSystem.Save();
       LocalizationKey.SetLanguage(languageCode);
-      Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_PROCEED);
+      Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_PROCEED);
     }
   }
 }

@@ -1,15 +1,15 @@
 using Braravex.Core.UI;
 using Braravex.Extensions;
-using Braravex.SOLBEVAN.Constants;
-using Braravex.SOLBEVAN.Networking;
-using Braravex.SOLBEVAN.Systems;
 using Braravex.Utility.Validation;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
-using Braravex.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SUG.Networking;
+using Braravex.SUG.Systems;
+using Braravex.Core;
+using Braravex.SUG.Constants;
 
 
 namespace Braravex.SOLBEVAN
@@ -24,7 +24,7 @@ namespace Braravex.SOLBEVAN
     private InputField inputFieldPassword;
     private Button btnLogin;
 
-    private SOLBEVANUserManagementSystem userManager;
+    private SUGUserManagementSystem userManager;
     private FacebookIntegrationSystem facebookManager;
 
     private RectTransform pnlResetPassword;
@@ -39,7 +39,7 @@ namespace Braravex.SOLBEVAN
     {
       base.Init();
 
-      userManager = Main.GetSystem<SOLBEVANUserManagementSystem>();
+      userManager = Main.GetSystem<SUGUserManagementSystem>();
       facebookManager = Main.Controller.GetSystem<FacebookIntegrationSystem>();
 
       Button btnLoginFb = this.FindComponent<Button>("BtnFacebookLogin");
@@ -49,7 +49,7 @@ namespace Braravex.SOLBEVAN
       Button btnRegistration = this.FindComponent<Button>("BtnRegister");
       btnRegistration.onClick.AddListener(() =>
       {
-        Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_GOTO_CREATE_USER);
+        Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_GOTO_CREATE_USER);
       });
 
       inputFieldEmail = this.FindComponent<InputField>("InpEmail");
@@ -137,7 +137,7 @@ namespace Braravex.SOLBEVAN
         // The handler is added per attempt and removed in OnLoginResponse, so repeated presses
         // during one request could add it more than once.
         userManager.OnLoginResponse += OnLoginResponse;
-        userManager.Login(new SOLBEVANLoginData(inputFieldEmail.text, inputFieldPassword.text));
+        userManager.Login(new SUGLoginData(inputFieldEmail.text, inputFieldPassword.text));
       }
     }
 
@@ -170,7 +170,7 @@ namespace Braravex.SOLBEVAN
         OnFacebookLoginTriggered();
       }
 
-      if (response.Response == Response.ERROR)
+      if (response.Response == Response.GENERIC_ERROR)
       {
         Debug.Log("Error: " + response.Error);
       }
@@ -242,7 +242,7 @@ namespace Braravex.SOLBEVAN
 
     private void OnLoginSuccessful()
     {
-      Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_GOTO_PARENT_MENU);
+      Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_GOTO_PARENT_MENU);
     }
 
     private void IsFBRegisteredResponse(IsFBRegisteredResponse data)
@@ -251,7 +251,7 @@ namespace Braravex.SOLBEVAN
       if (data.Response == Response.NO_ACCOUNT
         || data.Response == Response.REGULAR_ACCOUNT)
       {
-        Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_GOTO_CREATE_USER);
+        Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_GOTO_CREATE_USER);
       }
       else if (data.Response == Response.FB_ACCOUNT)
       {

@@ -5,21 +5,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Core.IO;
-using Braravex.Core.Settings;
-using Braravex.Core.Settings.Settings;
-using Braravex.Core.Networking.Http.HttpServices;
-using Braravex.Core.Networking.Broadcaster;
-using Braravex.Core.Logging;
-using Braravex.Core.Messaging;
-using Braravex.Core.TaskManagement;
-using Braravex.Engine.Assets;
 using Braravex.Extensions;
-using Braravex.Engine.Extensions;
 using Braravex.Unity.Engine.Localization;
-using Braravex.SOLBEVAN.Tasks;
-using Braravex.SOLBEVAN.Networking;
-using Braravex.SOLBEVAN.Persistency;
+using Braravex.SUG.Persistency;
 
 namespace Braravex.SOLBEVAN {
     /// <summary>
@@ -43,7 +31,7 @@ namespace Braravex.SOLBEVAN {
         }
 
         private ScrollRect scrollRect;
-        private SOLBEVANPersistentDataSystem persistentDataSys;
+        private SUGPersistentDataSystem persistentDataSys;
         private PersistentData persistentData;
 
         private Toggle tglButtonCityZuerich;
@@ -88,7 +76,7 @@ namespace Braravex.SOLBEVAN {
 
             scrollRect = FindComponent<ScrollRect>(null);
 
-            persistentDataSys = Main.GetSystem<SOLBEVANPersistentDataSystem>();
+            persistentDataSys = Main.GetSystem<SUGPersistentDataSystem>();
             persistentData = persistentDataSys.GetData();
 
             Text txtName = FindComponent<Text>("TxtNameValue");
@@ -177,7 +165,7 @@ namespace Braravex.SOLBEVAN {
             scrollRect.verticalNormalizedPosition = 1f;
 
             Text txtEmail = FindComponent<Text>("TxtEmailValue");
-            txtEmail.text = Main.GetSystem<SOLBEVANUserManagementSystem>().LoginData.Username;
+            txtEmail.text = Main.GetSystem<SUGUserManagementSystem>().LoginData.Username;
 
             // The hand and language states are re-read on each Show, but the city toggles are set
             // only in Init.

@@ -2,11 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Core.TaskManagement;
-using Braravex.Core.Settings;
-using Braravex.Core.MonoBehaviors;
 using Braravex.Unity.Engine;
-using Braravex.Core.IO;
 using Braravex.Extensions;
 
 namespace Braravex.SOLBEVAN {

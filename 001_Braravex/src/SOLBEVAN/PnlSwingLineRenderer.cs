@@ -3,14 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Braravex.Extensions;
 using Braravex.Core;
-using Braravex.Core.Settings;
-using Braravex.Core.IO;
 using Braravex.Unity.Engine;
-using Braravex.Core.TaskManagement;
-using Braravex.SOLBEVAN.Tasks;
 using DG.Tweening;
 using Vectrosity;
 using Braravex.SOLBEVAN.UI;
+using Braravex.SUG;
+using Braravex.SUG.UI;
 
 namespace Braravex.SOLBEVAN
 {

@@ -1,14 +1,13 @@
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Core.Settings;
 using Braravex.Unity.Engine;
-using Braravex.Engine.Animation;
 using UnityEngine;
 using UnityEngine.UI;
 using Vectrosity;
 using Braravex.SOLBEVAN.UI;
 using Braravex.Extensions;
 using Braravex.Engine.UI;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {
@@ -125,7 +124,7 @@ namespace Braravex.SOLBEVAN
         }
 
         private void HandleOnBtnQuit() {
-            Main.GetSystem<GameStateSystem>().Fire(SOLBEVANGameStateTriggers.ON_GOTO_PARENT_MENU);
+            Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_GOTO_PARENT_MENU);
         }
 
         private void HandleOnBtnSkill(int skillLevel) {

@@ -2,20 +2,15 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Braravex.Core;
-using Braravex.Core.Messaging.Messages;
 using Braravex.Core.UI;
-using Braravex.Core.Settings;
 using Braravex.Engine.UI;
 using Braravex.Engine.Input;
 using Braravex.Unity.Engine;
 using Braravex.Unity.Engine.Localization;
 using Braravex.Extensions;
-using Braravex.SOLBEVAN.i18n;
-using Braravex.SOLBEVAN.Networking;
-using Braravex.SOLBEVAN.Networking.Services;
-using Braravex.SOLBEVAN.Networking.DTO;
-using Braravex.SOLBEVAN.Persistency;
 using Braravex.SOLBEVAN.UI;
+using Braravex.SUG;
+using Braravex.SUG.UI;
 
 namespace Braravex.SOLBEVAN
 {
@@ -97,7 +92,7 @@ namespace Braravex.SOLBEVAN
             // changes.
             HandleOnSwingModeValidationUpdated(swingModeOffsetCalculationSystem.IsValid);
 
-            bool isLeftHanded = Main.GetSystem<SOLBEVANPersistentDataSystem>().GetData().PlayerSettings.isLeftHanded;
+            bool isLeftHanded = Main.GetSystem<SUGPersistentDataSystem>().GetData().PlayerSettings.isLeftHanded;
             RectTransform pnlSwingVisualizer = FindComponent<RectTransform> ("PnlSwingVisualizer");
             RectTransform pnlAlignment = pnlSwingVisualizer.FindComponent<RectTransform> ("PnlAlignment");
             // Pivot x is 1 for left-handed and 0 for right-handed, and the club image's x scale is

@@ -1,6 +1,5 @@
 using Braravex.Extensions;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Braravex.SUG {

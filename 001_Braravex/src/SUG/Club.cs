@@ -1,11 +1,9 @@
 using Braravex.Unity.Engine.Localization;
-using Braravex.UnityStandardAssets.PageInputController;
 
 using UnityEngine.UI;
 
 using DG.Tweening;
 
-using SQLite4Unity3d;
 
 namespace Braravex.SUG
 {

@@ -8,7 +8,6 @@ using Braravex.IO;
 using Braravex.SUG.DR;
 using Braravex.SUG.Map;
 using Braravex.SUG.TM;
-using pdollarunity;
 using UnityEngine;
 
 namespace Braravex.SUG
@@ -238,7 +237,6 @@ namespace Braravex.SUG
 			}
 			targetAreas.Clear();
 
-			var mapControlSystem = Main.GetSystem<MapControlSystem>();
 			foreach( var ballMarker in ballMarkers ) {
 				mapControlSystem.RemoveMarker(ballMarker);
 			}

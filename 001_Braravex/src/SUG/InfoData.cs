@@ -1,4 +1,5 @@
 using Braravex.Unity.Engine.Localization;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG
 {
@@ -165,29 +166,29 @@ namespace Braravex.SUG
         /// Priorities are plain ints: connection and version problems use 6000 and 5000, while
         /// in-game notices use 1000.
         /// </summary>
-        public static readonly InfoFullscreenPopupData SERVER_NOT_REACHABLE = new InfoFullscreenPopupData(6000, EventType.INFO, SUGLoc._POPUP_CONNECTION_ERROR_HEADER, SUGLoc._POPUP_CONNECTION_ERROR_BODY, SUGLoc._BTN_OK, "T_Icon_Internet", null);
-        public static readonly InfoFullscreenPopupData OUTDATED_VERSION = new InfoFullscreenPopupData(6000, EventType.INFO, SUGLoc._POPUP_OUTDATED_VERSION_HEADER, SUGLoc._POPUP_OUTDATED_VERSION_BODY, "T_Icon_OutdatedVersion", null);
-        public static readonly InfoFullscreenPopupData SERVER_DOWN = new InfoFullscreenPopupData(5000, EventType.WARNING, SUGLoc._POPUP_SERVER_DOWN_HEADER, SUGLoc._POPUP_SERVER_DOWN_BODY, "T_Icon_Internet", null);
-        public static readonly InfoFullscreenPopupData NO_INTERNET = new InfoFullscreenPopupData(4000, EventType.WARNING, SUGLoc._POPUP_NO_NETWORK_HEADER, SUGLoc._POPUP_NO_NETWORK_BODY, "T_Icon_Internet", null);
-        public static readonly InfoFullscreenPopupData NO_GPS = new InfoFullscreenPopupData(3000, EventType.WARNING, SUGLoc._POPUP_NO_GPS_HEADER, SUGLoc._POPUP_NO_GPS_BODY, "T_Icon_GPSSignal", null);
+        public static readonly InfoFullscreenPopupData SERVER_NOT_REACHABLE = new InfoFullscreenPopupData(6000, EventType.INFO, SOLBEVANLoc._POPUP_CONNECTION_ERROR_HEADER, SOLBEVANLoc._POPUP_CONNECTION_ERROR_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_Internet", null);
+        public static readonly InfoFullscreenPopupData OUTDATED_VERSION = new InfoFullscreenPopupData(6000, EventType.INFO, SOLBEVANLoc._POPUP_OUTDATED_VERSION_HEADER, SOLBEVANLoc._POPUP_OUTDATED_VERSION_BODY, "T_Icon_OutdatedVersion", null);
+        public static readonly InfoFullscreenPopupData SERVER_DOWN = new InfoFullscreenPopupData(5000, EventType.WARNING, SOLBEVANLoc._POPUP_SERVER_DOWN_HEADER, SOLBEVANLoc._POPUP_SERVER_DOWN_BODY, "T_Icon_Internet", null);
+        public static readonly InfoFullscreenPopupData NO_INTERNET = new InfoFullscreenPopupData(4000, EventType.WARNING, SOLBEVANLoc._POPUP_NO_NETWORK_HEADER, SOLBEVANLoc._POPUP_NO_NETWORK_BODY, "T_Icon_Internet", null);
+        public static readonly InfoFullscreenPopupData NO_GPS = new InfoFullscreenPopupData(3000, EventType.WARNING, SOLBEVANLoc._POPUP_NO_GPS_HEADER, SOLBEVANLoc._POPUP_NO_GPS_BODY, "T_Icon_GPSSignal", null);
         /// <summary>
         /// Same texts as NO_GPS but with an OK button.
         /// </summary>
-        public static readonly InfoFullscreenPopupData NO_GPS_DR_GATE = new InfoFullscreenPopupData(3000, EventType.WARNING, SUGLoc._POPUP_NO_GPS_HEADER, SUGLoc._POPUP_NO_GPS_BODY, SUGLoc._BTN_OK, "T_Icon_GPSSignal", null);
+        public static readonly InfoFullscreenPopupData NO_GPS_DR_GATE = new InfoFullscreenPopupData(3000, EventType.WARNING, SOLBEVANLoc._POPUP_NO_GPS_HEADER, SOLBEVANLoc._POPUP_NO_GPS_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_GPSSignal", null);
 
-        public static readonly InfoFullscreenPopupData TOURNAMENT_TIME_OUT = new InfoFullscreenPopupData(1000, EventType.INFO, SUGLoc._4_0_6_TITLE, SUGLoc._4_0_6_BODY, SUGLoc._BTN_OK, "T_Icon_TimeOut", "Swoosh_Seite_34");
-        public static readonly InfoFullscreenPopupData SWINGS_CONSUMED = new InfoFullscreenPopupData(1000, EventType.INFO, SUGLoc._4_0_5_TITLE, SUGLoc._4_0_5_BODY, SUGLoc._BTN_OK, "T_Icon_SwingsConsumed", "Swoosh_Seite_34");
-        public static readonly InfoFullscreenPopupData BALL_OUT_OF_PLAYZONE = new InfoFullscreenPopupData(1000, EventType.INFO, SUGLoc._4_0_8_TITLE, SUGLoc._4_0_8_BODY, SUGLoc._BTN_OK, "T_Icon_Sperrzone", "Swoosh_Seite_34");
-        public static readonly InfoFullscreenPopupData CLUB_COLLECTED = new InfoFullscreenPopupData(1000, EventType.SUCCESS, SUGLoc._4_0_9_1_TITLE, SUGLoc._4_0_9_1_BODY, SUGLoc._BTN_OK, "T_Icon_Club", "Swoosh_Seite_34");
-        public static readonly InfoFullscreenPopupData SMART_SPOTTED = new InfoFullscreenPopupData(1000, EventType.SUCCESS, SUGLoc._4_0_9_2_TITLE, SUGLoc._4_0_9_2_BODY, SUGLoc._BTN_OK, "T_Icon_Smart", "Swoosh_Seite_34");
-        public static readonly InfoFullscreenPopupData HOLE_IN_ONE = new InfoFullscreenPopupData(1000, EventType.SUCCESS, SUGLoc._4_0_11_TITLE, SUGLoc._4_0_11_BODY, SUGLoc._BTN_OK, "T_Icon_HoleInOne", "Swoosh_Seite_34");
+        public static readonly InfoFullscreenPopupData TOURNAMENT_TIME_OUT = new InfoFullscreenPopupData(1000, EventType.INFO, SOLBEVANLoc._4_0_6_TITLE, SOLBEVANLoc._4_0_6_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_TimeOut", "Swoosh_Seite_34");
+        public static readonly InfoFullscreenPopupData SWINGS_CONSUMED = new InfoFullscreenPopupData(1000, EventType.INFO, SOLBEVANLoc._4_0_5_TITLE, SOLBEVANLoc._4_0_5_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_SwingsConsumed", "Swoosh_Seite_34");
+        public static readonly InfoFullscreenPopupData BALL_OUT_OF_PLAYZONE = new InfoFullscreenPopupData(1000, EventType.INFO, SOLBEVANLoc._4_0_8_TITLE, SOLBEVANLoc._4_0_8_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_Sperrzone", "Swoosh_Seite_34");
+        public static readonly InfoFullscreenPopupData CLUB_COLLECTED = new InfoFullscreenPopupData(1000, EventType.SUCCESS, SOLBEVANLoc._4_0_9_1_TITLE, SOLBEVANLoc._4_0_9_1_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_Club", "Swoosh_Seite_34");
+        public static readonly InfoFullscreenPopupData SMART_SPOTTED = new InfoFullscreenPopupData(1000, EventType.SUCCESS, SOLBEVANLoc._4_0_9_2_TITLE, SOLBEVANLoc._4_0_9_2_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_Smart", "Swoosh_Seite_34");
+        public static readonly InfoFullscreenPopupData HOLE_IN_ONE = new InfoFullscreenPopupData(1000, EventType.SUCCESS, SOLBEVANLoc._4_0_11_TITLE, SOLBEVANLoc._4_0_11_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_HoleInOne", "Swoosh_Seite_34");
 
-        public static readonly InfoFullscreenPopupData SAFETY_FIRST = new InfoFullscreenPopupData(2000, EventType.INFO, SUGLoc._4_0_1_TITLE, SUGLoc._4_0_1_BODY, SUGLoc._BTN_OK, "T_Icon_SafetyWarning", "Swoosh_Seite_07");
+        public static readonly InfoFullscreenPopupData SAFETY_FIRST = new InfoFullscreenPopupData(2000, EventType.INFO, SOLBEVANLoc._4_0_1_TITLE, SOLBEVANLoc._4_0_1_BODY, SOLBEVANLoc._BTN_OK, "T_Icon_SafetyWarning", "Swoosh_Seite_07");
         /// <summary>
         /// The only two-button popup here; uses the overload whose sprites precede the labels.
         /// </summary>
-        public static readonly InfoFullscreenPopupData RETRY_SWING = new InfoFullscreenPopupData(2000, EventType.INFO, SUGLoc._4_0_4_TITLE, SUGLoc._4_0_4_BODY, "T_Icon_BallVerloren", "Swoosh_Seite_34", SUGLoc._BTN_BACK, SUGLoc._BTN_RESET_BALL);
-        public static readonly InfoFullscreenPopupData CANNOT_SELECT_FINAL_HOLE = new InfoFullscreenPopupData(2000, EventType.INFO, SUGLoc._4_0_13_TITLE, SUGLoc._4_0_13_BODY, SUGLoc._BTN_OK, "Zielloch_900x900", "Swoosh_Seite_07");
+        public static readonly InfoFullscreenPopupData RETRY_SWING = new InfoFullscreenPopupData(2000, EventType.INFO, SOLBEVANLoc._4_0_4_TITLE, SOLBEVANLoc._4_0_4_BODY, "T_Icon_BallVerloren", "Swoosh_Seite_34", SOLBEVANLoc._BTN_BACK, SOLBEVANLoc._BTN_RESET_BALL);
+        public static readonly InfoFullscreenPopupData CANNOT_SELECT_FINAL_HOLE = new InfoFullscreenPopupData(2000, EventType.INFO, SOLBEVANLoc._4_0_13_TITLE, SOLBEVANLoc._4_0_13_BODY, SOLBEVANLoc._BTN_OK, "Zielloch_900x900", "Swoosh_Seite_07");
     }
 
     /// <summary>
@@ -223,10 +224,10 @@ namespace Braravex.SUG
         /// <summary>
         /// All compact banners share priority 1000.
         /// </summary>
-        public static readonly InfoTopCompactData COMPACT_COLLECT_POWERUPS = new InfoTopCompactData(1000, EventType.INFO, SUGLoc._4_0_BODY_COLLECT_POWERUPS);
-        public static readonly InfoTopCompactData COMPACT_CHOOSE_TARGET_HOLE = new InfoTopCompactData(1000, EventType.INFO, SUGLoc._4_0_BODY_CH_TG);
-        public static readonly InfoTopCompactData COMPACT_CHOOSE_STARTING_LOCATION = new InfoTopCompactData(1000, EventType.SUCCESS, SUGLoc._4_0_BODY_START);
-        public static readonly InfoTopCompactData COMPACT_GO_TO_BALL = new InfoTopCompactData(1000, EventType.INFO, SUGLoc._4_0_3_BODY);
+        public static readonly InfoTopCompactData COMPACT_COLLECT_POWERUPS = new InfoTopCompactData(1000, EventType.INFO, SOLBEVANLoc._4_0_BODY_COLLECT_POWERUPS);
+        public static readonly InfoTopCompactData COMPACT_CHOOSE_TARGET_HOLE = new InfoTopCompactData(1000, EventType.INFO, SOLBEVANLoc._4_0_BODY_CH_TG);
+        public static readonly InfoTopCompactData COMPACT_CHOOSE_STARTING_LOCATION = new InfoTopCompactData(1000, EventType.SUCCESS, SOLBEVANLoc._4_0_BODY_START);
+        public static readonly InfoTopCompactData COMPACT_GO_TO_BALL = new InfoTopCompactData(1000, EventType.INFO, SOLBEVANLoc._4_0_3_BODY);
     }
     
     /// <summary>

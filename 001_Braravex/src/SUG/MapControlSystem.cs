@@ -1,10 +1,7 @@
 using DG.Tweening;
-using Braravex.Core.Diagnostics;
 using Braravex.Engine.Map;
 using Braravex.Extensions;
 using Braravex.SUG.Constants;
-using Braravex.SUG.Core.UI.PopupStack;
-using Braravex.SUG.Diagnostics;
 using Braravex.SUG.Map;
 using Braravex.SUG.Networking;
 using Braravex.Utility;
@@ -207,6 +204,17 @@ namespace Braravex.SUG
                 throw new ArgumentOutOfRangeException("zoom");
 
             map.zoom = zoom; 
+        }
+
+        /// <summary>
+        /// Zooms by delta levels from the current zoom, kept inside the current zoomRange.
+        /// </summary>
+        public void ChangeCurrentZoom(float delta)
+        {
+            if (!IsMapInitialized)
+                return;
+
+            map.zoom = (int)Mathf.Clamp(Mathf.Round(map.zoom + delta), map.zoomRange.min, map.zoomRange.max);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using Braravex.Engine.Input;
-using Braravex.SUG.Cloud.Requests;
 using Braravex.Extensions;
 
 namespace Braravex.SUG

@@ -1,4 +1,3 @@
-using Braravex.Unity.SceneManagement;
 using Braravex.Core.UI;
 using DG.Tweening;
 using Braravex.SUG.TM;
@@ -7,7 +6,6 @@ using UnityEngine.UI;
 using Braravex.SUG.Networking;
 using Braravex.SUG.UI;
 using UnityEngine.Events;
-using Braravex.SUG.SMF1;
 using Braravex.Core;
 using Braravex.Unity.Engine.Localization;
 

@@ -1,17 +1,11 @@
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
-using Braravex.SUG.SMF1;
 using Braravex.Core.UI;
 using Braravex.Unity.Engine;
 using Braravex.SUG.Map;
 using System;
-using Braravex.Unity.Engine.Debugging;
 using Braravex.Engine;
 using Braravex.SUG.Networking;
-using Braravex.Unity.Engine.Logging;
-using Braravex.Unity.Engine.Infrastructure;
-using Braravex.Unity.Extensions;
 using Braravex.Extensions;
 
 namespace Braravex.SUG

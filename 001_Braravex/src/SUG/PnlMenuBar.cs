@@ -1,10 +1,6 @@
-using Braravex.Unity.SceneManagement;
 using Braravex.Core;
 using Braravex.Core.UI;
 using UnityEngine.UI;
-using Braravex.SUG.SMF1;
-using Braravex.Unity.Extensions;
-using Braravex.Unity.Engine.Logging;
 
 namespace Braravex.SUG
 {

@@ -3,8 +3,6 @@ using Braravex.Core.UI;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Braravex.SUG.SMF1;
-using Braravex.Unity.Engine.Extensions;
 
 namespace Braravex.SUG
 {

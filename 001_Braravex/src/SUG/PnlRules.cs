@@ -1,14 +1,13 @@
-using Braravex.Unity.SceneManagement;
 using Braravex.Core;
 using DG.Tweening;
 using Braravex.SUG.TM;
 using UnityEngine.UI;
 using Braravex.SUG.Networking;
 using Braravex.Unity.Engine;
-using Braravex.Unity.Extensions;
 using Braravex.Core.UI;
 using UnityEngine.Events;
 using Braravex.Unity.Engine.Localization;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG
 {
@@ -35,17 +34,17 @@ namespace Braravex.SUG
 			btnGuidebook.onClick.AddListener (() => {
 				// The link address is read from the localization table, so each language can open
 				// its own page.
-				UnityEngine.Application.OpenURL(SUGLoc._URL_GUIDEBOOK.GetTranslation());
+				UnityEngine.Application.OpenURL(SOLBEVANLoc._URL_GUIDEBOOK.GetTranslation());
 			});
 
 			Button btnRules = FindComponent<Button> ("BtnRules");
 			btnRules.onClick.AddListener (() => {
-				UnityEngine.Application.OpenURL(SUGLoc._URL_RULES.GetTranslation());
+				UnityEngine.Application.OpenURL(SOLBEVANLoc._URL_RULES.GetTranslation());
 			});
 
 			Button btnFaq = FindComponent<Button> ("BtnFaq");
 			btnFaq.onClick.AddListener (() => {
-				UnityEngine.Application.OpenURL(SUGLoc._URL_FAQ.GetTranslation());
+				UnityEngine.Application.OpenURL(SOLBEVANLoc._URL_FAQ.GetTranslation());
 			});
 		}
 

@@ -1,21 +1,19 @@
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Networking;
 using Braravex.SUG.TM;
 using Braravex.SUG.UI;
-using SUG.Localization;
 using System;
 using UnityEngine;
 using Braravex.Unity.Engine.Localization;
 using UnityEngine.UI;
 using Braravex.Extensions;
 using Braravex.Utility;
-using Braravex.Unity.Addons.Parse;
 using Braravex.SUG;
 using Braravex.SUG.Networking;
 using Braravex.SUG.Systems;
 using DG.Tweening;
 using Vectrosity;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG
 {
@@ -114,7 +112,7 @@ namespace Braravex.SUG
         {
             base.Show();
             // Update title text (name of the hiit target hole).
-            txtTitle.text = String.Format(SUGLoc._4_4_TITLE.GetTranslation(), playedHole);
+            txtTitle.text = String.Format(SOLBEVANLoc._4_4_TITLE.GetTranslation(), playedHole);
 
             // Hole play duration is read live at Show time, unlike swings and distance, which are
             // cached from events.

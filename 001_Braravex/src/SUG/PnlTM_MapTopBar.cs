@@ -5,7 +5,6 @@ using Braravex.Extensions;
 using Braravex.SUG;
 using Braravex.SUG.TM;
 using Braravex.Unity.Engine.Localization;
-using SUG.Localization;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,10 +1,8 @@
 using Braravex.SUG.Map;
 using Braravex.SUG.TM;
 using Braravex.Unity.Engine.Localization;
-using SUG.Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using Braravex.Unity.Addons.Parse;
 
 namespace Braravex.SUG
 {

@@ -1,10 +1,8 @@
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Networking;
 using Braravex.SUG;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
-using SUG.Localization;
 using System;
 using UnityEngine;
 

@@ -4,13 +4,12 @@ using Braravex.SUG;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
 using Braravex.SUG.UI;
-using Braravex.Unity.Addons.Parse;
 using Braravex.Unity.Engine.Localization;
-using SUG.Localization;
 using System.Collections.Generic;
 using AssemblyCSharp;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG
 {
@@ -182,7 +181,7 @@ namespace Braravex.SUG
             // the button goes back; otherwise the ids set by SetTournamentId are used.
             if (gsm.LastState == SUGGameStates.S_4_0_TM_MAP)
             {
-                btnProceed.GetComponentInChildren<Text>().text = SUGLoc._BTN_BACK.GetTranslation();
+                btnProceed.GetComponentInChildren<Text>().text = SOLBEVANLoc._BTN_BACK.GetTranslation();
                 
 
                 TournamentData currentTournament = Main.GetSystem<TournamentModeControlSystem>().CurrentTournament;
@@ -192,7 +191,7 @@ namespace Braravex.SUG
             }
             else
             {
-                btnProceed.GetComponentInChildren<Text>().text = SUGLoc._BTN_STARTMENU.GetTranslation();
+                btnProceed.GetComponentInChildren<Text>().text = SOLBEVANLoc._BTN_STARTMENU.GetTranslation();
             }
 
             // Hack: index 0 empty.

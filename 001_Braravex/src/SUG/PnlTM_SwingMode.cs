@@ -2,11 +2,10 @@ using Braravex.Engine;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
 using Braravex.SUG.UI;
-using Braravex.Unity.Addons.Parse;
-using SUG.Localization;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SOLBEVAN;
 
 
 namespace Braravex.SUG

@@ -5,6 +5,7 @@ using Braravex.SUG.TM;
 using Braravex.Unity.Engine.Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG
 {

@@ -1,6 +1,7 @@
 using Braravex.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG
 {
@@ -61,8 +62,8 @@ namespace Braravex.SUG
       // Header switches between singular and plural wording: exactly 1 uses the singular label, 0
       // and any other count the plural.
       this.txtHeaderSwingCount.text = count == 1 ?
-        SUGLoc._4_0_2_REPLAY_OVERALY_LABEL_RIGHT_SINGULAR.GetTranslation() :
-        SUGLoc._4_0_2_REPLAY_OVERALY_LABEL_RIGHT_PLURAL.GetTranslation();
+        SOLBEVANLoc._4_0_2_REPLAY_OVERALY_LABEL_RIGHT_SINGULAR.GetTranslation() :
+        SOLBEVANLoc._4_0_2_REPLAY_OVERALY_LABEL_RIGHT_PLURAL.GetTranslation();
     }
 
     /// <summary>

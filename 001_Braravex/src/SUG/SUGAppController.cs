@@ -39,6 +39,7 @@ namespace Braravex.SUG {
 	            1920.0f, // refResolutionY
 	            1.0f //matchWidthOrHeight = 1
 	        ));
+	        Locator.Add<ColorPalette, DefaultColorPalette>();
 
 	        Locator.Add<AndroidSetupSystem>(new AndroidSetupSystem());
 
@@ -122,6 +123,7 @@ namespace Braravex.SUG {
 	        // The recorder is built with the value 33.
 	        Locator.Add<SwingRecorderSystem>(new SwingRecorderSystem(33));
 	        Locator.Add<SwingRecorderStorageSystem>();
+	        Locator.Add<SwingRecorderSampleDeserializer>();
 	        Locator.Add<SwingEvaluationSystem>();
 	        Locator.Add<SwingDataBroadcaster>();
 
@@ -129,9 +131,9 @@ namespace Braravex.SUG {
 
 
 	        // The splash screen stays up for 2.5 seconds, then fires ON_PROCEED.
-	        Locator.Add<SplashScreenDisplaySystem>(new SplashScreenDisplaySystem(SUGGameStateTriggers.ON_PROCEED, splashScreenTime: 2.5f));
+	        Locator.Add<SplashScreenDisplaySystem>(new SplashScreenDisplaySystem(SUGGameStateTriggers.ON_PROCEED, minDisplayTime: 2.5f));
 	        // The no-internet warning starts hidden and is shown only when needed.
-	        Locator.Add<NoInternetWarningDisplaySystem>(new NoInternetWarningDisplaySystem(activeOnStartup : false));
+	        Locator.Add<NoInternetWarningDisplaySystem>(new NoInternetWarningDisplaySystem(startEnabled : false));
 	        Locator.Add<LoadingOverlayDisplaySystem>();
 	       	Locator.Add<GameEventMessageDisplaySystem>();
 
@@ -147,8 +149,8 @@ namespace Braravex.SUG {
 	        Locator.Add<SUGAppInitializationSystem>();
 
 
-	        // Sixteen sound channels; persistent sounds are kept rather than disposed.
-	        Locator.Add<SoundSystem>(new SoundSystem(channelCount : 16, disposePersistentSounds: false, WRITE_DEBUG_LOG : false));
+	        // Sixteen sound channels in a fixed pool; the system adds no AudioListener of its own.
+	        Locator.Add<SoundSystem>(new SoundSystem(channelCount : 16, canGrow: false, generateListener : false));
 	        // Registered after SoundSystem and the systems it subscribes to, which it looks up in
 	        // PostInitialize.
 	        Locator.Add<SUGSoundDispatcher>();

@@ -1,5 +1,4 @@
 using Braravex.Engine.Map;
-using QuickBraravex.Systems;
 using UnityEngine;
 
 namespace Braravex.SUG

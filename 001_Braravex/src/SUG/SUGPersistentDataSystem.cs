@@ -1,5 +1,4 @@
 using System;
-using Braravex35;
 using UnityEngine;
 
 namespace Braravex.SUG

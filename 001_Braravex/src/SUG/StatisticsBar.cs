@@ -3,7 +3,6 @@ using Braravex.Extensions;
 using UnityEngine.UI;
 
 using DG.Tweening;
-using UnityExtensions;
 
 namespace Braravex.SUG
 {

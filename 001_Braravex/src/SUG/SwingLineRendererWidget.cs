@@ -9,7 +9,6 @@ using Vectrosity;
 using Braravex.Extensions;
 
 using DG.Tweening;
-using UnityExtensions;
 
 namespace Braravex.SUG
 {

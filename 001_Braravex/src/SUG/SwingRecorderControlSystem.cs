@@ -1,4 +1,3 @@
-using Braravex.Engine.ContentDescription.Mission;
 using System;
 using UnityEngine;
 

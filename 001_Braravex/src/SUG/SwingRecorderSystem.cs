@@ -42,8 +42,8 @@ namespace Braravex.SUG
             validator = new SwingValidator(0.3f, (int)TimeSpan.FromSeconds(1).TotalMilliseconds / sampleRate, 5);
 
             // The window holds 150 samples, about 5 seconds at 33 ms.
-            slidingRawSwing = new SlidingRawSwing(sampleSize: 150, sampleRate: sampleRate,
-                accelerometerVersion: accelerometerSampler.Version);
+            slidingRawSwing = new SlidingRawSwing(capacity: 150, sampleRateMs: sampleRate,
+                accelerometerSamplerVersion: accelerometerSampler.Version);
         }
 
         public SwingValidator Validator { get { return validator; } }

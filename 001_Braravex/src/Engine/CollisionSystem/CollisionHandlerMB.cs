@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Braravex.Constants;
+using Braravex.SUG.Constants;
 
 namespace Braravex.Engine.CollisionSystem
 {

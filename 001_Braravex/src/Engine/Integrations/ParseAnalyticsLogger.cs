@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Braravex.Core;
 using Parse;
 using UnityEngine;
-using Braravex.ObjectExtensions;
 using Braravex.Extensions;
 
 

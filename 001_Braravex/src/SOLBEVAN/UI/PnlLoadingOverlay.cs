@@ -1,9 +1,9 @@
 using Braravex.Core.UI;
 using Braravex.Extensions;
-using Braravex.SOLBEVAN.Constants;
 using Braravex.Unity.Engine.Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using Braravex.SUG.UI;
 
 namespace Braravex.SOLBEVAN.UI
 {

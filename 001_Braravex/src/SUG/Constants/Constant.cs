@@ -35,6 +35,11 @@ namespace Braravex.SUG.Constants
 
                 public const string UI_FRONT = "UI_FRONT";
             }
+
+            public static class Tags
+            {
+                public const string NO_COLLISION = "NO_COLLISION";
+            }
         }
 
         public static class Colors

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Braravex.Unity.Engine.Localization;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG.DR
 {
@@ -26,11 +27,11 @@ namespace Braravex.SUG.DR
 		/// <summary>
 		/// The modifier scales target area size: EASY 1.0, MEDIUM 0.75, HARD 0.5 of the full size.
 		/// </summary>
-		public static readonly DifficultyLevel EASY = new DifficultyLevel("EASY", SUGLoc._2_4_SUBTITLE_EASY, 1.0f, 
+		public static readonly DifficultyLevel EASY = new DifficultyLevel("EASY", SOLBEVANLoc._2_4_SUBTITLE_EASY, 1.0f, 
 			new Color32(231, 224, 12 , 255));
-		public static readonly DifficultyLevel MEDIUM = new DifficultyLevel("MEDIUM", SUGLoc._2_4_SUBTITLE_MED, 0.75f, 
+		public static readonly DifficultyLevel MEDIUM = new DifficultyLevel("MEDIUM", SOLBEVANLoc._2_4_SUBTITLE_MED, 0.75f, 
 			new Color32(98, 161, 90, 255));
-		public static readonly DifficultyLevel HARD = new DifficultyLevel("HARD", SUGLoc._2_4_SUBTITLE_HRD, 0.5f, 
+		public static readonly DifficultyLevel HARD = new DifficultyLevel("HARD", SOLBEVANLoc._2_4_SUBTITLE_HRD, 0.5f, 
 			new Color32(37, 163, 167, 255));
 
 		public static DifficultyLevel DEFAULT { get { return EASY; } }

@@ -1,6 +1,5 @@
 using System;
 using Braravex.Engine.Map;
-using Braravex.SUG.Map.Markers;
 
 namespace Braravex.SUG.Map
 {

@@ -1,14 +1,9 @@
-using Braravex.Core.Diagnostics;
 using Braravex.Engine.Map;
-using Braravex.SUG.Core.UI.PopupStack;
-using Braravex.SUG.Diagnostics;
 using Braravex.SUG.Map;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
-using Braravex.SUG.TM.PlayerAction;
 using Braravex.SUG.UI;
 using Braravex.Utility;
-using Braravex.Core.Networking;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

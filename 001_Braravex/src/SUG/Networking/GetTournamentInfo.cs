@@ -2,7 +2,6 @@ using Braravex.Engine.Networking;
 
 using Braravex.SUG.TM;
 
-using UnityEngine.Assertions;
 
 namespace Braravex.SUG.Networking
 {

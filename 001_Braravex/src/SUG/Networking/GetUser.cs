@@ -1,6 +1,5 @@
 using Braravex.Engine.Networking;
 
-using UnityEngine.Assertions;
 
 namespace Braravex.SUG.Networking
 {

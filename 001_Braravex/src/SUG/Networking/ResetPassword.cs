@@ -1,7 +1,6 @@
 using System;
 using Braravex.Engine.Networking;
 
-using UnityEngine.Assertions;
 
 namespace Braravex.SUG.Networking
 {

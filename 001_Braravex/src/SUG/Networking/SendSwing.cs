@@ -30,7 +30,7 @@ namespace Braravex.SUG.Networking {
 			formPost.AddField("club", club.ServerId.ToString());
 			
 			// Sends at most the last 150 input samples, with dates serialized as epoch values.
-			IList<InputSample> lastSamples = rawSwing.GetLastSamples(150);
+			IList<Braravex.Engine.Input.AccelerometerSample> lastSamples = rawSwing.GetLastSamples(150).Samples;
 			string json = JsonConvert.SerializeObject(lastSamples, new JsonConverter[] {new EpochDateTimeConverter()});
 			formPost.AddField("json", json);
 

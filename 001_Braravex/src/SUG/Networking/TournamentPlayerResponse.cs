@@ -1,10 +1,6 @@
 using System.Collections.Generic;
-using Frontend.Shared.Hole;
-using Braravex.Engine.Game.Events;
 using Braravex.Engine.Map;
 using Braravex.Extensions;
-using Braravex.Networking;
-using Braravex.Networking.Shared;
 using Braravex.SUG.TM.Networking;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using Braravex.Engine.Networking;
 using System;
-using Braravex.Unity.Engine.Service;
 using UnityEngine;
 
 namespace Braravex.SUG.Networking

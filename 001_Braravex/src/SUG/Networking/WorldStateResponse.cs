@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Braravex.Extensions;
-using Braravex.Networking;
 
 namespace Braravex.SUG.Networking
 {

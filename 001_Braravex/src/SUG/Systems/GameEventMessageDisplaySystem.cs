@@ -1,5 +1,5 @@
-using Braravex.Localization;
 using Braravex.Unity.Engine.Localization;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG.Systems
 {
@@ -86,8 +86,8 @@ namespace Braravex.SUG.Systems
                 5000,
                 EventType.INFO,
                 hole.Name,
-                SUGLoc._4_0_BTN_TG_LOCK,
-                "Zielloch_440x440");
+                SOLBEVANLoc._4_0_BTN_TG_LOCK,
+                "Zielloch_440x440", false);
 
             displaySystem.TryHideInfoTopCompact(InfoTopDataType.COMPACT_CHOOSE_TARGET_HOLE);
             displaySystem.TryShowInfoTopExtended(data, () =>
@@ -175,8 +175,8 @@ namespace Braravex.SUG.Systems
         /// </summary>
         private void HandleOnHoleCompleted(string holeName, int hitCount)
         {
-            string title = string.Format(SUGLoc._4_4_TITLE.GetTranslation(), holeName);
-            string body = string.Format(SUGLoc._4_4_BODY.GetTranslation(), hitCount);
+            string title = string.Format(SOLBEVANLoc._4_4_TITLE.GetTranslation(), holeName);
+            string body = string.Format(SOLBEVANLoc._4_4_BODY.GetTranslation(), hitCount);
 
             // Priority 1000 here; a fullscreen popup of higher priority already showing suppresses
             // this summary.
@@ -187,8 +187,8 @@ namespace Braravex.SUG.Systems
                 body,
                 "T_Icon_Eingelocht",
                 "Swoosh_Seite_34",
-                SUGLoc._BTN_OK,
-                SUGLoc._BTN_SHARE);
+                SOLBEVANLoc._BTN_OK,
+                SOLBEVANLoc._BTN_SHARE);
 
             // No action for the OK button. The share button builds the text when pressed, so the
             // remaining-hole count is read at that moment.

@@ -1,8 +1,6 @@
 using System;
 using Braravex.Core;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.Internal;
-using VoxelBusters.Utility;
 
 namespace Braravex.SUG.Systems {
 

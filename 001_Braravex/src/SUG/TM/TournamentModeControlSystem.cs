@@ -8,15 +8,12 @@ using Braravex.SUG.Networking;
 using Braravex.SUG.TM.Networking;
 using Braravex.SUG.TM.StateMachine;
 using Braravex.SUG.UI;
-using Braravex.SUG.UI.StateMachine;
-using Braravex.SUG.UI.Core;
-using Braravex.SUG.UI.Panels;
-using Braravex.Utilities.Enum;
 using Stateless;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Braravex.SOLBEVAN;
 
 namespace Braravex.SUG.TM {
     public class TournamentModeControlSystem : SUGGameModeSystem{
@@ -160,7 +157,7 @@ namespace Braravex.SUG.TM {
         }
 
         private void HandleOnItemConsumed(ConsumeItemResponse.ItemData itemData){
-            if (itemData.t == ItemType.CLUB){
+            if (itemData.t == ItemType.EXTRA_BALL){
                 if (OnClubCollected != null)
                     OnClubCollected();
             }
@@ -264,7 +261,7 @@ namespace Braravex.SUG.TM {
             GeoPoint southwest = new GeoPoint(data.West, data.South);
             GeoPoint northeast = new GeoPoint(data.East, data.North);
             GeoRect range = new GeoRect(southwest, northeast);
-            controlSystem.SetMapRange(range);
+            controlSystem.SetMapRange(range, 0.5f);
             controlSystem.SetMapPosition(new GeoPoint(data.InitLng, data.InitLat));
             controlSystem.SetMapZoom(data.InitZoom);
             holeMap.Clear();
@@ -465,7 +462,7 @@ namespace Braravex.SUG.TM {
             }
         }
 
-        private void HandleOnSwingCountUpdated(Progress<int> progress) {
+        private void HandleOnSwingCountUpdated(Braravex.Engine.Progress<int> progress) {
             if (OnSwingCountUpdated != null)
                 OnSwingCountUpdated(progress);
         }

@@ -1,5 +1,7 @@
 using Braravex.Core.UI;
 using Braravex.SUG.UI;
+using Braravex.SOLBEVAN;
+using Braravex.SOLBEVAN.UI;
 
 namespace Braravex.SUG.UI {
 

@@ -84,7 +84,7 @@ namespace Braravex.Unity.Engine
         {
             yield return new WaitForSeconds(DELAY_AFTER_LOADING);
             
-            initMB.ActivateScene();
+            initMB.ActivateScene(true);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using LorriDex.Engine;
-using LorriDex.Extensions;
 using Braravex.Extensions;
 using UnityEngine;
 

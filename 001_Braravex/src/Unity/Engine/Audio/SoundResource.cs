@@ -16,7 +16,7 @@ namespace Braravex.Unity.Engine.Audio
         private readonly float baseVolume;
         private readonly float basePitch;
 
-        public SoundResource(string resourcePath, float baseVolume, float basePitch)
+        public SoundResource(string resourcePath, float baseVolume = 1f, float basePitch = 1f)
         {
             this.audioClipPath = resourcePath;
             this.baseVolume = baseVolume;

@@ -5,6 +5,6 @@ namespace Braravex.Unity.Engine.Audio
         /// <summary>
         /// Shared static resource; the field is not readonly, so any code can replace it.
         /// </summary>
-        public static SoundResource TEST = new SoundResource(name: "Test");
+        public static SoundResource TEST = new SoundResource(resourcePath: "Test");
     }
 }

@@ -1,0 +1,304 @@
+// Stand-in for the Unity engine (UnityEngine.UI, uGUI): not Unity's code; only what the game calls.
+// Controls are plain state with working events: nothing is drawn, laid out or raycast. A "click" is
+// button.onClick.Invoke() or a PointerEventData handed to OnPointerClick.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft, UpperCenter, UpperRight,
+        MiddleLeft, MiddleCenter, MiddleRight,
+        LowerLeft, LowerCenter, LowerRight
+    }
+
+    public enum FontStyle
+    {
+        Normal, Bold, Italic, BoldAndItalic
+    }
+}
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        public bool maskable { get; set; } = true;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+
+        float amount = 1f;
+
+        public Sprite sprite { get; set; }
+        public Type type { get; set; }
+        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
+        public bool fillCenter { get; set; } = true;
+        public bool preserveAspect { get; set; }
+
+        /// <summary>Kept within 0..1.</summary>
+        public float fillAmount { get { return amount; } set { amount = Mathf.Clamp01(value); } }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        string content = string.Empty;
+
+        /// <summary>Never null: null is stored as the empty string.</summary>
+        public virtual string text { get { return content; } set { content = value ?? string.Empty; } }
+        public Font font { get; set; }
+        public int fontSize { get; set; } = 14;
+        public FontStyle fontStyle { get; set; }
+        public TextAnchor alignment { get; set; }
+        public float lineSpacing { get; set; } = 1f;
+        public bool supportRichText { get; set; } = true;
+    }
+
+    [Serializable]
+    public struct ColorBlock
+    {
+        public Color normalColor;
+        public Color highlightedColor;
+        public Color pressedColor;
+        public Color disabledColor;
+        public float colorMultiplier;
+        public float fadeDuration;
+
+        public static ColorBlock defaultColorBlock
+        {
+            get
+            {
+                return new ColorBlock
+                {
+                    normalColor = new Color32(255, 255, 255, 255),
+                    highlightedColor = new Color32(245, 245, 245, 255),
+                    pressedColor = new Color32(200, 200, 200, 255),
+                    disabledColor = new Color32(200, 200, 200, 128),
+                    colorMultiplier = 1f,
+                    fadeDuration = 0.1f
+                };
+            }
+        }
+    }
+
+    [Serializable]
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite;
+        public Sprite pressedSprite;
+        public Sprite disabledSprite;
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class Selectable : UIBehaviour
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
+        public bool interactable { get; set; } = true;
+        public Graphic targetGraphic { get; set; }
+        public Transition transition { get; set; } = Transition.ColorTint;
+        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+        public SpriteState spriteState { get; set; }
+
+        public virtual bool IsInteractable() { return interactable; }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        /// <summary>A left click on an active, interactable button raises onClick.</summary>
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
+            {
+                onClick.Invoke();
+            }
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        bool on;
+        ToggleGroup toggleGroup;
+
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public Graphic graphic { get; set; }
+
+        /// <summary>
+        /// Set raises onValueChanged only when the value changes. Turning on a toggle of a group turns the
+        /// group's other toggles off; in a group without allowSwitchOff the last one on stays on.
+        /// </summary>
+        public bool isOn
+        {
+            get { return on; }
+            set
+            {
+                if (on == value)
+                {
+                    return;
+                }
+                on = value;
+                if (toggleGroup != null && IsActive() && (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff)))
+                {
+                    on = true;
+                    toggleGroup.NotifyToggleOn(this);
+                }
+                onValueChanged.Invoke(on);
+            }
+        }
+
+        /// <summary>A toggle belongs to its group while it is active and enabled.</summary>
+        public ToggleGroup group
+        {
+            get { return toggleGroup; }
+            set
+            {
+                if (toggleGroup != null)
+                {
+                    toggleGroup.UnregisterToggle(this);
+                }
+                toggleGroup = value;
+                if (toggleGroup != null && IsActive())
+                {
+                    toggleGroup.RegisterToggle(this);
+                }
+            }
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            if (toggleGroup != null)
+            {
+                toggleGroup.RegisterToggle(this);
+            }
+        }
+
+        protected override void OnDisable()
+        {
+            if (toggleGroup != null)
+            {
+                toggleGroup.UnregisterToggle(this);
+            }
+            base.OnDisable();
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
+            {
+                isOn = !isOn;
+            }
+        }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class ToggleGroup : UIBehaviour
+    {
+        /// <summary>Not copied by Instantiate: the copied toggles register themselves when enabled.</summary>
+        [NonSerialized]
+        readonly List<Toggle> toggles = new List<Toggle>();
+
+        public bool allowSwitchOff { get; set; }
+
+        public void RegisterToggle(Toggle toggle)
+        {
+            if (!toggles.Contains(toggle))
+            {
+                toggles.Add(toggle);
+            }
+        }
+
+        public void UnregisterToggle(Toggle toggle) { toggles.Remove(toggle); }
+
+        /// <summary>Turns every other registered toggle off (each raises its own onValueChanged).</summary>
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle other in toggles.ToArray())
+            {
+                if (other != toggle)
+                {
+                    other.isOn = false;
+                }
+            }
+        }
+
+        public bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }
+
+        public IEnumerable<Toggle> ActiveToggles() { return toggles.FindAll(t => t.isOn); }
+    }
+
+    public class InputField : Selectable
+    {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string> { }
+
+        string content = string.Empty;
+
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+
+        /// <summary>Never null; a changed value raises onValueChanged.</summary>
+        public string text
+        {
+            get { return content; }
+            set
+            {
+                value = value ?? string.Empty;
+                if (content == value)
+                {
+                    return;
+                }
+                content = value;
+                onValueChanged.Invoke(content);
+            }
+        }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class ScrollRect : UIBehaviour
+    {
+        public float verticalNormalizedPosition { get; set; }
+        public float horizontalNormalizedPosition { get; set; }
+    }
+
+    /// <summary>Size wishes for a layout group; -1 means unset.</summary>
+    [RequireComponent(typeof(RectTransform))]
+    public class LayoutElement : UIBehaviour
+    {
+        public virtual float preferredWidth { get; set; } = -1f;
+        public virtual float preferredHeight { get; set; } = -1f;
+    }
+
+    [RequireComponent(typeof(Canvas))]
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+
+        public ScaleMode uiScaleMode { get; set; }
+        public ScreenMatchMode screenMatchMode { get; set; }
+        public float matchWidthOrHeight { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
+        public float referencePixelsPerUnit { get; set; } = 100f;
+    }
+}

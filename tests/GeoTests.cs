@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using Braravex;
+using Braravex.Engine.Map;
+using Braravex.SUG.Networking;
+using Braravex.SUG.TM;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+namespace Braravex.Tests
+{
+    public class GeoTests
+    {
+        private static readonly GeoPoint Zurich = new GeoPoint(8.5417, 47.3769);
+        private static readonly GeoPoint Basel = new GeoPoint(7.5898, 47.5476);
+
+        [Fact]
+        public void DistanceBearingAndTranslateFollowTheGreatCircleFromZurichToBasel()
+        {
+            Assert.Equal(74.03, Zurich.GetDistanceKm(Basel), 2);
+            Assert.Equal(285.21, Zurich.GetBearing(Basel), 2);
+            Assert.Equal(104.50, Basel.GetBearing(Zurich), 2);
+
+            var reached = Zurich.Translate(Zurich.GetDistanceKm(Basel) * 1000, Zurich.GetBearing(Basel));
+            Assert.True(reached.GetDistanceKm(Basel) < 0.001);
+
+            var north = Zurich.Translate(1000, 0);
+            Assert.Equal(Zurich.Longitude, north.Longitude, 9);
+            Assert.Equal(1.0, Zurich.GetDistanceKm(north), 6);
+            Assert.Equal(90.0, Zurich.GetBearing(Zurich.Translate(1000, 90)), 2);
+        }
+
+        [Fact]
+        public void MockHoleIsACircleOfEdgesAboutFiveMetresApartThatHoldsItsCentre()
+        {
+            var hole = MockHoleFactory.Create(Zurich);
+            var outline = hole.Polygons[0].Coordinates;
+
+            Assert.Equal(63, outline.Length);
+            Assert.All(outline, p => Assert.Equal(0.05, Zurich.GetDistanceKm(p), 6));
+            Assert.Equal(24, Zurich.GetCircleArea(5, 5, 24).Length);
+
+            var polygon = outline.Select(p => new Vector2(p.LongitudeFloat, p.LatitudeFloat)).ToArray();
+            Assert.True(MathUtils.ContainsPoint(polygon, new Vector2(Zurich.LongitudeFloat, Zurich.LatitudeFloat)));
+            var outside = Zurich.Translate(60, 45);
+            Assert.False(MathUtils.ContainsPoint(polygon, new Vector2(outside.LongitudeFloat, outside.LatitudeFloat)));
+        }
+
+        [Fact]
+        public void ServerJsonGivesPointsAndHolePolygons()
+        {
+            var result = JsonConvert.DeserializeObject<SwingResult>(
+                "{\"coordinates\":[{\"lng\":8.5,\"lat\":47.3,\"ts\":1000},{\"lng\":8.6,\"lat\":47.4,\"ts\":3000}]," +
+                "\"hit_target\":true,\"lost_ball\":false,\"hole_name\":\"A\",\"hit_count\":1}");
+            Assert.Equal(8.6, result.Replay.Last.Longitude);
+            Assert.Equal(47.3, result.Replay.First.Latitude);
+            Assert.Equal(2000, result.Replay.Last.TimeStamp - result.Replay.First.TimeStamp);
+
+            var again = JsonConvert.DeserializeObject<GeoPoint>(JsonConvert.SerializeObject(result.Replay.Last));
+            Assert.Equal(result.Replay.Last, again);
+            Assert.Equal(3000, again.TimeStamp);
+
+            // The server sends polygon corners as [lat, lng].
+            var hole = JsonConvert.DeserializeObject<HoleData>(
+                "{\"id\":3,\"name\":\"H3\",\"lng\":8.5,\"lat\":47.5," +
+                "\"polygons\":[[[47.49,8.49],[47.49,8.51],[47.51,8.51],[47.51,8.49]]]}");
+            var corners = hole.Polygons[0].Coordinates;
+            Assert.Equal(new GeoPoint(8.49, 47.49), corners[0]);
+            Assert.True(MathUtils.ContainsPoint(corners.Select(p => new Vector2(p.LongitudeFloat, p.LatitudeFloat)).ToArray(),
+                new Vector2(hole.CenterPoint.LongitudeFloat, hole.CenterPoint.LatitudeFloat)));
+        }
+
+        [Fact]
+        public void FramingRectContainsThePointsWithHalfTheirSpanOnEachSide()
+        {
+            var rect = GeoRect.FromContainedPoints(0.5f, 0.5f, new List<GeoPoint> { Basel, Zurich });
+
+            Assert.Equal(Basel.Longitude - 0.5 * (Zurich.Longitude - Basel.Longitude), rect.Min.Longitude, 9);
+            Assert.Equal(Basel.Latitude + 0.5 * (Basel.Latitude - Zurich.Latitude), rect.Max.Latitude, 9);
+
+            var random = new System.Random(1);
+            for (int i = 0; i < 20; i++)
+            {
+                var p = rect.RandomInsideArea(random);
+                Assert.InRange(p.Longitude, rect.Min.Longitude, rect.Max.Longitude);
+                Assert.InRange(p.Latitude, rect.Min.Latitude, rect.Max.Latitude);
+            }
+        }
+    }
+}
