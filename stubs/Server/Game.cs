@@ -2,6 +2,7 @@
 // Every answer is computed from what the game sent before and from tournaments.json; nothing is stored on disk.
 using System.Globalization;
 using System.Security.Cryptography;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -76,6 +77,10 @@ namespace StandIn.Server
         private static readonly byte[] BLANK_PNG = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
+        private static readonly HashSet<string> TOURNAMENT_REQUESTS = new HashSet<string> { "enterTournament", "getTournamentPlayer",
+            "sendPosition", "getWorldState", "getTournamentSwings", "sendSwing", "resetBall", "consumeItem", "getLeaderboard", "getLeaderboardFriends" };
+        public static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
         private readonly object gate = new object();
         private readonly Random random = new Random();
         private readonly List<Account> accounts = new List<Account>();
@@ -141,6 +146,8 @@ namespace StandIn.Server
                         var info = TournamentOf(param);
                         return info == null ? new Reply(404, null) : Ok(TournamentInfo(info));
                 }
+                if (!TOURNAMENT_REQUESTS.Contains(path) && path != "getFriends")
+                    return NotFound();
                 // getTournamentSwings and getLeaderboard send no pid; getTournamentPlayer and getWorldState the pid alone.
                 Account account = null;
                 if (path != "getTournamentSwings" && path != "getLeaderboard")
@@ -173,11 +180,13 @@ namespace StandIn.Server
                         var circle = FriendsOf(account).Append(account).ToList();
                         return Ok(Leaderboard(t, param, p => circle.Contains(p.Account)));
                 }
-                return new Reply(404, JsonSerializer.Serialize(new { r = WRONG_METHOD }));
+                return NotFound();
             }
         }
 
-        private static Reply Ok(object body) => new Reply(200, JsonSerializer.Serialize(body));
+        private static Reply NotFound() => new Reply(404, JsonSerializer.Serialize(new { r = WRONG_METHOD }, Output));
+
+        private static Reply Ok(object body) => new Reply(200, JsonSerializer.Serialize(body, Output));
 
         private static object Debug(string name) => new { response_name = name, is_debug = false, info = string.Empty };
 

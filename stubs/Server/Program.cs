@@ -54,13 +54,13 @@ app.Run(async context =>
     string path = request.Path.Value ?? "/";
     Reply reply;
     if (context.Connection.LocalPort == httpsPort)
-        reply = path == "/status7.json" || path == "/status-dev2.json" ? new Reply(200, JsonSerializer.Serialize(Status())) : new Reply(404, null);
+        reply = path == "/status7.json" || path == "/status-dev2.json" ? new Reply(200, JsonSerializer.Serialize(Status(), Game.Output)) : new Reply(404, null);
     else if (basePath.Length == 0 || path.StartsWith("/" + basePath + "/"))
         reply = game.Handle(path.Substring(basePath.Length + 1).Trim('/'), Param);
     else
         reply = new Reply(404, null);
 
-    string formText = form == null ? string.Empty : " " + string.Join("&", form.Select(f => f.Key + "=" + f.Value));
+    string formText = form == null ? string.Empty : " " + string.Join("&", form.Select(f => f.Key + "=" + (f.Value.ToString().Length > 40 ? "<" + f.Value.ToString().Length + " chars>" : f.Value)));
     Console.WriteLine("{0:HH:mm:ss.fff} {1} {2}://{3}{4}{5}{6} -> {7}", DateTime.Now, request.Method, request.Scheme, request.Host,
         path, secrets.Replace(request.QueryString.Value ?? string.Empty, "$1***"), secrets.Replace(formText, "$1***"), reply.Status);
 

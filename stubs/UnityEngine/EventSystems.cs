@@ -25,9 +25,6 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) { }
 
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
     }
 

@@ -16,6 +16,7 @@ using I2.Loc;
 using Braravex.SUG.Networking;
 using Braravex.SUG.Constants;
 using Braravex.SUG.Systems;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using Braravex.SUG.Persistency;
 using Braravex.SUG.TM;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Braravex.SUG.Persistency;
 using Braravex.SUG.UI;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {

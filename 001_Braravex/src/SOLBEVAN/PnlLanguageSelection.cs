@@ -7,6 +7,7 @@ using Braravex.Unity.Engine.Localization;
 using Braravex.Utility;
 using UnityEngine;
 using Braravex.SUG.Persistency;
+using Braravex.SUG;
 
 namespace Braravex.SOLBEVAN
 {/// <summary>

@@ -10,6 +10,7 @@ using Braravex.SUG.Networking;
 using Braravex.SUG.Systems;
 using Braravex.Core;
 using Braravex.SUG.Constants;
+using Braravex.SUG;
 
 
 namespace Braravex.SOLBEVAN
@@ -109,7 +110,7 @@ namespace Braravex.SOLBEVAN
       btnResetPassword.gameObject.SetActive(false);
 
       txtResetMessage.gameObject.SetActive(true);
-      txtResetMessage.GetComponent<I2.Loc.Localize>().SetTerm((string)SOLBEVANLoc._0_2_ERROR_USERPW);
+      txtResetMessage.GetComponent<I2.Loc.Localize>().SetTerm(SOLBEVANLoc._0_2_ERROR_USERPW.Key);
     }
 
     private void OnResetSuccessful(SimpleResponse response)

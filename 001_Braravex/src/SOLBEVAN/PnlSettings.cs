@@ -8,6 +8,8 @@ using Braravex.Core.UI;
 using Braravex.Extensions;
 using Braravex.Unity.Engine.Localization;
 using Braravex.SUG.Persistency;
+using Braravex.SUG;
+using Braravex.SUG.Networking;
 
 namespace Braravex.SOLBEVAN {
     /// <summary>
@@ -22,8 +24,6 @@ namespace Braravex.SOLBEVAN {
         /// reordering or inserting members changes the meaning of already saved data.
         /// </summary>
         private enum City {
-            NONE,
-            TEST,
             ZUERICH,
             BASEL,
             LUGANO,
@@ -224,7 +224,7 @@ namespace Braravex.SOLBEVAN {
         }
 
         /// <summary>
-        /// Turns the enum into the int that is stored, e.g. City.BASEL becomes 3.
+        /// Turns the enum into the int that is stored, e.g. City.BASEL becomes 1.
         /// </summary>
         private void UpdateActiveCities(City cityToToggle) {
             int cityToToggleAsInt = (int)cityToToggle;
@@ -268,9 +268,8 @@ namespace Braravex.SOLBEVAN {
         }
 
         /// <summary>
-        /// The list index maps to the City value as i + 2 because NONE and TEST take 0 and 1, so
-        /// Zuerich at index 0 becomes 2 and Genf at index 3 becomes 5. The list order must match
-        /// the City enum order.
+        /// The list index is the City value, the numbering PnlCreateUser registers with (Zuerich 0
+        /// to Genf 3). The list order must match the City enum order.
         /// </summary>
         private void ToggleButtonGroupMultipleChoice(List<Toggle> toggleGroup, List<int> activeIndices) {
             DISABLE_FIRING = true;
@@ -279,7 +278,7 @@ namespace Braravex.SOLBEVAN {
                 Toggle curToggle = toggleGroup[i];
                 // Skips toggles that FindComponent did not find in the hierarchy.
                 if (curToggle == null) continue;
-                int cityToLookFor = i+2;
+                int cityToLookFor = i;
                 if (activeIndices.Contains(cityToLookFor)) {
                     curToggle.isOn = true;
                 } else {
@@ -389,7 +388,7 @@ namespace Braravex.SOLBEVAN {
                 return;
             }
 
-            persistentData.PlayerSettings.isLeftHanded = isLeftHanded;
+            persistentData.PlayerSettings.allowsPushMessages = onOff;
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Braravex.SUG
                     UnityEngine.Debug.Log("NO ADDITIONAL DATA");
                 }
 
-                var popupData = new BaseInfoFullscreenPopupData(4000, EventType.INFO, title, message, SOLBEVANLoc._BTN_OK, "Power-Up_900x900");
+                var popupData = new BaseInfoFullscreenPopupData(4000, EventType.INFO, title, message, SOLBEVANLoc._BTN_OK, "Power-Up_900x900", null);
                 Main.GetSystem<InfoPanelDisplaySystem>().TryShowInfoFullscreen(popupData);
             }
         }

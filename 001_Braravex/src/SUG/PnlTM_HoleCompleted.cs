@@ -61,9 +61,9 @@ namespace Braravex.SUG
             Main.GetSystem<ReplayMetaDataProvider>().OnDistanceTravelledUpdated += OnDistanceTravelledUpdated;
         }
 
-        private void OnDistanceTravelledUpdated(float distanceKm)
+        private void OnDistanceTravelledUpdated(float distanceMeters)
         {
-            distanceTravelledKm = distanceKm;
+            distanceTravelledKm = distanceMeters / 1000f;
         }
 
         private void OnTargetHoleSelected(HoleData hole)

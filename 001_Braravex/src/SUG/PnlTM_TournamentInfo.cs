@@ -64,12 +64,12 @@ namespace Braravex.SUG
 		}
 
 		/// <summary>
-		/// Skips the request when the loaded data's CityId equals the entry Id; otherwise drops old
+		/// Skips the request when the loaded data is the entry's tournament; otherwise drops old
 		/// data and asks for new.
 		/// </summary>
 		public void SetEventDetails(TournamentInfoData infoData)
 		{
-			if (data != null && data.CityId == infoData.Id) {
+			if (data != null && data.TournamentId == infoData.Id) {
 				return;
 			}
 

@@ -47,8 +47,7 @@ namespace Braravex.SUG
                 HandleOnRightValueUpdated(total - (remaining - 1));
             };
 
-            // This local shadows the field of the same name, so the field stays null.
-            TournamentModeControlSystem tournamentModeSystem = Main.GetSystem<TournamentModeControlSystem>();
+            tournamentModeSystem = Main.GetSystem<TournamentModeControlSystem>();
             tournamentModeSystem.OnHoleCompleted += (name, hitCount) => {
                 HandleOnRightValueUpdated(hitCount);
             };

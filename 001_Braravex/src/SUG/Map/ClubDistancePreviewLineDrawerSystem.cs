@@ -162,7 +162,7 @@ namespace Braravex.SUG.Map
 		
 		private void HandleOnMarkerRotationUpdated(float bearing)
 		{
-			PlayerSettings settings = Main.GetSystem<SUGPersistentDataSystem>().GetData().PlayerSettings;
+			Persistency.PlayerSettings settings = Main.GetSystem<SUGPersistentDataSystem>().GetData().PlayerSettings;
 
 			// The LandNavSystem provides bearings facing outward from
 			// the body for right-handed users, and outward from the back
