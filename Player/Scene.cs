@@ -25,7 +25,10 @@ namespace Braravex.Player
             map.AddComponent<OnlineMaps>();
             map.AddComponent<OnlineMapsTileSetControl>();
             map.AddComponent<OnlineMapsRootTag>();
-            new GameObject("RotatableContainer").transform.SetParent(map.transform);
+            foreach (var name in new[] { "RotatableContainer", "PolygonMarkerOutlineDrawerRoot", "BallFlightLineDrawerRoot", "ClubPreviewLineDrawerRoot", "GPSBallLineDrawerRoot" })
+            {
+                new GameObject(name).transform.SetParent(map.transform);
+            }
             var markers = new GameObject("Markers");
             markers.AddComponent<MeshRenderer>();
             markers.transform.SetParent(map.transform);

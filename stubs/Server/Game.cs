@@ -94,7 +94,7 @@ namespace StandIn.Server
         public Game(string dataJson)
         {
             var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-            JsonNode data = JsonNode.Parse(dataJson);
+            JsonNode data = JsonNode.Parse(dataJson, documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
             rules = data["rules"].Deserialize<Rules>(options);
             config = data["config"].AsObject();
             clubs = config["clubs"].Deserialize<List<Club>>(options);

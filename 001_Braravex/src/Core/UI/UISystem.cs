@@ -106,8 +106,9 @@ namespace Braravex.Core.UI
 
 		protected T LoadPanel<T> (string name, params GameState [] connectedGameStates) where T : UIPanel
 		{
-			// When the name is empty, the FindComponent extension is handed an empty string.
-			T panel = uiRoot.FindComponent<T>(name);
+			// When the name is empty, the extension is handed an empty string and matches any name.
+			T panel;
+			uiRoot.TryFindComponent<T>(out panel, name);
 
 			if(panel == null)
 			{
