@@ -21,6 +21,7 @@ namespace Braravex.Tests
             EngineStandIn.Reset();
             EngineStandIn.IsEditor = true;
             EngineStandIn.Platform = RuntimePlatform.WindowsEditor;
+            EngineStandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
             dataDir ??= Path.Combine(Path.GetTempPath(), "braravex-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDir);
             EngineStandIn.PersistentDataPath = dataDir;

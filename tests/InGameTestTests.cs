@@ -1,4 +1,5 @@
 using Braravex.Testing;
+using Braravex.Unity.Engine.Audio.Testing;
 using Xunit;
 
 namespace Braravex.Tests
@@ -19,6 +20,9 @@ namespace Braravex.Tests
         public void TestResultListsOnlyTheFailedChecks()
         {
             Assert.True(new ExampleTest().Run().Passed);
+            UnityEngine.EngineStandIn.Reset();
+            var sound = new SoundSystemTest().Run();
+            Assert.True(sound.Passed, sound.ToString());
 
             var result = new FailingTest().Run();
             Assert.False(result.Passed);

@@ -1,4 +1,6 @@
+using System.Linq;
 using DorlaVio.STUUI;
+using DorlaVio.STUUI.Examples;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,12 +44,20 @@ namespace Braravex.Tests
             var selector = new GameObject("Selector").AddComponent<CollectionSelector>();
             selector.mainCollection = main;
             selector.collectionChoice.Add(dark);
+            var prefab = Button("Prefabs", Color.white, 14).AddComponent<Button>();
+            var menu = new GameObject("Menu");
+            menu.SetActive(false);
+            var builder = menu.AddComponent<BuildButtonsForSelector>();
+            (builder.buttonPrefab, builder.selector) = (prefab, selector);
+            menu.SetActive(true);
+            var buttons = menu.GetComponentsInChildren<Button>();
+            Assert.Equal(new[] { "Main", "Dark" }, buttons.Select(b => b.GetComponentInChildren<Text>().text));
 
-            selector.SelectTemplate(dark);
+            buttons[1].onClick.Invoke();
             Assert.Equal(Color.black, skinned.GetComponent<Image>().color);
             Assert.Equal(30, label.fontSize);
 
-            selector.SelectTemplate(null);
+            buttons[0].onClick.Invoke();
             Assert.Equal(Color.red, skinned.GetComponent<Image>().color);
             Assert.Equal(20, label.fontSize);
             EngineStandIn.Reset();

@@ -178,7 +178,8 @@ namespace UnityEngine
 
     /// <summary>
     /// The Resources folder on disk (EngineStandIn.ResourcesPath): text assets are read from files of any extension;
-    /// art the project does not hold is a blank placeholder; prefabs are null.
+    /// art the project does not hold is a blank placeholder (an audio clip is a second of silence); a prefab is read
+    /// from a plain ".prefab" text file, one object a line: "Root/Child: Component, Component" (else null).
     /// </summary>
     public static class Resources
     {
@@ -199,6 +200,8 @@ namespace UnityEngine
             string file = FindFile(path);
             if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
                 return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            if (file != null && file.EndsWith(".prefab") && systemTypeInstance == typeof(GameObject))
+                return LoadPrefab(file);
             if (Array.IndexOf(artTypes, systemTypeInstance) < 0)
                 return null;
             Object placeholder;
@@ -206,8 +209,48 @@ namespace UnityEngine
                 placeholder = Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f));
             else
                 placeholder = (Object)Activator.CreateInstance(systemTypeInstance, true);
+            if (placeholder is AudioClip clip)
+                clip.length = 1f;
             placeholder.name = Path.GetFileName(path);
             return placeholder;
+        }
+
+        /// <summary>An asset, like Unity's prefabs: outside the scene (no messages, not found, kept by Reset) until instantiated.</summary>
+        private static GameObject LoadPrefab(string file)
+        {
+            var objects = new System.Collections.Generic.Dictionary<string, GameObject>();
+            foreach (string line in File.ReadAllLines(file))
+            {
+                int colon = line.IndexOf(':');
+                if (line.StartsWith("#") || colon < 0)
+                    continue;
+                string path = line.Substring(0, colon).Trim();
+                int slash = path.LastIndexOf('/');
+                var go = new GameObject(path.Substring(slash + 1)) { m_ActiveSelf = false };
+                EngineStandIn.Objects.Remove(go);
+                if (slash >= 0)
+                    go.transform.SetParent(objects[path.Substring(0, slash)].transform, false);
+                foreach (string type in line.Substring(colon + 1).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    go.AddComponent(ComponentType(type.Trim()));
+                objects[path] = go;
+            }
+            foreach (var go in objects.Values)
+                go.m_ActiveSelf = true;
+            return objects.Values.FirstOrDefault();
+        }
+
+        private static readonly System.Collections.Generic.Dictionary<string, Type> componentTypes = new System.Collections.Generic.Dictionary<string, Type>();
+
+        private static Type ComponentType(string name)
+        {
+            lock (componentTypes)
+            {
+                if (!componentTypes.TryGetValue(name, out Type type))
+                    componentTypes[name] = type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                        .SelectMany(a => { try { return a.GetExportedTypes(); } catch (Exception) { return Type.EmptyTypes; } })
+                        .First(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
+                return type;
+            }
         }
 
         private static string FindFile(string path)

@@ -167,12 +167,14 @@ namespace Braravex.SOLBEVAN {
             Text txtEmail = FindComponent<Text>("TxtEmailValue");
             txtEmail.text = Main.GetSystem<SUGUserManagementSystem>().LoginData.Username;
 
-            // The hand and language states are re-read on each Show, but the city toggles are set
-            // only in Init.
+            // The hand, push and language states are re-read on each Show, but the city toggles are
+            // set only in Init.
             isLeftHanded = persistentData.PlayerSettings.isLeftHanded;
             tglButtonHandLeft.isOn = isLeftHanded;
             tglButtonHandRight.isOn = !isLeftHanded;
             if (isLeftHanded) curButtonHand = tglButtonHandLeft; else curButtonHand = tglButtonHandRight;
+            allowsPushMessages = persistentData.PlayerSettings.allowsPushMessages;
+            UpdatePushMsgSetting();
 
             curLanguageCode = persistentData.PlayerSettings.currentLanguage;
             if (curLanguageCode == "de") {

@@ -57,9 +57,8 @@ namespace Braravex.SUG
         {
             get
             {
-                // Subtracting delta means a server ahead by 1000 ms yields a time 1000 ms behind
-                // local UTC; the sign is the reverse of delta's definition.
-                return DateTime.UtcNow.Subtract(TimeSpan.FromMilliseconds(delta));
+                // A server ahead by 1000 ms yields a time 1000 ms ahead of local UTC.
+                return DateTime.UtcNow.AddMilliseconds(delta);
             }
         }
 

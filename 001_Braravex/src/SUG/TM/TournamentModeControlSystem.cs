@@ -343,7 +343,7 @@ namespace Braravex.SUG.TM {
         public void EnterSwingMode() {
             Main.GetSystem<RotateTargetWithGPSMarkerSystem>().EnableLockRotation(true);
             Main.GetSystem<GPSPositionMarkerDrawerSystem>().EnableLockRotation(true);
-            GeoPoint ballLocation = currentPlayerData.data.ball_location;
+            GeoPoint ballLocation = Main.GetSystem<TournamentPlayerPollingService>().CurrentBallLocation;
             double rotation = Main.GetSystem<CompassInputProvider>().Bearing;
             Main.GetSystem<TMSwingModeControlSystem>().StartSwingMode(ballLocation, rotation);
         }

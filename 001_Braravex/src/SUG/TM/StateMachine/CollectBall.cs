@@ -96,13 +96,18 @@ namespace Braravex.SUG.TM.StateMachine
         #endregion
 
         /// <summary>
-        /// Moves on only when the server-side state allows a swing; any other update is ignored.
+        /// Moves on when the server-side state allows a swing, and ends when the server reports the
+        /// end (swings used up); any other update is ignored.
         /// </summary>
         private void HandleOnServerPlayerStateUpdated(TMState state)
         {
             if (state.CanSwing)
             {
                 Fire(TMTrigger.ON_OBTAIN_BALL);
+            }
+            else if (state == ParseState(ServerPlayerState.END))
+            {
+                Fire(TMTrigger.ON_FINISHED);
             }
         }
     }

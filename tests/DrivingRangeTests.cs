@@ -1,0 +1,418 @@
+using System;
+using System.IO;
+using System.Linq;
+using Braravex.Core;
+using Braravex.Core.UI;
+using Braravex.Engine.Map;
+using Braravex.Engine.UI;
+using Braravex.Extensions;
+using Braravex.SOLBEVAN;
+using Braravex.SUG;
+using Braravex.SUG.DR;
+using Braravex.SUG.Networking;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Braravex.Tests
+{
+    /// <summary>
+    /// The driving range from the main menu on the device path: GPS fix, compass and accelerometer are set by the test.
+    /// </summary>
+    public class DrivingRangeTests
+    {
+        private const double Lng = 8.539466, Lat = 47.374576;
+        private static readonly Type B = typeof(Button), T = typeof(Text), R = typeof(RectTransform), I = typeof(Image);
+        private static string loginData;
+        private const string PreviousRound = "[{\"timeStamp\":\"2024-05-01T10:00:00\",\"results\":[{\"scoredBalls\":3,\"requiredBalls\":3,\"ClubUid\":\"PUTTER\"},"
+            + "{\"scoredBalls\":3,\"requiredBalls\":3,\"ClubUid\":\"WEDGE\"},{\"scoredBalls\":3,\"requiredBalls\":3,\"ClubUid\":\"IRON\"},"
+            + "{\"scoredBalls\":3,\"requiredBalls\":3,\"ClubUid\":\"DRIVER\"}],\"DifficultyUid\":\"EASY\"}]";
+
+        [Fact]
+        public void FirstVisitShowsTheTutorialAndSavesItsFlag()
+        {
+            string dir = Boot(tutorialDone: false);
+            Click<PnlMainMenu>("BtnDrivingRange");
+            Assert.Equal(SUGGameStates.S_2_0_DR_TUTORIAL, Harness.State);
+            var slides = Panel<PnlDR_Tutorial>().transform.FindComponent<RectTransform>("PnlLetterBox");
+            Assert.Equal(new[] { true, false }, new[] { slides.GetChild(0).gameObject.activeSelf, slides.GetChild(1).gameObject.activeSelf });
+            Click<PnlDR_Tutorial>("BtnNext");
+            Assert.True(slides.GetChild(1).gameObject.activeSelf);
+            Assert.Contains("\"hasCompletedDrivingRangeTutorial\":false", File.ReadAllText(Path.Combine(dir, "sug_data.json")));
+            Click<PnlDR_Tutorial>("BtnNext");
+            Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
+            Assert.Contains("\"hasCompletedDrivingRangeTutorial\":true", File.ReadAllText(Path.Combine(dir, "sug_data.json")));
+
+            // Rules on the DR menu show it again and lead back there; the main menu now goes straight to the DR menu.
+            Click<PnlDR_Menu>("BtnRules");
+            Click<PnlDR_Tutorial>("BtnNext");
+            Click<PnlDR_Tutorial>("BtnNext");
+            Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
+            Click<PnlMenuBar>("BtnBack");
+            Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
+            Click<PnlMainMenu>("BtnDrivingRange");
+            Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
+        }
+
+        [Fact]
+        public void PlayOnTheMenuNeedsAGpsFix()
+        {
+            Boot(located: false);
+            BaseInfoFullscreenPopupData popup = null;
+            Harness.System<InfoPanelDisplaySystem>().OnShowInfoFullscreenIntent += (data, a, b) => popup = data;
+            Click<PnlMainMenu>("BtnDrivingRange");
+            Click<PnlDR_Menu>("BtnPlay");
+            Assert.Same(InfoFullscreenPopupType.NO_GPS_DR_GATE, popup);
+            Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
+
+            Fix(Lng, Lat);
+            Harness.Run(1.5f);
+            Click<PnlDR_Menu>("BtnPlay");
+            Assert.Equal(SUGGameStates.S_2_2_DR_DIFFICULTY, Harness.State);
+        }
+
+        [Fact]
+        public void DifficultyStartsARoundWithATargetPerClubOnTheMap()
+        {
+            Boot();
+            var round = StartRound("BtnHard");
+            Assert.Equal(SUGGameStates.S_2_3_DR_MAP, Harness.State);
+            Assert.Same(DifficultyLevel.HARD, round.Difficulty);
+            Assert.True(Harness.System<LocationInputProvider>().LockPosition);
+            var clubs = Harness.System<ClubSelectorSystem>().Clubs;
+            var areas = Harness.System<Braravex.SUG.Map.MapAreaSystem>();
+            Assert.Equal(clubs.Length, round.Targets.Length);
+            foreach (var (club, target) in clubs.Zip(round.Targets, (c, t) => (c, t)))
+            {
+                Assert.Equal(club.OptimalDistanceMeters, round.Center.GetDistanceKm(target.Center) * 1000, 1);
+                double normalized = (club.OptimalDistanceMeters - 20) / 200.0;
+                Assert.Equal(25 * 0.5 * (0.3 + 1.7 * normalized), target.RadiusMeters, 3);
+                // Drawn as a circle area: the hit test holds just inside the rim, not just outside.
+                double bearing = round.Center.GetBearing(target.Center);
+                Assert.Single(areas.GetContainingAreas(target.Center.Translate(target.RadiusMeters * 0.9, bearing)));
+                Assert.Empty(areas.GetContainingAreas(target.Center.Translate(target.RadiusMeters * 1.1, bearing)));
+            }
+            Assert.Equal(new[] { "0/4", "-", "12/12" }, Counters());
+            Assert.False(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
+        }
+
+        [Fact]
+        public void MapChoosesTheTargetAndTheClub()
+        {
+            Boot();
+            var round = StartRound("BtnEasy");
+            var (putter, driver) = (round.Targets[0], round.Targets[3]);
+            SelectTarget(putter);
+            Assert.True(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
+            Assert.Equal(new[] { "0/4", "0/3", "12/12" }, Counters());
+            SelectTarget(driver);
+            Assert.Equal(DrivingRangeTarget.State.NOT_STARTED, putter.TargetState);
+            Assert.Equal("DRIVER_Icon", Panel<PnlMapShared>().transform.FindComponent<Button>("BtnClubs").transform.FindComponent<Image>().sprite.name);
+        }
+
+        [Fact]
+        public void SwingButtonWorksOnlyFacingTheReferenceAndRecordsTheSwing()
+        {
+            Boot();
+            var round = StartRound("BtnEasy");
+            SelectTarget(round.Targets[0]);
+            SwingEvaluationData evaluated = null;
+            Harness.System<DRSwingModeControlSystem>().OnSwingEvaluated += data => evaluated = data;
+            Heading(350);
+            Click<PnlMapShared>("BtnSwing");
+            Assert.Equal(SUGGameStates.S_2_3_1_DR_SWING_MODE, Harness.State);
+            var button = Panel<PnlSwingShared>().transform.FindComponent<Button>("BtnSwing");
+            Harness.Run(0.6f);
+            Assert.True(button.interactable);
+            Heading(10);
+            Assert.True(button.interactable);
+            Heading(40);
+            Assert.False(button.interactable);
+            button.GetComponent<UGUIButtonEventDispatcherMB>().OnPointerDown(null);
+            Assert.False(Harness.System<SwingRecorderSystem>().IsRecording);
+            button.GetComponent<UGUIButtonEventDispatcherMB>().OnPointerUp(null);
+            Heading(0);
+            Assert.True(button.interactable);
+
+            // Too short to be a swing: recorded, refused, still in swing mode.
+            Swing(0.3f, 10);
+            Assert.Null(evaluated);
+            Assert.Equal(SUGGameStates.S_2_3_1_DR_SWING_MODE, Harness.State);
+
+            Swing(0.3f);
+            Assert.Equal(SUGGameStates.S_2_3_2_DR_REPLAY, Harness.State);
+            Assert.Equal(80, evaluated.Bearing, 3);
+            Assert.Equal(new[] { 1f, 1f, 0f, 20f }, new[] { evaluated.Quality, evaluated.NormalizedPower, evaluated.Deviation, evaluated.Distance });
+            Assert.Equal(20, round.Center.GetDistanceKm(evaluated.TargetPoint) * 1000, 1);
+            Assert.Equal(80, round.Center.GetBearing(evaluated.TargetPoint), 1);
+        }
+
+        [Fact]
+        public void ReplayFliesTheBallAndTheHitTestCountsIt()
+        {
+            Boot();
+            var round = StartRound("BtnHard");
+            var wedge = round.Targets[1];
+            SelectTarget(wedge);
+            var replay = Harness.System<ReplayPlaybackSystem>();
+            var flight = new System.Collections.Generic.List<double>();
+            replay.OnCurrentBallLocationUpdated += p => flight.Add(round.Center.GetDistanceKm(p) * 1000);
+            int hits = 0, misses = 0;
+            Harness.System<DrivingRangeSystem>().OnReplayHitTarget += () => hits++;
+            Harness.System<DrivingRangeSystem>().OnReplayMissTarget += () => misses++;
+
+            Face(round.Center.GetBearing(wedge.Center));
+            Click<PnlMapShared>("BtnSwing");
+            Harness.Run(0.6f);
+            Swing(0.7f);
+            var buttons = Panel<PnlReplayShared>().transform;
+            Harness.RunUntil(() => replay.IsPlaying && buttons.FindComponent<Button>("BtnContinue").interactable, 10, "the landing");
+            Assert.True(flight.Count > 10 && flight.SequenceEqual(flight.OrderBy(d => d)));
+            Assert.Equal(80, flight.Last(), 0);
+            Click<PnlReplayShared>("BtnRestartReplay");
+            Assert.False(buttons.FindComponent<Button>("BtnContinue").interactable);
+            flight.Clear();
+            Harness.RunUntil(() => buttons.FindComponent<Button>("BtnContinue").interactable, 10, "the second landing");
+            Assert.Equal(80, flight.Last(), 0);
+            Click<PnlReplayShared>("BtnContinue");
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_2_3_DR_MAP, 10, "the map");
+            Assert.Equal((1, 2, 0), (wedge.ScoredBallCount, hits, misses));
+            Assert.Equal(new[] { "0/4", "1/3", "11/12" }, Counters());
+
+            PlayBall(wedge, false);
+            Assert.Equal((1, 1), (wedge.ScoredBallCount, misses));
+            Assert.Equal(new[] { "0/4", "1/3", "10/12" }, Counters());
+            PlayBall(wedge, true);
+            Assert.True(wedge.IsCompleted);
+            Assert.Equal(new[] { "1/4", "-", "9/12" }, Counters());
+            Assert.False(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
+        }
+
+        [Fact]
+        public void RoundPlaysToItsStatsAndIsSavedIntoTheOverallStats()
+        {
+            string dir = Boot(results: PreviousRound);
+            var round = StartRound("BtnEasy");
+            foreach (var target in round.Targets)
+            {
+                SelectTarget(target);
+                for (int ball = 0; ball < 3; ball++)
+                    PlayBall(target, ball != 1);
+            }
+            Assert.Equal(SUGGameStates.S_2_4_DR_STATS_CURRENT, Harness.State);
+            Assert.False(Harness.System<LocationInputProvider>().LockPosition);
+            var saved = Harness.System<DrivingRangeSystem>().RetrieveAllResults();
+            Assert.Equal(new[] { "3/3", "3/3", "3/3", "3/3", "2/3", "2/3", "2/3", "2/3" }, saved.SelectMany(r => r.Results).Select(r => r.DataString));
+            var stats = Panel<PnlDR_StatsCurrent>().transform;
+            Assert.Equal(new[] { "2/3", "2/3", "2/3", "2/3", "", "8/12" }, stats.FindComponents<Text>("TxtData").Select(t => t.text));
+
+            Click<PnlDR_StatsCurrent>("BtnShare");
+            var shared = (VoxelBusters.NativePlugins.ShareSheet)VoxelBusters.NativePlugins.NPBinding.Sharing.LastShownView;
+            Assert.Equal(string.Format(SOLBEVANLoc._SHARE_TEXT.GetTranslation(), 67, DifficultyLevel.EASY.DisplayName), shared.Text);
+            Assert.True(stats.FindComponent<Button>("BtnShare").interactable);
+
+            Click<PnlDR_StatsCurrent>("BtnStatsOverall");
+            Assert.Equal(SUGGameStates.S_2_6_DR_STATS_OVERALL, Harness.State);
+            Harness.Run(3f);
+            var overall = Panel<PnlDR_StatsOverall>().transform;
+            Assert.Equal(new[] { "83 %", "83 %", "83 %", "83 %" }, overall.FindComponents<Text>("TxtPercentageLabel").Select(t => t.text));
+            Assert.Equal(new[] { "67%", "100%" }, overall.FindComponents<Text>("TxtOverallAccuracy").Select(t => t.text));
+            Click<PnlDR_StatsOverall>("BtnBack");
+            Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
+        }
+
+        [Fact]
+        public void InGameAndPauseMenus()
+        {
+            Boot();
+            StartRound("BtnEasy");
+            Click<PnlDR_MapView>("BtnMenu");
+            Assert.Equal(SUGGameStates.S_2_8_DR_MENU_INGAME, Harness.State);
+            Assert.True(Panel<PnlBurger_DRIngame>().IsActive && Panel<PnlDR_MapView>().IsActive);
+            Click<PnlBurger_DRIngame>("BtnProceed");
+            Harness.Run(0.5f);
+            Assert.Equal(SUGGameStates.S_2_3_DR_MAP, Harness.State);
+            Assert.False(Panel<PnlBurger_DRIngame>().IsActive || Panel<PnlBurgerMenuShared>().IsActive);
+            Click<PnlDR_MapView>("BtnMenu");
+            Click<PnlBurgerMenuShared>("BtnMenu");
+            Assert.Equal(SUGGameStates.S_2_3_DR_MAP, Harness.State);
+            Click<PnlDR_MapView>("BtnMenu");
+            Click<PnlBurger_DRIngame>("BtnDRMenu");
+            Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
+
+            Click<PnlMenuBar>("BtnMenu");
+            Assert.Equal(SUGGameStates.S_2_9_PAUSE_MENU, Harness.State);
+            Assert.True(Panel<PnlBurger_DR>().IsActive && Panel<PnlDR_Menu>().IsActive);
+            Click<PnlBurger_DR>("BtnRules");
+            Assert.Equal(SUGGameStates.S_1_3_RULES, Harness.State);
+            Harness.System<GameStateSystem>().GoBack();
+            Assert.Equal(SUGGameStates.S_2_9_PAUSE_MENU, Harness.State);
+            Click<PnlBurger_DR>("BtnMainMenu");
+            Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
+        }
+
+        // ---- the player's actions ----
+
+        private static DrivingRangeRound StartRound(string difficulty)
+        {
+            Click<PnlMainMenu>("BtnDrivingRange");
+            Click<PnlDR_Menu>("BtnPlay");
+            Click<PnlDR_Difficulty>(difficulty);
+            return Harness.System<DrivingRangeSystem>().ActiveRound;
+        }
+
+        /// <summary>The counters of the map: targets completed, hits on the active target, balls left.</summary>
+        private static string[] Counters()
+        {
+            var view = Panel<PnlDR_MapView>().transform;
+            return new[] { "PnlTargetsComplete", "PnlCurrentTargetHits", "PnlBallsRemaining" }.Select(p => view.FindComponent<RectTransform>(p).FindComponent<Text>().text).ToArray();
+        }
+
+        private static void SelectTarget(DrivingRangeTarget target)
+        {
+            Tap(target.Center);
+            Assert.Same(target, Harness.System<DrivingRangeSystem>().ActiveTarget);
+            var club = Harness.System<ClubSelectorSystem>().Clubs.Single(c => c.OptimalDistanceMeters == target.DistanceToPlayerMeters);
+            Harness.Run(1.1f);
+            var icon = Panel<PnlMapShared>().transform.FindComponents<Image>("ImgIcon").Single(i => i.sprite != null && i.sprite.name == club.Uid + "_Icon" && i.transform.parent.name != "BtnClubs");
+            icon.transform.parent.GetComponent<Button>().onClick.Invoke();
+            Assert.Same(club, Harness.System<ClubSelectorSystem>().ActiveClub);
+        }
+
+        /// <summary>Faces so that the ball flies to the target (or away from it), swings the club's optimal power, watches the replay and continues.</summary>
+        private static void PlayBall(DrivingRangeTarget target, bool aim)
+        {
+            var center = Harness.System<DrivingRangeSystem>().ActiveRound.Center;
+            Face(center.GetBearing(target.Center) + (aim ? 0 : 180));
+            Click<PnlMapShared>("BtnSwing");
+            Harness.Run(0.6f);
+            Swing(Harness.System<ClubSelectorSystem>().ActiveClub.OptimalPower);
+            var continueButton = Panel<PnlReplayShared>().transform.FindComponent<Button>("BtnContinue");
+            Harness.RunUntil(() => continueButton.interactable && Harness.System<ReplayPlaybackSystem>().IsPlaying, 30, "the landing");
+            continueButton.onClick.Invoke();
+            Harness.RunUntil(() => Harness.State != SUGGameStates.S_2_3_2_DR_REPLAY, 30, "the end of the replay");
+        }
+
+        // ---- devices ----
+
+        /// <summary>Turns the phone so that the swing (90° right of where the phone faces) goes along the bearing.</summary>
+        private static void Face(double bearing)
+        {
+            Heading((bearing - 90 + 720) % 360);
+        }
+
+        private static void Heading(double heading)
+        {
+            Input.compass.trueHeading = Input.compass.magneticHeading = (float)heading;
+            Harness.Run(0.2f);
+        }
+
+        /// <summary>Holds the swing button through a clean swing whose strongest five samples give the power, then lets go.</summary>
+        private static void Swing(float power, int frames = 30)
+        {
+            var button = Panel<PnlSwingShared>().transform.FindComponent<Button>("BtnSwing").GetComponent<UGUIButtonEventDispatcherMB>();
+            button.OnPointerDown(null);
+            for (int i = 0; i < frames; i++)
+            {
+                Input.acceleration = i % 2 == 0 ? new Vector3(1f, 0.5f, 0.5f) : new Vector3(-5f * power, -0.5f, -0.9f);
+                Harness.Step();
+            }
+            Input.acceleration = Vector3.zero;
+            button.OnPointerUp(null);
+        }
+
+        /// <summary>A finger on the map over a marker at the place.</summary>
+        private static void Tap(GeoPoint place)
+        {
+            Vector2 s = OnlineMaps.instance.control.GetScreenPosition(new Vector2((float)place.Longitude, (float)place.Latitude));
+            Input.mousePosition = new Vector3(s.x, s.y + 0.2f, 0f);
+            Input.SetMouseButton(0, true);
+            Harness.Step();
+            Input.SetMouseButton(0, false);
+            Harness.Step();
+        }
+
+        private static void Fix(double lng, double lat)
+        {
+            Input.location.SetFix(new LocationInfo { longitude = (float)lng, latitude = (float)lat, horizontalAccuracy = 5 });
+        }
+
+        // ---- start and scene ----
+
+        private static P Panel<P>() where P : UIPanel
+        {
+            return Harness.System<UISystem>().GetPanel<P>();
+        }
+
+        private static void Click<P>(string button) where P : UIPanel
+        {
+            Panel<P>().transform.FindComponent<Button>(button).onClick.Invoke();
+            Harness.Step();
+        }
+
+        /// <summary>
+        /// Starts the game on the device path at the main menu: language and intro done, logged in on PnlLogin with the
+        /// throwaway user that a first start in the editor registered (its LoginData file is reused; PnlLogin shows it).
+        /// </summary>
+        private static string Boot(bool tutorialDone = true, bool located = true, string results = null)
+        {
+            Harness.EnsureServer();
+            if (loginData == null)
+            {
+                string first = Harness.Reset();
+                Harness.Start();
+                Harness.RunUntil(() => Harness.System<SUGUserManagementSystem>().IsLoggedIn, 20, "the throwaway user");
+                loginData = File.ReadAllText(Path.Combine(first, "LoginData.gbnga"));
+            }
+            string dir = Harness.Reset();
+            File.WriteAllText(Path.Combine(dir, "sug_data.json"), "{\"playerSettings\":{\"isLeftHanded\":false,\"currentLanguage\":\"de\",\"subscribedToTournaments\":[],\"allowsPushMessages\":true},"
+                + "\"hasCompletedIntroTutorial\":true,\"hasCompletedDrivingRangeTutorial\":" + (tutorialDone ? "true" : "false") + ",\"hasCompletedTournamentTutorial\":false}");
+            File.WriteAllText(Path.Combine(dir, "LoginData.gbnga"), loginData);
+            if (results != null)
+                File.WriteAllText(Path.Combine(dir, "DrivingRangeResults.gbnga"), results);
+            EngineStandIn.IsEditor = false;
+            if (located)
+                Fix(Lng, Lat);
+            Harness.Start(Panels);
+            var users = Harness.System<SUGUserManagementSystem>();
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_0_2_LOGIN && users.IsLoggedIn, 20, "the login screen");
+            Click<PnlLogin>("BtnLogin");
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_1_0_MAIN_MENU, 15, "the main menu");
+            return dir;
+        }
+
+        /// <summary>The panels of the driving range's screens, with the named children each looks up.</summary>
+        private static void Panels(Transform r)
+        {
+            Harness.Panel<PnlLogin>(r, ("BtnFacebookLogin", B), ("BtnLogin", B), ("BtnLogin/ImgBorder", I), ("BtnLogin/TxtLabel", T), ("BtnRegister", B),
+                ("InpEmail", typeof(InputField)), ("InpEmail/ImgBorder", I), ("InpPassword", typeof(InputField)), ("InpPassword/ImgBorder", I), ("PnlResetPassword", R), ("BtnResetPassword", B), ("TxtResetMessage", T));
+            Harness.Panel<PnlMainMenu>(r, ("BtnPlayNow", B), ("BtnPlayNow/TxtLabel", T), ("BtnTournaments", B), ("BtnRules", B), ("BtnSettings", B),
+                ("BtnDrivingRange", B), ("BtnSwingRecorder", B), ("BtnSmartLogo", B), ("BtnBlickAmAbend", B));
+            Harness.Panel<PnlMenuBar>(r, ("BtnBack", B), ("BtnMenu", B));
+            Harness.Panel<PnlDR_Tutorial>(r, ("BtnNext", B), ("BtnPrevious", B), ("PnlLetterBox/PnlSlide0", R), ("PnlLetterBox/PnlSlide1", R));
+            Harness.Panel<PnlDR_Menu>(r, ("BtnPlay", B), ("BtnStats", B), ("BtnRules", B));
+            Harness.Panel<PnlDR_Difficulty>(r, ("BtnEasy", B), ("BtnMedium", B), ("BtnHard", B));
+            Harness.Panel<PnlMapShared>(r, ("BtnOutline", R), ("BtnSwing", B), ("BtnRelocate", B), ("BtnRelocate/ImgIcon", I), ("BtnClubs", B), ("BtnClubs/ImgIcon", I),
+                ("PnlClubSelector/PnlSelectionArea", R));
+            Harness.Panel<PnlDR_MapView>(r, ("PnlTopBar/BtnMenu", B), ("PnlTopBar/BtnStats", B), ("PnlTargetsComplete/Txt", T), ("PnlCurrentTargetHits/Txt", T),
+                ("PnlBallsRemaining/Txt", T));
+            Harness.Panel<PnlSwingShared>(r, ("PnlSwingVisualizer/PnlBackgroundImage/ImgFloor", I), ("PnlSwingVisualizer/PnlBallImage", R),
+                ("PnlSwingVisualizer/PnlLines/ImgTopLine", I), ("PnlSwingVisualizer/PnlLines/ImgBottomLine", I), ("PnlSwingVisualizer/PnlAlignment/ImgClub", I),
+                ("PnlClub", typeof(CanvasGroup)), ("BtnSwing", B), ("BtnBack", B), ("PnlRecordedSwings", R));
+            Harness.Panel<PnlDR_SwingMode>(r);
+            Harness.Panel<PnlSwingLineRenderer>(r, ("PnlTop/PnlReference", R), ("PnlTop/ImgPerfectCircle", I));
+            Harness.Panel<PnlReplayShared>(r, ("PnlStatistics/PnlDistanceSwing/TxtData", T), ("PnlStatistics/PnlDistanceRemaining/TxtData", T),
+                ("PnlStatistics/PnlSwingCount/TxtData", T), ("PnlStatistics/PnlSwingCount/TxtHeader", T), ("BtnRestartReplay", B), ("BtnContinue", B),
+                ("PnlReplayWindow", typeof(CanvasGroup)));
+            Harness.Panel<PnlDR_Replay>(r);
+            Harness.Panel<PnlDR_StatsCurrent>(r, ("PnlDifficulty/ImgBackground", I), ("PnlDifficulty/TxtDifficulty", T), ("PnlDifficulty/TxtDifficulty", typeof(Localize)),
+                ("ImgSmartLogo", B), ("BtnStatsOverall", B), ("BtnShare", B), ("BtnPlayAgain", B), ("BtnMenu", B), ("PnlStatistics", R));
+            Harness.Panel<PnlDR_StatsOverall>(r, ("ImgSmartLogo", B), ("BtnBack", B), ("PnlStatisticsTableRoot", R), ("PnlScrollView", typeof(ScrollRect)),
+                ("PnlClubStatisticBars", R));
+            Harness.Panel<PnlBurgerMenuShared>(r, ("PnlContent", R), ("BtnMenu", B));
+            Harness.Panel<PnlBurger_DRIngame>(r, ("BtnProceed", B), ("BtnRestart", B), ("BtnDRMenu", B));
+            Harness.Panel<PnlBurger_DR>(r, ("BtnMainMenu", B), ("BtnSettings", B), ("BtnRules", B));
+        }
+    }
+}

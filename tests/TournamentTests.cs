@@ -1,0 +1,669 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using Braravex.Core;
+using Braravex.Core.UI;
+using Braravex.Engine;
+using Braravex.Engine.Map;
+using Braravex.Engine.Networking;
+using Braravex.Engine.UI;
+using Braravex.Extensions;
+using Braravex.SOLBEVAN;
+using Braravex.SUG;
+using Braravex.SUG.Map;
+using Braravex.SUG.Networking;
+using Braravex.SUG.TM;
+using Braravex.SUG.TM.Networking;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Braravex.Tests
+{
+    /// <summary>
+    /// Tournament mode through the real systems and panels against the stand-in server (Zürich, id 1, is running; its hole 1
+    /// lies where the editor's GPS mock starts; hole 4 is the final one).
+    /// </summary>
+    public class TournamentTests
+    {
+        private const double StartLat = 47.374576, StartLng = 8.539466;
+
+        private static TournamentModeControlSystem Tmc => Harness.System<TournamentModeControlSystem>();
+        private static TournamentPlayerPollingService Poll => Harness.System<TournamentPlayerPollingService>();
+        private static HoleData Hole(int id) => Tmc.CurrentTournament.Holes.First(h => h.Id == id);
+
+        // ---- scene, start and moves ----
+
+        /// <summary>Adds a panel of type T with its named children, each "Path: Component, Component".</summary>
+        private static void Add<T>(Transform ui, params string[] children) where T : UIPanel
+        {
+            Type[] types = { typeof(Button), typeof(Text), typeof(Image), typeof(CanvasGroup), typeof(Toggle) };
+            Harness.Panel<T>(ui, children.SelectMany(child =>
+            {
+                var parts = child.Split(':');
+                var named = parts.Length > 1 ? parts[1].Split(',').Select(t => types.First(x => x.Name == t.Trim())) : new Type[] { null };
+                return named.Select(t => (parts[0], t));
+            }).ToArray());
+        }
+
+        private static void TournamentPanels(Transform ui)
+        {
+            Add<PnlMainMenu>(ui, "BtnPlayNow: Button", "BtnPlayNow/TxtLabel: Text", "BtnTournaments: Button", "BtnRules: Button", "BtnSettings: Button",
+                "BtnDrivingRange: Button", "BtnSwingRecorder: Button", "BtnSmartLogo: Button", "BtnBlickAmAbend: Button");
+            Add<PnlMenuBar>(ui, "BtnBack: Button", "BtnMenu: Button");
+            Add<PnlTM_TournamentList>(ui, "PnlContent");
+            string[] info = { "TxtCountdown: Text", "TxtSubtitle: Text", "BtnDrivingRange: Button", "BtnStats: Button", "BtnPlayNow: Button" };
+            Add<PnlTM_TournamentInfo_TooEarly>(ui, info);
+            Add<PnlTM_TournamentInfo_Active>(ui, info);
+            Add<PnlTM_TournamentInfo_TooLate>(ui, info);
+            Add<PnlDR_Tutorial>(ui, "BtnNext: Button", "BtnPrevious: Button", "PnlLetterBox/PnlSlide0", "PnlLetterBox/PnlSlide1");
+            Add<PnlMapShared>(ui, "BtnOutline", "BtnSwing: Button", "BtnRelocate: Button", "BtnRelocate/ImgIcon: Image", "BtnClubs: Button",
+                "BtnClubs/ImgIcon: Image", "PnlClubSelector/PnlSelectionArea");
+            Add<PnlTM_MapView>(ui, "BtnForceTimeout: Button");
+            Add<PnlTM_MapTopBar>(ui, "BtnMenu: Button", "BtnStats: Button", "PnlTargetsComplete/TxtValue: Text", "PnlClubsRemaining/TxtValue: Text",
+                "PnlTimeRemaining/TxtValue: Text");
+            Add<PnlSwingShared>(ui, "PnlSwingVisualizer/PnlBackgroundImage/ImgFloor: Image", "PnlSwingVisualizer/PnlBallImage",
+                "PnlSwingVisualizer/PnlLines/ImgTopLine: Image", "PnlSwingVisualizer/PnlLines/ImgBottomLine: Image",
+                "PnlSwingVisualizer/PnlAlignment/ImgClub: Image", "PnlClub: CanvasGroup", "BtnSwing: Button", "BtnBack: Button", "PnlDataLogger",
+                "PnlRecordedSwings");
+            Add<PnlTM_SwingMode>(ui);
+            Add<PnlReplayShared>(ui, "PnlStatistics/PnlDistanceSwing/TxtData: Text", "PnlStatistics/PnlDistanceRemaining/TxtData: Text",
+                "PnlStatistics/PnlSwingCount/TxtData: Text", "PnlStatistics/PnlSwingCount/TxtHeader: Text", "BtnRestartReplay: Button",
+                "BtnContinue: Button", "PnlReplayWindow: CanvasGroup");
+            Add<PnlTM_Replay>(ui);
+            Add<PnlTM_TournamentCompleted>(ui, "BtnStats: Button", "BtnProceed: Button", "BtnShare: Button", "PnlClubStatisticBars", "PnlStatistics",
+                "PnlRoundStats/PnlUsedSwings/TxtValue: Text", "PnlRoundStats/PnlDistance/TxtValue: Text", "PnlRoundStats/PnlTime/TxtValue: Text");
+            Add<PnlTM_StatsGlobal>(ui, "PnlStatsContent", "BtnProceed: Button", "BtnProceed/TxtLabel: Text", "ImgCity: Image", "TxtHeader: Text",
+                "BtnNextPage: Button", "BtnPreviousPage: Button", "PnlToggleFriends/TglSelectFriends: Toggle", "TxtPages: Text");
+            Add<PnlBurgerMenuShared>(ui, "PnlContent", "BtnMenu: Button");
+            Add<PnlBurger_TMIngame>(ui, "BtnProceed: Button", "BtnSettings: Button", "BtnRules: Button", "BtnMainMenu: Button");
+            Add<PnlFullscreenPopup>(ui, "BtnProceed: Button", "BtnProceed/TxtLabel: Text", "BtnOptional: Button", "BtnOptional/TxtLabel: Text",
+                "TxtHeader: Text", "TxtBody: Text", "ImgIcon: Image", "ImgBackgroundElement: Image");
+            Add<PnlInfo_Top_Compact>(ui, "TxtBody: Text");
+            Add<PnlInfo_Top_Extended>(ui, "BtnConfirm: Button", "BtnConfirm/TxtLabel: Text", "ImgBGOverlay: Image", "TxtBody: Text", "ImgIcon: Image");
+        }
+
+        /// <summary>
+        /// Starts the game past language and intro and logs in: in the editor the throwaway user, on the device path (GPS at
+        /// hole 1) a new user, or the one the given login makes. Ends in the main menu, as PnlLogin does on success.
+        /// </summary>
+        private static string Boot(bool device, string dataDir = null, Action<SUGUserManagementSystem> login = null)
+        {
+            Harness.EnsureServer();
+            dataDir = Harness.Reset(dataDir);
+            string data = Path.Combine(dataDir, "sug_data.json");
+            if (!File.Exists(data))
+                File.WriteAllText(data, "{\"playerSettings\":{\"currentLanguage\":\"de\"},\"hasCompletedIntroTutorial\":true}");
+            if (device)
+            {
+                EngineStandIn.IsEditor = false;
+                EngineStandIn.Platform = RuntimePlatform.IPhonePlayer;
+                Stand(StartLat, StartLng);
+            }
+            Harness.Start(TournamentPanels);
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_0_2_LOGIN, 20, "login screen");
+            var users = Harness.System<SUGUserManagementSystem>();
+            if (login != null)
+                login(users);
+            else if (device)
+            {
+                string name = Unique();
+                users.Register(name, name + "@testmail.example", "12345", "Test", "User", "5555555555", "01.01.1990", "", "de", "ios",
+                    r => users.Login(new SUGLoginData(name + "@testmail.example", "12345")));
+            }
+            Harness.RunUntil(() => users.IsLoggedIn, 20, "login");
+            Harness.System<GameStateSystem>().Fire(SUGGameStateTriggers.ON_GOTO_PARENT_MENU);
+            return dataDir;
+        }
+
+        private static string Unique() => "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        /// <summary>Main menu → "play now" → (tutorial) → map, until the server has the player at the starting hole.</summary>
+        private static void Enter()
+        {
+            var menu = P<PnlMainMenu>();
+            Harness.RunUntil(() => Get<Text>(menu, "TxtLabel").text != "", 10, "play now");
+            Click(menu, "BtnPlayNow");
+            Settle();
+            Click(P<PnlTM_TournamentInfo_Active>(), "BtnPlayNow");
+            if (Harness.State == SUGGameStates.S_2_0_DR_TUTORIAL)
+            {
+                Click(P<PnlDR_Tutorial>(), "BtnNext");
+                Click(P<PnlDR_Tutorial>(), "BtnNext");
+            }
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+            Harness.RunUntil(() => Tmc.CurrentState.HasBall, 20, "starting hole");
+            Dismiss();
+        }
+
+        private static void Stand(double lat, double lng) =>
+            Input.location.SetFix(new LocationInfo { latitude = (float)lat, longitude = (float)lng, horizontalAccuracy = 5,
+                timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 });
+
+        /// <summary>Editor: holds W/A/S/D as long as the GPS mock needs (0.002° a second) to reach the place.</summary>
+        private static void Walk(double lat, double lng)
+        {
+            var at = Harness.System<LocationInputProvider>().CurrentLocation;
+            Hold(lat > at.Latitude ? KeyCode.W : KeyCode.S, Math.Abs(lat - at.Latitude) / 0.002);
+            Hold(lng > at.Longitude ? KeyCode.D : KeyCode.A, Math.Abs(lng - at.Longitude) / 0.002);
+        }
+
+        private static void Hold(KeyCode key, double seconds)
+        {
+            Input.SetKey(key, true);
+            Harness.Run((float)seconds);
+            Input.SetKey(key, false);
+            Harness.Step();
+        }
+
+        /// <summary>Goes to the ball until the server hands it over (or the tournament ends); closes the safety popup.</summary>
+        private static void Collect(bool device = true)
+        {
+            if (!device)
+                Walk(Poll.CurrentBallLocation.Latitude, Poll.CurrentBallLocation.Longitude);
+            Harness.RunUntil(() =>
+            {
+                if (device)
+                    Stand(Poll.CurrentBallLocation.Latitude, Poll.CurrentBallLocation.Longitude);
+                return Tmc.CurrentState.HasBall || Tmc.CurrentState.Name == "End";
+            }, 20, "ball collected");
+            Dismiss();
+        }
+
+        /// <summary>Taps the hole on the map and locks it with the button of the bar that comes up.</summary>
+        private static void Target(int id)
+        {
+            var hole = Hole(id);
+            var area = UnityEngine.Object.FindObjectsOfType<PolygonMarker>().First(m => m.Coordinates.SequenceEqual(hole.Polygons[0].Coordinates));
+            area.GetComponent<MBEventDispatcher>().OnPointerClick(null);
+            Click(P<PnlInfo_Top_Extended>(), "BtnConfirm");
+        }
+
+        /// <summary>Taps the map (mouse down and up) at a place; returns the marker the map reports pressed, if any.</summary>
+        private static MarkerToken TapMap(GeoPoint at)
+        {
+            MarkerToken pressed = null;
+            Action<MarkerToken> onPressed = t => pressed = t;
+            var map = Harness.System<MapControlSystem>();
+            map.OnMarkerPressed += onPressed;
+            foreach (bool down in new[] { true, false })
+            {
+                Input.mousePosition = map.OnlineMapsControl.GetScreenPosition(new Vector2((float)at.Longitude, (float)at.Latitude));
+                Input.SetMouseButton(0, down);
+                Harness.Step();
+            }
+            map.OnMarkerPressed -= onPressed;
+            return pressed;
+        }
+
+        /// <summary>
+        /// Swings from the map: club from the club selector, facing 90° left of the target line (right-handed), the swing
+        /// button held while the accelerometer reads the given power (the server's raw power is the axis value / 5; in the
+        /// editor the recorder's own mock is sampled), then the replay watched and acknowledged.
+        /// </summary>
+        private static void Swing(int club, double bearing, float power = 0)
+        {
+            var map = P<PnlMapShared>();
+            Click(map, "BtnClubs");
+            Harness.Run(1.2f);
+            Get<RectTransform>(map, "PnlSelectionArea").GetChild(club).GetComponent<Button>().onClick.Invoke();
+            Input.compass.trueHeading = (float)((bearing + 270) % 360);
+            Harness.Run(1.2f);
+            Assert.True(Get<Button>(map, "BtnSwing").interactable);
+            Click(map, "BtnSwing");
+            Assert.Equal(SUGGameStates.S_4_2_TM_SWING_MODE, Harness.State);
+            var button = Get<Button>(P<PnlSwingShared>(), "BtnSwing");
+            Harness.RunUntil(() => button.interactable, 10, "facing the target");
+            var press = button.GetComponent<UGUIButtonEventDispatcherMB>();
+            press.OnPointerDown(null);
+            Input.acceleration = new Vector3(power * 5, 0, 0);
+            Harness.Run(1.5f);
+            Input.acceleration = Vector3.zero;
+            press.OnPointerUp(null);
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_4_3_TM_REPLAY, 10, "replay");
+            var replay = P<PnlReplayShared>();
+            Harness.RunUntil(() => Get<Button>(replay, "BtnContinue").interactable, 30, "ball landed");
+            Click(replay, "BtnContinue");
+            Harness.RunUntil(() => Harness.State != SUGGameStates.S_4_3_TM_REPLAY, 10, "replay acknowledged");
+        }
+
+        /// <summary>Device: goes to the ball and swings at the hole (the straightest club for the distance) until it is hit.</summary>
+        private static int PlayTo(int id)
+        {
+            var hole = Hole(id);
+            int swings = 0;
+            while (!Poll.CurrentCompletedHoles.Contains(id))
+            {
+                if (!Tmc.CurrentState.CanSwing)
+                    Collect();
+                var ball = Poll.CurrentBallLocation;
+                double d = ball.GetDistanceKm(hole.CenterPoint) * 1000;
+                int c = d <= 20 ? 0 : d <= 80 ? 1 : 2;
+                var club = Harness.System<ClubSelectorSystem>().Clubs[c];
+                double np = Math.Min(1, (d - club.MinDistanceMeters) / (club.OptimalDistanceMeters - club.MinDistanceMeters));
+                Swing(c, ball.GetBearing(hole.CenterPoint), (float)(np * club.OptimalPower));
+                Harness.RunUntil(() => Poll.CurrentBallLocation != ball, 10, "ball moved");
+                swings++;
+            }
+            return swings;
+        }
+
+        // ---- panels, popups and the server ----
+
+        private static T P<T>() where T : UIPanel => Harness.System<UISystem>().GetPanel<T>();
+
+        private static T Get<T>(Component panel, string name) where T : Component => panel.transform.FindComponent<T>(name);
+
+        private static void Click(Component panel, string name) => Get<Button>(panel, name).onClick.Invoke();
+
+        /// <summary>The icon of the fullscreen popup shown (each popup has its own), or null.</summary>
+        private static string Popup()
+        {
+            var popup = P<PnlFullscreenPopup>();
+            return popup.gameObject.activeSelf ? Get<Image>(popup, "ImgIcon").sprite.name : null;
+        }
+
+        private static void Dismiss(string button = "BtnProceed")
+        {
+            if (Popup() != null)
+                Click(P<PnlFullscreenPopup>(), button);
+        }
+
+        /// <summary>Runs frames for half a second of real time, for the answers of requests nothing shows.</summary>
+        private static void Settle()
+        {
+            var clock = Stopwatch.StartNew();
+            Harness.RunUntil(() => clock.ElapsedMilliseconds > 500);
+        }
+
+        private static TimeSpan Countdown(Component panel)
+        {
+            int[] p = Get<Text>(panel, "TxtCountdown").text.Split(':').Select(int.Parse).ToArray();
+            return new TimeSpan(p[0], p[1], p[2], p[3]);
+        }
+
+        private static readonly HttpClient http = new HttpClient();
+
+        /// <summary>A request to the game server as another client would send it (the game's own base address).</summary>
+        private static JsonNode Server(string path, string query)
+        {
+            string url = Harness.System<UriBuilderSystem>().GetAbsoluteUri(new FriendManagerSystem.ProfilePictureRequest(path));
+            return JsonNode.Parse(http.GetStringAsync(url + "?" + query).Result);
+        }
+
+        /// <summary>Another player: registered (or already there), logged in, entered in Zürich; returns "pid=..&psk=..".</summary>
+        private static string OtherPlayer(string name)
+        {
+            string account = $"email={name}@testmail.example&password=12345";
+            Server("register", $"nickname={name}&{account}");
+            var login = Server("login", account);
+            string auth = $"tid=1&pid={login["id"]}&psk={login["session_key"]}";
+            Server("enterTournament", auth);
+            return auth;
+        }
+
+        // ---- jobs ----
+
+        [Fact]
+        public void ListOpensTheInfoOfEachTimeWindow()
+        {
+            Boot(device: false);
+            var list = Server("getTournaments", "pid=-1").AsArray();
+            Click(P<PnlMainMenu>(), "BtnTournaments");
+            Assert.Equal(SUGGameStates.S_3_0_TM_TOURNAMENT_LIST, Harness.State);
+            var content = Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent");
+            Assert.Equal(3, content.childCount);
+            Action<int> open = i => content.GetChild(i).FindComponent<Button>().onClick.Invoke();
+            TimeSpan Until(int i, string field) => EpochTime.DateTimeFromMilliseconds((long)list[i][field]) - DateTime.UtcNow;
+
+            open(1);
+            Assert.Equal(SUGGameStates.S_3_1_TM_TOURNAMENT_INFO_TOO_EARLY, Harness.State);
+            Harness.Step();
+            Assert.InRange((Countdown(P<PnlTM_TournamentInfo_TooEarly>()) - Until(1, "timestamp_start")).TotalSeconds, -2, 2);
+            Click(P<PnlMenuBar>(), "BtnBack");
+
+            open(0);
+            Assert.Equal(SUGGameStates.S_3_2_TM_TOURNAMENT_INFO, Harness.State);
+            Harness.Step();
+            Assert.InRange((Countdown(P<PnlTM_TournamentInfo_Active>()) - Until(0, "timestamp_end")).TotalSeconds, -2, 2);
+            Click(P<PnlMenuBar>(), "BtnBack");
+
+            open(2);
+            var late = P<PnlTM_TournamentInfo_TooLate>();
+            Assert.Equal(SUGGameStates.S_3_4_TM_TOURNAMENT_INFO_TOO_LATE, Harness.State);
+            Assert.False(Get<Text>(late, "TxtCountdown").gameObject.activeSelf);
+            Assert.False(Get<Button>(late, "BtnPlayNow").gameObject.activeSelf);
+            Click(late, "BtnStats");
+            var stats = P<PnlTM_StatsGlobal>();
+            Harness.RunUntil(() => Get<Text>(stats, "TxtPages").text == "1/1", 10, "Lugano's leaderboard");
+            Click(stats, "BtnProceed");
+            Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
+        }
+
+        [Fact]
+        public void PlayNowEntersTheRunningTournamentAfterTheTutorialOnce()
+        {
+            string dir = Boot(device: false);
+            var menu = P<PnlMainMenu>();
+            Harness.RunUntil(() => Get<Text>(menu, "TxtLabel").text != "", 10, "play now");
+            Assert.True(Get<Button>(menu, "BtnPlayNow").gameObject.activeSelf);
+            Click(menu, "BtnPlayNow");
+            Assert.Equal(SUGGameStates.S_3_2_TM_TOURNAMENT_INFO, Harness.State);
+            Settle();
+            Click(P<PnlTM_TournamentInfo_Active>(), "BtnPlayNow");
+            Assert.Equal(SUGGameStates.S_2_0_DR_TUTORIAL, Harness.State);
+            Click(P<PnlDR_Tutorial>(), "BtnNext");
+            Click(P<PnlDR_Tutorial>(), "BtnNext");
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+            Assert.Contains("\"hasCompletedTournamentTutorial\":true", File.ReadAllText(Path.Combine(dir, "sug_data.json")));
+
+            // enterTournament → getFriends → getTournamentPlayer, then the server's state: FIRST_HOLE until the player
+            // (the GPS mock at hole 1) is reported at a starting hole.
+            Assert.Equal("Initializing", Tmc.CurrentState.Name);
+            Harness.RunUntil(() => Tmc.CurrentState.Name != "Initializing", 10, "initialized");
+            Assert.Equal("FirstHole", Tmc.CurrentState.Name);
+            Assert.True(P<PnlInfo_Top_Compact>().gameObject.activeSelf);
+            Harness.RunUntil(() => Tmc.CurrentState.Name == "SelectTargetHole", 20, "starting hole");
+            Assert.Equal(new long[] { 1 }, Poll.CurrentCompletedHoles);
+
+            Boot(device: false, dir);
+            Enter();
+            Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+        }
+
+        [Fact]
+        public void MapShowsTheHolesSendsPositionsAndTakesOnlyAnOpenTargetHole()
+        {
+            Boot(device: false);
+            Enter();
+            var bar = P<PnlTM_MapTopBar>();
+            Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<PolygonMarker>().Length);
+            Assert.Equal("1 / 4", Get<Text>(bar, "PnlTargetsComplete/TxtValue".Split('/')[0]).transform.FindComponent<Text>().text);
+            Assert.Equal("0 / 18", Get<RectTransform>(bar, "PnlClubsRemaining").FindComponent<Text>().text);
+            Assert.Matches(@"^\d\d:\d\d$", Get<RectTransform>(bar, "PnlTimeRemaining").FindComponent<Text>().text);
+
+            Walk(StartLat + 0.001, StartLng);
+            Harness.RunUntil(() => Poll.CurrentLocation.Latitude > StartLat + 0.0009, 10, "position sent and polled");
+
+            Target(4);
+            Assert.Equal("Zielloch_900x900", Popup());
+            Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+            Dismiss();
+            Target(3);
+            Assert.Equal("Swing", Tmc.CurrentState.Name);
+            Assert.False(P<PnlInfo_Top_Extended>().gameObject.activeSelf);
+
+            Click(bar, "BtnMenu");
+            Assert.Equal(SUGGameStates.S_3_5_TM_MENU_INGAME, Harness.State);
+            Click(P<PnlBurger_TMIngame>(), "BtnMainMenu");
+            Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
+            Assert.Equal("Standby", Tmc.CurrentState.Name);
+            Assert.Null(Tmc.CurrentTournament);
+        }
+
+        [Fact]
+        public void SwingIsSentAndTheServersResultReplayedWithItsPopups()
+        {
+            Boot(device: true);
+            Enter();
+            Target(3);
+            var start = Poll.CurrentBallLocation;
+            var hole = Hole(3);
+            Swing(2, start.GetBearing(hole.CenterPoint), 0.85f);
+            Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+            Harness.RunUntil(() => Poll.CurrentBallLocation != start, 10, "ball moved");
+            // The iron at its optimal power: 160 m along the bearing (± its 2.5° deviation).
+            Assert.InRange(start.GetDistanceKm(Poll.CurrentBallLocation) * 1000, 159, 161);
+            Assert.True(P<PnlInfo_Top_Compact>().gameObject.activeSelf);
+
+            Assert.Equal(1, PlayTo(3));
+            Assert.Equal("T_Icon_Eingelocht", Popup());
+            Assert.True(Get<Button>(P<PnlFullscreenPopup>(), "BtnOptional").gameObject.activeSelf);
+            Dismiss();
+            Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+            Collect();
+            Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+
+            // Due east from hole 3 the boundary is 226 m away: the driver at full power loses the ball, which goes back.
+            Target(2);
+            var from = Poll.CurrentBallLocation;
+            Swing(3, 90, 1.5f);
+            Assert.Equal("T_Icon_Sperrzone", Popup());
+            Dismiss();
+            Harness.RunUntil(() => Tmc.CurrentState.Name == "Swing", 10, "ball back");
+            Assert.True(from.GetDistanceKm(Poll.CurrentBallLocation) < 0.001);
+        }
+
+        [Fact]
+        public void FirstSwingIntoTheHoleIsAHoleInOne()
+        {
+            // The closest start (30 m from hole 1) lies 229 m from hole 3: the driver's spread at that length makes a hit
+            // likely, not sure, so a new player tries again.
+            for (int attempt = 0; ; attempt++)
+            {
+                Boot(device: true);
+                var toHole3 = new GeoPoint(StartLng, StartLat).GetBearing(new GeoPoint(8.542, 47.373));
+                var start = new GeoPoint(StartLng, StartLat).Translate(29, toHole3);
+                Stand(start.Latitude, start.Longitude);
+                Enter();
+                Target(3);
+                var ball = Poll.CurrentBallLocation;
+                double d = ball.GetDistanceKm(Hole(3).CenterPoint) * 1000;
+                Swing(3, ball.GetBearing(Hole(3).CenterPoint), (float)(1 + (d - 220) / 80 * 0.5));
+                if (Popup() == "T_Icon_HoleInOne")
+                {
+                    Assert.Contains(3L, Poll.CurrentCompletedHoles);
+                    return;
+                }
+                Assert.Null(Popup());
+                Assert.True(attempt < 5, "no hole in one in six tries");
+            }
+        }
+
+        [Fact]
+        public void BallIsReachedOnFootOrResetToWhereItWasStruck()
+        {
+            Boot(device: false);
+            Enter();
+            Target(3);
+            var start = Poll.CurrentBallLocation;
+            Swing(3, 0);
+            Harness.RunUntil(() => Poll.CurrentBallLocation != start, 10, "ball moved");
+            Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+
+            var pressed = TapMap(Poll.CurrentBallLocation);
+            Assert.Equal(MarkerType.GOLF_BALL_TM_OWN, pressed.Type);
+            Assert.Equal("T_Icon_BallVerloren", Popup());
+            Dismiss("BtnOptional");
+            Harness.RunUntil(() => Tmc.CurrentState.Name == "Swing", 10, "ball reset");
+            Assert.True(start.GetDistanceKm(Poll.CurrentBallLocation) < 0.001);
+            Dismiss();
+
+            Swing(3, 0);
+            Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+            Harness.RunUntil(() => Poll.CurrentBallLocation.GetDistanceKm(start) > 0.001, 10, "ball moved");
+            Collect(device: false);
+            Assert.Equal("Swing", Tmc.CurrentState.Name);
+        }
+
+        [Fact]
+        public void ItemsAreConsumedAndOtherPlayersAndTheirSwingsDrawn()
+        {
+            Boot(device: false);
+            string other = OtherPlayer(Unique());
+            Server("sendPosition", $"{other}&lat={StartLat}&lng={StartLng}&ts=0");
+            var swing = Server("sendSwing", $"{other}&bearing=180&club=1&json=[{{\"X\":3.5}}]")["data"]["swing_result"]["coordinates"][1];
+            var landing = new GeoPoint((double)swing["lng"], (double)swing["lat"]);
+            var elsewhere = new GeoPoint(8.5380, 47.3755);
+            Server("sendPosition", $"{other}&lat={elsewhere.Latitude}&lng={elsewhere.Longitude}&ts=0");
+            Enter();
+
+            var item = new GeoPoint(8.5405, 47.3738);
+            Assert.Equal(MarkerType.POWERUP_STATIC, TapMap(item)?.Type);
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(elsewhere)?.Type);
+            Harness.Run(15);
+            Assert.Equal(MarkerType.GOLF_BALL_OTHER_PLAYER_ALPHA, TapMap(landing)?.Type);
+
+            Walk(item.Latitude, item.Longitude);
+            Harness.RunUntil(() => Popup() == "T_Icon_Club", 10, "extra ball consumed");
+            Harness.RunUntil(() => Get<RectTransform>(P<PnlTM_MapTopBar>(), "PnlClubsRemaining").FindComponent<Text>().text == "0 / 19", 10, "a swing more");
+            Harness.Run(3);
+            Assert.Null(TapMap(item));
+        }
+
+        [Fact]
+        public void CompletingEveryHoleShowsTheStatsAndTheLeaderboard()
+        {
+            Boot(device: true);
+            Enter();
+            int swings = 0;
+            foreach (int id in new[] { 3, 2, 4 })
+            {
+                if (id != 3)
+                {
+                    Dismiss();
+                    Collect();
+                    Target(id);
+                }
+                swings += PlayTo(id) + (id == 3 ? 0 : 0);
+            }
+            Assert.Equal("End", Tmc.CurrentState.Name);
+            Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
+            var done = P<PnlTM_TournamentCompleted>();
+            Harness.RunUntil(() => Get<Button>(done, "BtnShare").interactable, 10, "stats");
+            Assert.Equal(swings.ToString(), Get<RectTransform>(done, "PnlUsedSwings").FindComponent<Text>("TxtValue").text);
+
+            Click(done, "BtnStats");
+            var stats = P<PnlTM_StatsGlobal>();
+            string name = Harness.System<SUGUserManagementSystem>().LoginData.Username;
+            Harness.RunUntil(() => Get<RectTransform>(stats, "PnlStatsContent").GetComponentsInChildren<Text>().Any(t => t.name == "TxtUser" && t.text == name)
+                || Get<Text>(stats, "TxtPages").text.StartsWith("1/") && false, 10, "own row");
+        }
+
+        [Fact]
+        public void LeaderboardPagesAllPlayersOrFriends()
+        {
+            Boot(device: true, login: users =>
+            {
+                users.FBRegister("Alice", "alice.friend@testmail.example", "fb-alice", "token", "Alice", "Friend", "5555555555", "01.01.1990", "", "de",
+                    "ios", r => users.Login("fb-alice", "token"));
+            });
+            OtherPlayer("Bob");
+            var board = Server("getLeaderboard", "tid=1&page=0")["data"];
+            for (int i = board["leaderboard"].AsArray().Count; (int)board["page_count"] < 2 && i <= 10; i++)
+                OtherPlayer(Unique());
+            Enter();
+
+            Click(P<PnlTM_MapTopBar>(), "BtnStats");
+            var stats = P<PnlTM_StatsGlobal>();
+            var rows = Get<RectTransform>(stats, "PnlStatsContent");
+            Harness.RunUntil(() => Get<Text>(stats, "TxtPages").text.StartsWith("1/") && rows.childCount == 10, 10, "first page");
+            Assert.True(Get<RectTransform>(stats, "PnlToggleFriends").gameObject.activeSelf);
+            Click(stats, "BtnNextPage");
+            Harness.RunUntil(() => Get<Text>(stats, "TxtPages").text.StartsWith("2/"), 10, "second page");
+
+            Get<Toggle>(stats, "TglSelectFriends").isOn = true;
+            Harness.RunUntil(() => Get<Text>(stats, "TxtPages").text == "1/1" && rows.childCount == 2, 10, "friends");
+            var backgrounds = rows.GetComponentsInChildren<Image>().Where(i => i.name == "ImgBackground").Select(i => i.sprite?.name).ToList();
+            Assert.Contains("T_UI_GradientFriend", backgrounds);
+            Assert.Contains("T_UI_GradientPlayer", backgrounds);
+            Click(stats, "BtnProceed");
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+        }
+
+        // ---- rules ----
+
+        [Fact]
+        public void TournamentStateFollowsServerTimeWithInclusiveBounds()
+        {
+            Boot(device: false);
+            var config = Harness.System<SUGConfigReaderSystem>().Config;
+            // A server clock two hours ahead of the device's.
+            config.ct = EpochTime.CurrentMilliseconds + 2 * 3600000;
+            DateTime server = config.CurrentServerTime;
+            Assert.InRange((server - DateTime.UtcNow).TotalMinutes, 119, 121);
+
+            TournamentState State(double startMinutes, double endMinutes) =>
+                new TournamentInfoData("X", server.AddMinutes(startMinutes), server.AddMinutes(endMinutes)).State;
+            Assert.Equal(TournamentState.ACTIVE, State(-1, 1));
+            Assert.Equal(TournamentState.ACTIVE, State(-0.01, 0.01));
+            Assert.Equal(TournamentState.NOT_STARTED, State(1, 2));
+            Assert.Equal(TournamentState.OVER, State(-2, -0.01));
+
+            var data = JsonConvert.DeserializeObject<TournamentData>(
+                $"{{\"id\":9,\"city_id\":1,\"name\":\"X\",\"final_hole\":1,\"timestamp_start\":{EpochTime.MillisecondsFromDateTime(server.AddMinutes(-30))}," +
+                $"\"timestamp_end\":{EpochTime.MillisecondsFromDateTime(server.AddMinutes(30))},\"holes\":[],\"boundaries\":[]}}");
+            Assert.Equal(TournamentState.ACTIVE, data.State);
+            config.ct = EpochTime.CurrentMilliseconds;
+            Assert.Equal(TournamentState.NOT_STARTED, data.State);
+        }
+
+        private static TournamentPlayerResponse PlayerAnswer(int state, int available, int used, params long[] completed) =>
+            JsonConvert.DeserializeObject<TournamentPlayerResponse>(
+                $"{{\"r\":3,\"data\":{{\"stats\":{{\"name\":\"X\",\"ahc\":{available},\"hic\":{used}}},\"completed_holes\":[{string.Join(",", completed.Select(c => $"{{\"id\":{c},\"ts\":0}}"))}]," +
+                $"\"inventory\":[],\"score\":0,\"ball_location\":{{\"lng\":{StartLng},\"lat\":{StartLat},\"ts\":0}},\"player_location\":{{\"lng\":{StartLng},\"lat\":{StartLat},\"ts\":0}},\"player_state\":{state},\"starting_hole\":1}}}}");
+
+        [Fact]
+        public void ClientMachineFollowsTheServerWhileCollectingTheBall()
+        {
+            Boot(device: true);
+            Enter();
+            Target(3);
+            Swing(0, 0, 0.06f);
+            // A 4 m putt leaves the ball beside the player: collected on the next poll, the target kept.
+            Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 1, 1));
+            Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+            Harness.RunUntil(() => Tmc.CurrentState.Name == "Swing", 10, "ball collected");
+            Dismiss();
+
+            Swing(0, 0, 0.06f);
+            // The server ends the run (swings used up) while the ball is being collected.
+            Poll.HandleResponseExternal(PlayerAnswer(4, 2, 2, 1));
+            Assert.Equal("End", Tmc.CurrentState.Name);
+            Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
+        }
+
+        private class CountingPollingService : PollingService<string>
+        {
+            public int Polls;
+            public CountingPollingService(double rate) : base(rate, false) { }
+            protected override void HandleOnConfigUpdated(Config config) { }
+            protected override void Poll() { Polls++; }
+        }
+
+        [Fact]
+        public void PollingClampsItsRateAndLatchesUsedUpSwings()
+        {
+            Assert.Throws<ArgumentOutOfRangeException>(() => new CountingPollingService(499));
+            EngineStandIn.Reset();
+            var service = new CountingPollingService(500);
+            service.SetTickRate(500);
+            service.Resume(1);
+            Harness.Run(2.01f);
+            Assert.Equal(4, service.Polls);
+            service.SetTickRate(1000);
+            Harness.Run(2.01f);
+            Assert.Equal(6, service.Polls);
+
+            Boot(device: false);
+            int consumed = 0, holeUpdates = 0;
+            Poll.OnSwingsConsumed += () => consumed++;
+            Poll.OnCompletedHolesUpdated += h => holeUpdates++;
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 18, 1));
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 18, 1));
+            Assert.Equal(1, consumed);
+            Assert.True(Poll.AllSwingsConsumed);
+            Poll.HandleResponseExternal(PlayerAnswer(3, 19, 18, 1));
+            Assert.False(Poll.AllSwingsConsumed);
+            Poll.HandleResponseExternal(PlayerAnswer(3, 19, 19, 1, 3));
+            Assert.Equal(2, consumed);
+            Assert.Equal(4, holeUpdates);
+            Assert.Equal(new long[] { 1, 3 }, Poll.CurrentCompletedHoles);
+        }
+    }
+}
