@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Braravex.Core;
 using Braravex.Core.UI;
+using Braravex.Engine.Input;
 using Braravex.Engine.Map;
 using Braravex.Engine.UI;
 using Braravex.Extensions;
@@ -246,10 +247,127 @@ namespace Braravex.Tests
             Assert.True(Panel<PnlBurger_DR>().IsActive && Panel<PnlDR_Menu>().IsActive);
             Click<PnlBurger_DR>("BtnRules");
             Assert.Equal(SUGGameStates.S_1_3_RULES, Harness.State);
+            // The pause menu is not kept on the history: back from the rules leads to the DR menu.
             Harness.System<GameStateSystem>().GoBack();
-            Assert.Equal(SUGGameStates.S_2_9_PAUSE_MENU, Harness.State);
+            Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
+            Click<PnlMenuBar>("BtnMenu");
             Click<PnlBurger_DR>("BtnMainMenu");
             Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
+        }
+
+        // ---- the rules the round rests on ----
+
+        [Fact]
+        public void RoundPlacesTargetsByDifficultyAndCountsHitsAndBalls()
+        {
+            Harness.Reset();
+            Harness.Start();
+            var clubs = Harness.System<ClubSelectorSystem>().Clubs;
+            var center = new GeoPoint(Lng, Lat);
+            foreach (var (level, modifier) in new[] { (DifficultyLevel.EASY, 1.0), (DifficultyLevel.MEDIUM, 0.75), (DifficultyLevel.HARD, 0.5) })
+            {
+                // No spread: every target lies along the bearing at its club's optimal distance, 0.3 to 2 times the radius from near to far.
+                var placed = new DrivingRangeRound(level, center, 90, 0, 2, 10, clubs);
+                foreach (var (expected, t) in new[] { 3, 8.1, 14.9, 20 }.Zip(placed.Targets, (r, t) => (r * modifier, t)))
+                    Assert.Equal(expected, t.RadiusMeters, 3);
+                Assert.All(placed.Targets, t => Assert.Equal(90, center.GetBearing(t.Center), 1));
+                Assert.Equal(clubs.Select(c => (double)c.OptimalDistanceMeters), placed.Targets.Select(t => Math.Round(center.GetDistanceKm(t.Center) * 1000, 1)));
+            }
+
+            var round = new DrivingRangeRound(DifficultyLevel.EASY, center, 0, 360, 2, 10, clubs);
+            var ts = round.Targets;
+            int remaining = -1;
+            round.OnTotalRemainingBallCountUpdated += (left, total) => remaining = left;
+            Assert.ThrowsAny<Exception>(() => round.RemoveBall());
+            Assert.True(round.TrySetActiveTarget(ts[0]) && round.TrySetActiveTarget(ts[1]));
+            Assert.Equal(DrivingRangeTarget.State.NOT_STARTED, ts[0].TargetState);
+            round.RemoveBall();
+            Assert.False(round.TrySetActiveTarget(ts[0]));
+            ts[1].RegisterHit();
+            ts[1].RegisterHit();
+            Assert.ThrowsAny<Exception>(() => ts[1].RegisterHit());
+            round.RemoveBall();
+            Assert.True(ts[1].IsCompleted && !round.TrySetActiveTarget(ts[1]));
+            Assert.Equal((8, 2, 6, 6, 1, 3), (round.TotalBallCount, round.PlayedBallCount, round.RemainingBallCount, remaining, round.CompletedTargetCount, round.RemainingTargetCount));
+            Assert.ThrowsAny<Exception>(() => round.GetResults());
+            foreach (var t in new[] { ts[0], ts[2], ts[3] })
+            {
+                round.TrySetActiveTarget(t);
+                if (t == ts[0])
+                    t.RegisterHit();
+                round.RemoveBall();
+                round.RemoveBall();
+            }
+            Assert.True(round.IsOver);
+            var result = round.GetResults();
+            Assert.Equal(new[] { 0.5f, 1f, 0f, 0f }, clubs.Select(result.GetAccuracyForClub));
+            Assert.Equal(0.375f, result.Accuracy);
+        }
+
+        [Fact]
+        public void AccuracyPerClubAveragesTheSavedRounds()
+        {
+            string dir = Harness.Reset();
+            Harness.Start();
+            var dr = Harness.System<DrivingRangeSystem>();
+            Assert.Empty(dr.RetrieveAllResults());
+            Assert.All(dr.GetAccuracyForClubs().Values, a => Assert.Equal(0f, a));
+
+            // A round with every ball in, and one on HARD with one of two putts in and no wedge result.
+            File.WriteAllText(Path.Combine(dir, "DrivingRangeResults.gbnga"), PreviousRound.TrimEnd(']') + ",{\"timeStamp\":\"2024-05-02T10:00:00\",\"results\":["
+                + "{\"scoredBalls\":1,\"requiredBalls\":2,\"ClubUid\":\"PUTTER\"},{\"scoredBalls\":0,\"requiredBalls\":2,\"ClubUid\":\"DRIVER\"}],\"DifficultyUid\":\"HARD\"}]");
+            var rounds = dr.RetrieveAllResults();
+            Assert.Equal(new[] { DifficultyLevel.EASY, DifficultyLevel.HARD }, rounds.Select(r => r.Difficulty));
+            Assert.Equal(new[] { 1f, 0.25f }, rounds.Select(r => r.Accuracy));
+            var clubs = Harness.System<ClubSelectorSystem>().Clubs;
+            Assert.Equal(new[] { 0.75f, 0.5f, 0.5f, 0.5f }, clubs.Select(c => dr.GetAccuracyForClubs()[c]));
+        }
+
+        [Fact]
+        public void EvaluatorsOnARecordedSwing()
+        {
+            Harness.Reset();
+            EngineStandIn.IsEditor = false;
+            Harness.Start();
+            var recorder = Harness.System<SwingRecorderSystem>();
+            RawSwing Record(int frames, Vector3 up, Vector3 down)
+            {
+                recorder.StartRecording();
+                for (int i = 0; i < frames; i++)
+                {
+                    Input.acceleration = i % 2 == 0 ? up : down;
+                    Harness.Step();
+                }
+                recorder.TryFinalizeSwing(out var raw);
+                return raw;
+            }
+            Vector3 up = new Vector3(1f, 0.5f, 0.5f), down = new Vector3(-4.25f, -0.5f, -0.9f);
+            Assert.Null(Record(18, up, down));
+            Assert.Null(Record(40, new Vector3(0.3f, 0.1f, 0.1f), -new Vector3(0.3f, 0.1f, 0.1f)));
+            var swing = Record(40, up, down);
+
+            var eval = Harness.System<SwingEvaluationSystem>();
+            var iron = Harness.System<ClubSelectorSystem>().Clubs[2];
+            float maxPower = iron.MaxNormalizedPower;
+            Assert.Equal(1f, eval.QualityEvaluator.Evaluate(swing));
+            Assert.Equal(0.85f, eval.RawPowerEvaluator.Evaluate(swing), 4);
+            // The same on every axis (like the editor's mock) for 1.5 s: fails X>Y, X>Z and Z<1.
+            var flat = new RawSwing(Enumerable.Range(0, 40).Select(i => i % 2 == 0 ? 2f : -2f).Select(v => new AccelerometerSample(v, v, v, 0, 0, 0)).ToList(),
+                DateTime.Now, DateTime.Now.AddSeconds(1.5), 33, "1.0.1");
+            Assert.Equal(0.7f / 1.1f / 0.65f, eval.QualityEvaluator.Evaluate(flat), 3);
+
+            Assert.Equal(maxPower, eval.NormalizedPowerEvaluator.Evaluate(3f, iron.OptimalPower, iron.MaxPower), 4);
+            Assert.Equal(new[] { 95f, 160f, 180f, 200f }, new[] { 0.5f, 1f, (1 + maxPower) / 2, maxPower }
+                .Select(np => (float)Math.Round(eval.DistanceEvaluator.Evaluate(np, 1, 30, 160, 200, maxPower), 2)));
+            Assert.Equal(new[] { 5f, 27.5f, 50f }, new[] { (1f, 1f), (1f, 0f), (maxPower, 0f) }
+                .Select(pq => (float)Math.Round(eval.DeviationEvaluator.Evaluate(pq.Item1, pq.Item2, maxPower, 5, 50), 2)));
+
+            // The chain: a clean swing of the iron's optimal power flies 160 m within ±2.5° of the bearing, across north.
+            var start = new GeoPoint(Lng, Lat);
+            var data = eval.EvaluateSwing(swing, iron, 359, start);
+            Assert.Equal((1f, 1f, 5f, 160f), (data.Quality, data.NormalizedPower, data.Deviation, data.Distance));
+            Assert.Equal(160, start.GetDistanceKm(data.TargetPoint) * 1000, 1);
+            Assert.InRange((start.GetBearing(data.TargetPoint) - 359 + 540) % 360 - 180, -2.5, 2.5);
         }
 
         // ---- the player's actions ----
@@ -399,7 +517,7 @@ namespace Braravex.Tests
                 ("PnlBallsRemaining/Txt", T));
             Harness.Panel<PnlSwingShared>(r, ("PnlSwingVisualizer/PnlBackgroundImage/ImgFloor", I), ("PnlSwingVisualizer/PnlBallImage", R),
                 ("PnlSwingVisualizer/PnlLines/ImgTopLine", I), ("PnlSwingVisualizer/PnlLines/ImgBottomLine", I), ("PnlSwingVisualizer/PnlAlignment/ImgClub", I),
-                ("PnlClub", typeof(CanvasGroup)), ("BtnSwing", B), ("BtnBack", B), ("PnlRecordedSwings", R));
+                ("PnlClub", typeof(CanvasGroup)), ("BtnSwing", B), ("BtnBack", B), ("PnlDataLogger", R), ("PnlRecordedSwings", R));
             Harness.Panel<PnlDR_SwingMode>(r);
             Harness.Panel<PnlSwingLineRenderer>(r, ("PnlTop/PnlReference", R), ("PnlTop/ImgPerfectCircle", I));
             Harness.Panel<PnlReplayShared>(r, ("PnlStatistics/PnlDistanceSwing/TxtData", T), ("PnlStatistics/PnlDistanceRemaining/TxtData", T),

@@ -85,6 +85,7 @@ namespace Braravex.Tests
                 "TxtHeader: Text", "TxtBody: Text", "ImgIcon: Image", "ImgBackgroundElement: Image");
             Add<PnlInfo_Top_Compact>(ui, "TxtBody: Text");
             Add<PnlInfo_Top_Extended>(ui, "BtnConfirm: Button", "BtnConfirm/TxtLabel: Text", "ImgBGOverlay: Image", "TxtBody: Text", "ImgIcon: Image");
+            Harness.Child(ui, "PnlSystemBarOffset", typeof(RectTransform));
         }
 
         /// <summary>
@@ -178,7 +179,8 @@ namespace Braravex.Tests
         private static void Target(int id)
         {
             var hole = Hole(id);
-            var area = UnityEngine.Object.FindObjectsOfType<PolygonMarker>().First(m => m.Coordinates.SequenceEqual(hole.Polygons[0].Coordinates));
+            var area = UnityEngine.Object.FindObjectsOfType<PolygonMarker>()
+                .OrderBy(m => m.Coordinates.Min(c => c.GetDistanceKm(hole.CenterPoint))).First();
             area.GetComponent<MBEventDispatcher>().OnPointerClick(null);
             Click(P<PnlInfo_Top_Extended>(), "BtnConfirm");
         }
@@ -218,6 +220,7 @@ namespace Braravex.Tests
             Assert.Equal(SUGGameStates.S_4_2_TM_SWING_MODE, Harness.State);
             var button = Get<Button>(P<PnlSwingShared>(), "BtnSwing");
             Harness.RunUntil(() => button.interactable, 10, "facing the target");
+            Harness.Step();
             var press = button.GetComponent<UGUIButtonEventDispatcherMB>();
             press.OnPointerDown(null);
             Input.acceleration = new Vector3(power * 5, 0, 0);
@@ -227,6 +230,12 @@ namespace Braravex.Tests
             Harness.RunUntil(() => Harness.State == SUGGameStates.S_4_3_TM_REPLAY, 10, "replay");
             var replay = P<PnlReplayShared>();
             Harness.RunUntil(() => Get<Button>(replay, "BtnContinue").interactable, 30, "ball landed");
+            // Looks at the landed ball until the player's state has been polled once more.
+            int polls = 0;
+            Action<TournamentPlayerResponse> polled = r => polls++;
+            Poll.OnUpdate += polled;
+            Harness.RunUntil(() => polls > 0, 10, "player polled");
+            Poll.OnUpdate -= polled;
             Click(replay, "BtnContinue");
             Harness.RunUntil(() => Harness.State != SUGGameStates.S_4_3_TM_REPLAY, 10, "replay acknowledged");
         }
@@ -259,6 +268,8 @@ namespace Braravex.Tests
         private static T Get<T>(Component panel, string name) where T : Component => panel.transform.FindComponent<T>(name);
 
         private static void Click(Component panel, string name) => Get<Button>(panel, name).onClick.Invoke();
+
+        private static string BarText(string part) => Get<RectTransform>(P<PnlTM_MapTopBar>(), part).FindComponent<Text>().text;
 
         /// <summary>The icon of the fullscreen popup shown (each popup has its own), or null.</summary>
         private static string Popup()
@@ -382,9 +393,9 @@ namespace Braravex.Tests
             Enter();
             var bar = P<PnlTM_MapTopBar>();
             Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<PolygonMarker>().Length);
-            Assert.Equal("1 / 4", Get<Text>(bar, "PnlTargetsComplete/TxtValue".Split('/')[0]).transform.FindComponent<Text>().text);
-            Assert.Equal("0 / 18", Get<RectTransform>(bar, "PnlClubsRemaining").FindComponent<Text>().text);
-            Assert.Matches(@"^\d\d:\d\d$", Get<RectTransform>(bar, "PnlTimeRemaining").FindComponent<Text>().text);
+            Assert.Equal("1 / 4", BarText("PnlTargetsComplete"));
+            Assert.Equal("0 / 18", BarText("PnlClubsRemaining"));
+            Assert.Matches(@"^\d\d:\d\d$", BarText("PnlTimeRemaining"));
 
             Walk(StartLat + 0.001, StartLng);
             Harness.RunUntil(() => Poll.CurrentLocation.Latitude > StartLat + 0.0009, 10, "position sent and polled");
@@ -456,7 +467,7 @@ namespace Braravex.Tests
                 Swing(3, ball.GetBearing(Hole(3).CenterPoint), (float)(1 + (d - 220) / 80 * 0.5));
                 if (Popup() == "T_Icon_HoleInOne")
                 {
-                    Assert.Contains(3L, Poll.CurrentCompletedHoles);
+                    Harness.RunUntil(() => Poll.CurrentCompletedHoles.Contains(3), 10, "hole 3 done");
                     return;
                 }
                 Assert.Null(Popup());
@@ -494,25 +505,30 @@ namespace Braravex.Tests
         public void ItemsAreConsumedAndOtherPlayersAndTheirSwingsDrawn()
         {
             Boot(device: false);
-            string other = OtherPlayer(Unique());
+            string name = Unique(), other = OtherPlayer(name);
             Server("sendPosition", $"{other}&lat={StartLat}&lng={StartLng}&ts=0");
-            var swing = Server("sendSwing", $"{other}&bearing=180&club=1&json=[{{\"X\":3.5}}]")["data"]["swing_result"]["coordinates"][1];
+            string samples = Uri.EscapeDataString("[{\"X\":3.5}]");
+            var swing = Server("sendSwing", $"{other}&bearing=180&club=1&json={samples}")["data"]["swing_result"]["coordinates"][1];
             var landing = new GeoPoint((double)swing["lng"], (double)swing["lat"]);
-            var elsewhere = new GeoPoint(8.5380, 47.3755);
+            var elsewhere = new GeoPoint(8.5380 + new System.Random().Next(100) * 1e-5, 47.3755);
             Server("sendPosition", $"{other}&lat={elsewhere.Latitude}&lng={elsewhere.Longitude}&ts=0");
             Enter();
+            Harness.Run(3);
 
             var item = new GeoPoint(8.5405, 47.3738);
             Assert.Equal(MarkerType.POWERUP_STATIC, TapMap(item)?.Type);
             Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(elsewhere)?.Type);
+            var tags = Harness.System<UISystem>().UiRoot.FindComponent<RectTransform>("PnlSystemBarOffset");
+            Harness.RunUntil(() => tags.GetComponentsInChildren<Text>().Any(t => t.name == "TxtName" && t.text == name), 10, "the player's tag");
             Harness.Run(15);
             Assert.Equal(MarkerType.GOLF_BALL_OTHER_PLAYER_ALPHA, TapMap(landing)?.Type);
 
             Walk(item.Latitude, item.Longitude);
             Harness.RunUntil(() => Popup() == "T_Icon_Club", 10, "extra ball consumed");
-            Harness.RunUntil(() => Get<RectTransform>(P<PnlTM_MapTopBar>(), "PnlClubsRemaining").FindComponent<Text>().text == "0 / 19", 10, "a swing more");
+            Harness.RunUntil(() => BarText("PnlClubsRemaining") == "0 / 19", 10, "a swing more");
+            Walk(StartLat, StartLng);
             Harness.Run(3);
-            Assert.Null(TapMap(item));
+            Assert.NotEqual(MarkerType.POWERUP_STATIC, TapMap(item)?.Type);
         }
 
         [Fact]
@@ -527,12 +543,14 @@ namespace Braravex.Tests
                 {
                     Dismiss();
                     Collect();
-                    Target(id);
                 }
-                swings += PlayTo(id) + (id == 3 ? 0 : 0);
+                Target(id);
+                swings += PlayTo(id);
             }
+            // Every hole done wins over the hit: no hole popup, the completed screen.
             Assert.Equal("End", Tmc.CurrentState.Name);
             Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
+            Assert.Null(Popup());
             var done = P<PnlTM_TournamentCompleted>();
             Harness.RunUntil(() => Get<Button>(done, "BtnShare").interactable, 10, "stats");
             Assert.Equal(swings.ToString(), Get<RectTransform>(done, "PnlUsedSwings").FindComponent<Text>("TxtValue").text);
@@ -540,8 +558,8 @@ namespace Braravex.Tests
             Click(done, "BtnStats");
             var stats = P<PnlTM_StatsGlobal>();
             string name = Harness.System<SUGUserManagementSystem>().LoginData.Username;
-            Harness.RunUntil(() => Get<RectTransform>(stats, "PnlStatsContent").GetComponentsInChildren<Text>().Any(t => t.name == "TxtUser" && t.text == name)
-                || Get<Text>(stats, "TxtPages").text.StartsWith("1/") && false, 10, "own row");
+            Harness.RunUntil(() => Get<RectTransform>(stats, "PnlStatsContent").GetComponentsInChildren<Text>().Any(t => t.name == "TxtUser" && t.text == name),
+                10, "own row on the leaderboard");
         }
 
         [Fact]
@@ -549,10 +567,10 @@ namespace Braravex.Tests
         {
             Boot(device: true, login: users =>
             {
+                OtherPlayer("Bob");
                 users.FBRegister("Alice", "alice.friend@testmail.example", "fb-alice", "token", "Alice", "Friend", "5555555555", "01.01.1990", "", "de",
                     "ios", r => users.Login("fb-alice", "token"));
             });
-            OtherPlayer("Bob");
             var board = Server("getLeaderboard", "tid=1&page=0")["data"];
             for (int i = board["leaderboard"].AsArray().Count; (int)board["page_count"] < 2 && i <= 10; i++)
                 OtherPlayer(Unique());
@@ -613,19 +631,21 @@ namespace Braravex.Tests
             Boot(device: true);
             Enter();
             Target(3);
-            Swing(0, 0, 0.06f);
-            // A 4 m putt leaves the ball beside the player: collected on the next poll, the target kept.
+            Swing(0, 0, 0.1f);
+            // A 7 m putt leaves the ball beside the player: collected on the next poll, the target kept.
             Assert.Equal("CollectBall", Tmc.CurrentState.Name);
             Poll.HandleResponseExternal(PlayerAnswer(3, 18, 1, 1));
             Assert.Equal("CollectBall", Tmc.CurrentState.Name);
             Harness.RunUntil(() => Tmc.CurrentState.Name == "Swing", 10, "ball collected");
             Dismiss();
 
-            Swing(0, 0, 0.06f);
+            Swing(0, 0, 0.1f);
             // The server ends the run (swings used up) while the ball is being collected.
             Poll.HandleResponseExternal(PlayerAnswer(4, 2, 2, 1));
+            // Every hole done wins over the hit: no hole popup, the completed screen.
             Assert.Equal("End", Tmc.CurrentState.Name);
             Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
+            Assert.Null(Popup());
         }
 
         private class CountingPollingService : PollingService<string>

@@ -149,18 +149,18 @@ namespace Braravex.SUG.DR
 
 			this.remainingBallCount--;
 
+			// The count goes out before the completion, whose listeners (the round) unsubscribe
+			// from this target.
+			if (OnRemainingBallCountUpdated != null) {
+				OnRemainingBallCountUpdated (this.remainingBallCount, requiredBallCount);
+			}
+
 			if (this.remainingBallCount == 0) {
-				// OnCompleted runs before OnRemainingBallCountUpdated, so listeners see the
-				// completion first.
 				stateMachine.Fire(Trigger.ON_COMPLETE);
 
 				if (OnCompleted != null) {
 					OnCompleted(this);
 				}
-			}
-
-			if (OnRemainingBallCountUpdated != null) {
-				OnRemainingBallCountUpdated (this.remainingBallCount, requiredBallCount);
 			}
 		}
 
