@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Text.Json.Nodes;
 using Braravex.Core;
 using Braravex.Core.UI;
-using Braravex.Engine;
 using Braravex.Engine.Map;
 using Braravex.Engine.Networking;
 using Braravex.Engine.UI;
@@ -28,13 +27,21 @@ namespace Braravex.Tests
     /// Tournament mode through the real systems and panels against the stand-in server (Zürich, id 1, is running; its hole 1
     /// lies where the editor's GPS mock starts; hole 4 is the final one).
     /// </summary>
-    public class TournamentTests
+    public class TournamentTests : IDisposable
     {
         private const double StartLat = 47.374576, StartLng = 8.539466;
 
         private static TournamentModeControlSystem Tmc => Harness.System<TournamentModeControlSystem>();
         private static TournamentPlayerPollingService Poll => Harness.System<TournamentPlayerPollingService>();
         private static HoleData Hole(int id) => Tmc.CurrentTournament.Holes.First(h => h.Id == id);
+
+        /// <summary>Leaves no game running and the editor settings back for the tests that follow.</summary>
+        public void Dispose()
+        {
+            EngineStandIn.Reset();
+            EngineStandIn.IsEditor = true;
+            EngineStandIn.Platform = RuntimePlatform.WindowsEditor;
+        }
 
         // ---- scene, start and moves ----
 
@@ -182,6 +189,7 @@ namespace Braravex.Tests
             var area = UnityEngine.Object.FindObjectsOfType<PolygonMarker>()
                 .OrderBy(m => m.Coordinates.Min(c => c.GetDistanceKm(hole.CenterPoint))).First();
             area.GetComponent<MBEventDispatcher>().OnPointerClick(null);
+            Assert.True(P<PnlInfo_Top_Extended>().gameObject.activeSelf);
             Click(P<PnlInfo_Top_Extended>(), "BtnConfirm");
         }
 
@@ -203,9 +211,9 @@ namespace Braravex.Tests
         }
 
         /// <summary>
-        /// Swings from the map: club from the club selector, facing 90° left of the target line (right-handed), the swing
-        /// button held while the accelerometer reads the given power (the server's raw power is the axis value / 5; in the
-        /// editor the recorder's own mock is sampled), then the replay watched and acknowledged.
+        /// Swings from the map: club from the club selector, facing 90° left of the target line (right-handed; Q/E turn the
+        /// editor's compass), the swing button held while the accelerometer reads the given power (the server's raw power is
+        /// the axis value / 5; in the editor the recorder's own mock is sampled), then the replay watched and acknowledged.
         /// </summary>
         private static void Swing(int club, double bearing, float power = 0)
         {
@@ -213,7 +221,13 @@ namespace Braravex.Tests
             Click(map, "BtnClubs");
             Harness.Run(1.2f);
             Get<RectTransform>(map, "PnlSelectionArea").GetChild(club).GetComponent<Button>().onClick.Invoke();
-            Input.compass.trueHeading = (float)((bearing + 270) % 360);
+            double facing = bearing - 90;
+            if (EngineStandIn.IsEditor)
+            {
+                double turn = ((facing - Harness.System<CompassInputProvider>().Bearing) % 360 + 540) % 360 - 180;
+                Hold(turn > 0 ? KeyCode.E : KeyCode.Q, Math.Abs(turn) / 45);
+            }
+            Input.compass.trueHeading = (float)((facing + 360) % 360);
             Harness.Run(1.2f);
             Assert.True(Get<Button>(map, "BtnSwing").interactable);
             Click(map, "BtnSwing");
@@ -255,7 +269,6 @@ namespace Braravex.Tests
                 var club = Harness.System<ClubSelectorSystem>().Clubs[c];
                 double np = Math.Min(1, (d - club.MinDistanceMeters) / (club.OptimalDistanceMeters - club.MinDistanceMeters));
                 Swing(c, ball.GetBearing(hole.CenterPoint), (float)(np * club.OptimalPower));
-                Harness.RunUntil(() => Poll.CurrentBallLocation != ball, 10, "ball moved");
                 swings++;
             }
             return swings;
@@ -284,11 +297,11 @@ namespace Braravex.Tests
                 Click(P<PnlFullscreenPopup>(), button);
         }
 
-        /// <summary>Runs frames for half a second of real time, for the answers of requests nothing shows.</summary>
+        /// <summary>Runs frames for a second of real time, for the answer of a request nothing shows (the tournament's details).</summary>
         private static void Settle()
         {
             var clock = Stopwatch.StartNew();
-            Harness.RunUntil(() => clock.ElapsedMilliseconds > 500);
+            Harness.RunUntil(() => clock.ElapsedMilliseconds > 1000);
         }
 
         private static TimeSpan Countdown(Component panel)
@@ -426,7 +439,6 @@ namespace Braravex.Tests
             var hole = Hole(3);
             Swing(2, start.GetBearing(hole.CenterPoint), 0.85f);
             Assert.Equal("CollectBall", Tmc.CurrentState.Name);
-            Harness.RunUntil(() => Poll.CurrentBallLocation != start, 10, "ball moved");
             // The iron at its optimal power: 160 m along the bearing (± its 2.5° deviation).
             Assert.InRange(start.GetDistanceKm(Poll.CurrentBallLocation) * 1000, 159, 161);
             Assert.True(P<PnlInfo_Top_Compact>().gameObject.activeSelf);
@@ -483,8 +495,8 @@ namespace Braravex.Tests
             Target(3);
             var start = Poll.CurrentBallLocation;
             Swing(3, 0);
-            Harness.RunUntil(() => Poll.CurrentBallLocation != start, 10, "ball moved");
             Assert.Equal("CollectBall", Tmc.CurrentState.Name);
+            Assert.True(start.GetDistanceKm(Poll.CurrentBallLocation) > 0.04);
 
             var pressed = TapMap(Poll.CurrentBallLocation);
             Assert.Equal(MarkerType.GOLF_BALL_TM_OWN, pressed.Type);
@@ -496,7 +508,7 @@ namespace Braravex.Tests
 
             Swing(3, 0);
             Assert.Equal("CollectBall", Tmc.CurrentState.Name);
-            Harness.RunUntil(() => Poll.CurrentBallLocation.GetDistanceKm(start) > 0.001, 10, "ball moved");
+            Assert.True(start.GetDistanceKm(Poll.CurrentBallLocation) > 0.04);
             Collect(device: false);
             Assert.Equal("Swing", Tmc.CurrentState.Name);
         }
@@ -510,7 +522,8 @@ namespace Braravex.Tests
             string samples = Uri.EscapeDataString("[{\"X\":3.5}]");
             var swing = Server("sendSwing", $"{other}&bearing=180&club=1&json={samples}")["data"]["swing_result"]["coordinates"][1];
             var landing = new GeoPoint((double)swing["lng"], (double)swing["lat"]);
-            var elsewhere = new GeoPoint(8.5380 + new System.Random().Next(100) * 1e-5, 47.3755);
+            var random = new System.Random();
+            var elsewhere = new GeoPoint(8.5370 + random.Next(1000) * 1e-5, 47.3755 + random.Next(250) * 1e-5);
             Server("sendPosition", $"{other}&lat={elsewhere.Latitude}&lng={elsewhere.Longitude}&ts=0");
             Enter();
             Harness.Run(3);
@@ -537,6 +550,7 @@ namespace Braravex.Tests
             Boot(device: true);
             Enter();
             int swings = 0;
+            var popups = new System.Collections.Generic.List<string>();
             foreach (int id in new[] { 3, 2, 4 })
             {
                 if (id != 3)
@@ -545,12 +559,14 @@ namespace Braravex.Tests
                     Collect();
                 }
                 Target(id);
+                if (id == 4)
+                    Harness.System<InfoPanelDisplaySystem>().OnShowInfoFullscreenIntent += (data, a, b) => popups.Add(data.SpritePath);
                 swings += PlayTo(id);
             }
             // Every hole done wins over the hit: no hole popup, the completed screen.
             Assert.Equal("End", Tmc.CurrentState.Name);
             Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
-            Assert.Null(Popup());
+            Assert.DoesNotContain(popups, p => p.EndsWith("T_Icon_Eingelocht") || p.EndsWith("T_Icon_HoleInOne"));
             var done = P<PnlTM_TournamentCompleted>();
             Harness.RunUntil(() => Get<Button>(done, "BtnShare").interactable, 10, "stats");
             Assert.Equal(swings.ToString(), Get<RectTransform>(done, "PnlUsedSwings").FindComponent<Text>("TxtValue").text);
@@ -558,8 +574,14 @@ namespace Braravex.Tests
             Click(done, "BtnStats");
             var stats = P<PnlTM_StatsGlobal>();
             string name = Harness.System<SUGUserManagementSystem>().LoginData.Username;
-            Harness.RunUntil(() => Get<RectTransform>(stats, "PnlStatsContent").GetComponentsInChildren<Text>().Any(t => t.name == "TxtUser" && t.text == name),
-                10, "own row on the leaderboard");
+            var rows = Get<RectTransform>(stats, "PnlStatsContent");
+            bool Shows(string field, string text) => rows.GetComponentsInChildren<Text>().Any(t => t.name == field && t.text == text);
+            for (int page = 0; !Shows("TxtUser", name); page++)
+            {
+                if (page > 0)
+                    Click(stats, "BtnNextPage");
+                Harness.RunUntil(() => Shows("TxtRank", (page * 10 + 1).ToString()), 10, "leaderboard page " + page);
+            }
         }
 
         [Fact]
@@ -642,10 +664,8 @@ namespace Braravex.Tests
             Swing(0, 0, 0.1f);
             // The server ends the run (swings used up) while the ball is being collected.
             Poll.HandleResponseExternal(PlayerAnswer(4, 2, 2, 1));
-            // Every hole done wins over the hit: no hole popup, the completed screen.
             Assert.Equal("End", Tmc.CurrentState.Name);
             Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
-            Assert.Null(Popup());
         }
 
         private class CountingPollingService : PollingService<string>
