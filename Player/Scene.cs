@@ -1,5 +1,6 @@
 // The start's scene: the objects that Unity's scene holds and the game's systems look up at start.
 // Panels and their widgets are scene content and are not built here; UISystem logs the ones it can't find.
+using Braravex.Core;
 using Braravex.Core.UI;
 using Braravex.Engine.Map;
 using Braravex.SUG;
@@ -37,10 +38,13 @@ namespace Braravex.Player
             return uiRoot.transform;
         }
 
-        /// <summary>Adds the game's bootstrapper; its Awake starts the app controller.</summary>
+        /// <summary>Adds the game's bootstrapper (its Awake starts the app controller) and logs the state machine's moves.</summary>
         public static SUGUnityBootstrapper Start()
         {
-            return new GameObject("Bootstrapper").AddComponent<SUGUnityBootstrapper>();
+            var bootstrapper = new GameObject("Bootstrapper").AddComponent<SUGUnityBootstrapper>();
+            Main.GetSystem<GameStateSystem>().OnGameStateTransition += (from, to, trigger) =>
+                Debug.Log(string.Format("State: {0} -> {1}: {2}", from.Name, to.Name, trigger.Name));
+            return bootstrapper;
         }
     }
 }

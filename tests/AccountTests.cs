@@ -146,6 +146,8 @@ namespace Braravex.Tests
             Harness.RunUntil(() => Harness.Child(panel.transform, "TxtResetMessage").activeSelf, 10, "the reset message");
             Assert.Equal(SOLBEVANLoc._BODY_CONFIRM_PW.GetTranslation(), Get<Text>(panel, "TxtResetMessage").text);
             Assert.False(Harness.Child(panel.transform, "BtnResetPassword").activeSelf);
+            Invoke(panel, "onResetFailed", new HttpRequestException("502 Bad Gateway")); // a failed reset request: the user/password error term
+            Assert.Equal(SOLBEVANLoc._0_2_ERROR_USERPW.Key, Get<I2.Loc.Localize>(panel, "TxtResetMessage").Term);
 
             Type(panel, "InpPassword", PASSWORD);
             Click(Harness.Child(panel.transform, "BtnLogin"));
@@ -246,7 +248,8 @@ namespace Braravex.Tests
         private static PnlLogin LoginPanel(Transform root) => Harness.Panel<PnlLogin>(root,
             ("BtnFacebookLogin", typeof(Button)), ("BtnLogin", typeof(Button)), ("BtnLogin/ImgBorder", typeof(Image)), ("BtnLogin/TxtLabel", typeof(Text)),
             ("BtnRegister", typeof(Button)), ("InpEmail", typeof(InputField)), ("InpEmail/ImgBorder", typeof(Image)), ("InpPassword", typeof(InputField)),
-            ("InpPassword/ImgBorder", typeof(Image)), ("PnlResetPassword", null), ("BtnResetPassword", typeof(Button)), ("TxtResetMessage", typeof(Text)));
+            ("InpPassword/ImgBorder", typeof(Image)), ("PnlResetPassword", null), ("BtnResetPassword", typeof(Button)), ("TxtResetMessage", typeof(Text)),
+            ("TxtResetMessage", typeof(I2.Loc.Localize)));
 
         private static PnlCreateUser CreateUserPanel(Transform root)
         {

@@ -212,6 +212,7 @@ namespace Braravex.Tests
             info.HideInfoFullscreen();
             info.TryShowInfoFullscreen(InfoFullscreenPopupType.SAFETY_FIRST);
             Assert.Equal(new[] { "click", "warning", "success", "info" }, playing());
+            Assert.All(sources.Where(s => s.isPlaying), s => Assert.Equal((1f, 1f), (s.volume, s.pitch)));
 
             // A refused popup plays nothing; the channels are free again once the clips are over.
             Assert.False(info.TryShowInfoFullscreen(InfoFullscreenPopupType.HOLE_IN_ONE));

@@ -14,6 +14,7 @@ namespace Braravex.Tests
         {
             Harness.EnsureServer();
             Harness.Reset();
+            using var log = new ProgramsTests.LogCapture();
             Harness.Start();
             Assert.Equal(SUGGameStates.S_0_4_SPLASH_SCREEN, Harness.State);
             var config = Harness.System<SUGConfigReaderSystem>();
@@ -29,6 +30,7 @@ namespace Braravex.Tests
 
             Harness.RunUntil(() => Harness.State != SUGGameStates.S_0_4_SPLASH_SCREEN, 20, "the splash screen to end");
             Assert.Equal(SUGGameStates.S_0_0_LANGUAGE_SELECTION, Harness.State);
+            Assert.Contains("S_0_4_SPLASH_SCREEN -> S_0_0_LANGUAGE_SELECTION", log.Text);
         }
     }
 }

@@ -190,6 +190,7 @@ namespace Braravex.Tests
                 .OrderBy(m => m.Coordinates.Min(c => c.GetDistanceKm(hole.CenterPoint))).First();
             area.GetComponent<MBEventDispatcher>().OnPointerClick(null);
             Assert.True(P<PnlInfo_Top_Extended>().gameObject.activeSelf);
+            Assert.False(Get<Image>(P<PnlInfo_Top_Extended>(), "ImgBGOverlay").gameObject.activeSelf); // the map stays open to another tap
             Click(P<PnlInfo_Top_Extended>(), "BtnConfirm");
         }
 
@@ -420,6 +421,11 @@ namespace Braravex.Tests
             Target(3);
             Assert.Equal("Swing", Tmc.CurrentState.Name);
             Assert.False(P<PnlInfo_Top_Extended>().gameObject.activeSelf);
+
+            // The map moves no further than half the tournament area's span beyond its north-east corner.
+            var map = Harness.System<MapControlSystem>();
+            map.SetMapPosition(new GeoPoint(9, 48));
+            Assert.Equal((8.5525, 47.3835), (Math.Round(map.Map.position.x, 4), Math.Round(map.Map.position.y, 4)));
 
             Click(bar, "BtnMenu");
             Assert.Equal(SUGGameStates.S_3_5_TM_MENU_INGAME, Harness.State);

@@ -56,7 +56,7 @@ namespace Braravex.Core
 
         protected static GameState INITIALIZING { get { return initializing; } }
         protected virtual GameState ROOT_STATE { get { return INITIALIZING; } }
-        private bool ENABLE_LOGGING { get { return true; } }
+        private bool ENABLE_LOGGING { get { return false; } }
 
 
         #endregion

@@ -207,14 +207,15 @@ namespace Braravex.SUG
         }
 
         /// <summary>
-        /// Zooms by delta levels from the current zoom, kept inside the current zoomRange.
+        /// Changes the zoom to the given level, kept inside the current zoomRange (a low level shows
+        /// the whole area that SetMapRange allows).
         /// </summary>
-        public void ChangeCurrentZoom(float delta)
+        public void ChangeCurrentZoom(float zoom)
         {
             if (!IsMapInitialized)
                 return;
 
-            map.zoom = (int)Mathf.Clamp(Mathf.Round(map.zoom + delta), map.zoomRange.min, map.zoomRange.max);
+            map.zoom = (int)Mathf.Clamp(zoom, map.zoomRange.min, map.zoomRange.max);
         }
 
         /// <summary>

@@ -143,7 +143,20 @@ namespace Braravex.Engine.Map
         public override bool Equals(object obj)
         {
             var other = obj as GeoPoint;
-            return other != null && Longitude == other.Longitude && Latitude == other.Latitude;
+            return !ReferenceEquals(other, null) && Longitude == other.Longitude && Latitude == other.Latitude;
+        }
+
+        /// <summary>
+        /// Same place (see Equals); the pollers announce a location only when it differs by this.
+        /// </summary>
+        public static bool operator ==(GeoPoint a, GeoPoint b)
+        {
+            return ReferenceEquals(a, b) || (!ReferenceEquals(a, null) && a.Equals(b));
+        }
+
+        public static bool operator !=(GeoPoint a, GeoPoint b)
+        {
+            return !(a == b);
         }
 
         public override int GetHashCode()
