@@ -39,12 +39,11 @@ namespace Braravex.Player
         }
 
         /// <summary>Adds the game's bootstrapper (its Awake starts the app controller) and logs the state machine's moves.</summary>
-        public static SUGUnityBootstrapper Start()
+        public static void Start()
         {
-            var bootstrapper = new GameObject("Bootstrapper").AddComponent<SUGUnityBootstrapper>();
+            new GameObject("Bootstrapper").AddComponent<SUGUnityBootstrapper>();
             Main.GetSystem<GameStateSystem>().OnGameStateTransition += (from, to, trigger) =>
                 Debug.Log(string.Format("State: {0} -> {1}: {2}", from.Name, to.Name, trigger.Name));
-            return bootstrapper;
         }
     }
 }

@@ -263,7 +263,8 @@ namespace Braravex.Tests
             return Harness.Panel<PnlCreateUser>(root, children.ToArray());
         }
 
-        private static PnlFullscreenPopup Popup(Transform root) => Harness.Panel<PnlFullscreenPopup>(root,
+        /// <summary>The fullscreen popup with the children it looks up (PopupTests and TournamentTests add it too).</summary>
+        internal static PnlFullscreenPopup Popup(Transform root) => Harness.Panel<PnlFullscreenPopup>(root,
             ("BtnProceed", typeof(Button)), ("BtnProceed/TxtLabel", typeof(Text)), ("BtnOptional", typeof(Button)), ("BtnOptional/TxtLabel", typeof(Text)),
             ("TxtHeader", typeof(Text)), ("TxtBody", typeof(Text)), ("ImgIcon", typeof(Image)), ("ImgBackgroundElement", typeof(Image)));
 

@@ -505,24 +505,18 @@ namespace Braravex.Tests
         {
             Harness.Panel<PnlLogin>(r, ("BtnFacebookLogin", B), ("BtnLogin", B), ("BtnLogin/ImgBorder", I), ("BtnLogin/TxtLabel", T), ("BtnRegister", B),
                 ("InpEmail", typeof(InputField)), ("InpEmail/ImgBorder", I), ("InpPassword", typeof(InputField)), ("InpPassword/ImgBorder", I), ("PnlResetPassword", R), ("BtnResetPassword", B), ("TxtResetMessage", T));
-            Harness.Panel<PnlMainMenu>(r, ("BtnPlayNow", B), ("BtnPlayNow/TxtLabel", T), ("BtnTournaments", B), ("BtnRules", B), ("BtnSettings", B),
-                ("BtnDrivingRange", B), ("BtnSwingRecorder", B), ("BtnSmartLogo", B), ("BtnBlickAmAbend", B));
+            MenuTests.MainMenu(r);
             Harness.Panel<PnlMenuBar>(r, ("BtnBack", B), ("BtnMenu", B));
-            Harness.Panel<PnlDR_Tutorial>(r, ("BtnNext", B), ("BtnPrevious", B), ("PnlLetterBox/PnlSlide0", R), ("PnlLetterBox/PnlSlide1", R));
+            Tutorial(r);
             Harness.Panel<PnlDR_Menu>(r, ("BtnPlay", B), ("BtnStats", B), ("BtnRules", B));
             Harness.Panel<PnlDR_Difficulty>(r, ("BtnEasy", B), ("BtnMedium", B), ("BtnHard", B));
-            Harness.Panel<PnlMapShared>(r, ("BtnOutline", R), ("BtnSwing", B), ("BtnRelocate", B), ("BtnRelocate/ImgIcon", I), ("BtnClubs", B), ("BtnClubs/ImgIcon", I),
-                ("PnlClubSelector/PnlSelectionArea", R));
+            MapShared(r);
             Harness.Panel<PnlDR_MapView>(r, ("PnlTopBar/BtnMenu", B), ("PnlTopBar/BtnStats", B), ("PnlTargetsComplete/Txt", T), ("PnlCurrentTargetHits/Txt", T),
                 ("PnlBallsRemaining/Txt", T));
-            Harness.Panel<PnlSwingShared>(r, ("PnlSwingVisualizer/PnlBackgroundImage/ImgFloor", I), ("PnlSwingVisualizer/PnlBallImage", R),
-                ("PnlSwingVisualizer/PnlLines/ImgTopLine", I), ("PnlSwingVisualizer/PnlLines/ImgBottomLine", I), ("PnlSwingVisualizer/PnlAlignment/ImgClub", I),
-                ("PnlClub", typeof(CanvasGroup)), ("BtnSwing", B), ("BtnBack", B), ("PnlDataLogger", R), ("PnlRecordedSwings", R));
+            SwingShared(r);
             Harness.Panel<PnlDR_SwingMode>(r);
             Harness.Panel<PnlSwingLineRenderer>(r, ("PnlTop/PnlReference", R), ("PnlTop/ImgPerfectCircle", I));
-            Harness.Panel<PnlReplayShared>(r, ("PnlStatistics/PnlDistanceSwing/TxtData", T), ("PnlStatistics/PnlDistanceRemaining/TxtData", T),
-                ("PnlStatistics/PnlSwingCount/TxtData", T), ("PnlStatistics/PnlSwingCount/TxtHeader", T), ("BtnRestartReplay", B), ("BtnContinue", B),
-                ("PnlReplayWindow", typeof(CanvasGroup)));
+            ReplayShared(r);
             Harness.Panel<PnlDR_Replay>(r);
             Harness.Panel<PnlDR_StatsCurrent>(r, ("PnlDifficulty/ImgBackground", I), ("PnlDifficulty/TxtDifficulty", T), ("PnlDifficulty/TxtDifficulty", typeof(Localize)),
                 ("ImgSmartLogo", B), ("BtnStatsOverall", B), ("BtnShare", B), ("BtnPlayAgain", B), ("BtnMenu", B), ("PnlStatistics", R));
@@ -532,5 +526,24 @@ namespace Braravex.Tests
             Harness.Panel<PnlBurger_DRIngame>(r, ("BtnProceed", B), ("BtnRestart", B), ("BtnDRMenu", B));
             Harness.Panel<PnlBurger_DR>(r, ("BtnMainMenu", B), ("BtnSettings", B), ("BtnRules", B));
         }
+
+        // The screens the driving range shares with the tournament (TournamentTests adds them too).
+
+        internal static void Tutorial(Transform r) =>
+            Harness.Panel<PnlDR_Tutorial>(r, ("BtnNext", B), ("BtnPrevious", B), ("PnlLetterBox/PnlSlide0", R), ("PnlLetterBox/PnlSlide1", R));
+
+        internal static void MapShared(Transform r) =>
+            Harness.Panel<PnlMapShared>(r, ("BtnOutline", R), ("BtnSwing", B), ("BtnRelocate", B), ("BtnRelocate/ImgIcon", I), ("BtnClubs", B), ("BtnClubs/ImgIcon", I),
+                ("PnlClubSelector/PnlSelectionArea", R));
+
+        internal static void SwingShared(Transform r) =>
+            Harness.Panel<PnlSwingShared>(r, ("PnlSwingVisualizer/PnlBackgroundImage/ImgFloor", I), ("PnlSwingVisualizer/PnlBallImage", R),
+                ("PnlSwingVisualizer/PnlLines/ImgTopLine", I), ("PnlSwingVisualizer/PnlLines/ImgBottomLine", I), ("PnlSwingVisualizer/PnlAlignment/ImgClub", I),
+                ("PnlClub", typeof(CanvasGroup)), ("BtnSwing", B), ("BtnBack", B), ("PnlDataLogger", R), ("PnlRecordedSwings", R));
+
+        internal static void ReplayShared(Transform r) =>
+            Harness.Panel<PnlReplayShared>(r, ("PnlStatistics/PnlDistanceSwing/TxtData", T), ("PnlStatistics/PnlDistanceRemaining/TxtData", T),
+                ("PnlStatistics/PnlSwingCount/TxtData", T), ("PnlStatistics/PnlSwingCount/TxtHeader", T), ("BtnRestartReplay", B), ("BtnContinue", B),
+                ("PnlReplayWindow", typeof(CanvasGroup)));
     }
 }

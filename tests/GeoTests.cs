@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Braravex;
 using Braravex.Engine.Map;
+using Braravex.Engine.Map.Integrations;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
 using Newtonsoft.Json;
-using UnityEngine;
 using Xunit;
 
 namespace Braravex.Tests
@@ -41,10 +41,9 @@ namespace Braravex.Tests
             Assert.All(outline, p => Assert.Equal(0.05, Zurich.GetDistanceKm(p), 6));
             Assert.Equal(24, Zurich.GetCircleArea(5, 5, 24).Length);
 
-            var polygon = outline.Select(p => new Vector2(p.LongitudeFloat, p.LatitudeFloat)).ToArray();
-            Assert.True(MathUtils.ContainsPoint(polygon, new Vector2(Zurich.LongitudeFloat, Zurich.LatitudeFloat)));
-            var outside = Zurich.Translate(60, 45);
-            Assert.False(MathUtils.ContainsPoint(polygon, new Vector2(outside.LongitudeFloat, outside.LatitudeFloat)));
+            var polygon = outline.Select(OnlineMapsGeoPointConverter.GeoPointToVector2).ToArray();
+            Assert.True(MathUtils.ContainsPoint(polygon, OnlineMapsGeoPointConverter.GeoPointToVector2(Zurich)));
+            Assert.False(MathUtils.ContainsPoint(polygon, OnlineMapsGeoPointConverter.GeoPointToVector2(Zurich.Translate(60, 45))));
         }
 
         [Fact]
@@ -67,8 +66,8 @@ namespace Braravex.Tests
                 "\"polygons\":[[[47.49,8.49],[47.49,8.51],[47.51,8.51],[47.51,8.49]]]}");
             var corners = hole.Polygons[0].Coordinates;
             Assert.Equal(new GeoPoint(8.49, 47.49), corners[0]);
-            Assert.True(MathUtils.ContainsPoint(corners.Select(p => new Vector2(p.LongitudeFloat, p.LatitudeFloat)).ToArray(),
-                new Vector2(hole.CenterPoint.LongitudeFloat, hole.CenterPoint.LatitudeFloat)));
+            Assert.True(MathUtils.ContainsPoint(corners.Select(OnlineMapsGeoPointConverter.GeoPointToVector2).ToArray(),
+                OnlineMapsGeoPointConverter.GeoPointToVector2(hole.CenterPoint)));
         }
 
         [Fact]

@@ -40,6 +40,13 @@ namespace Braravex.Tests
             return names.Select(n => (n, type)).ToArray();
         }
 
+        /// <summary>The main menu with the children it looks up (DrivingRangeTests and TournamentTests add it too).</summary>
+        internal static void MainMenu(Transform root)
+        {
+            Harness.Panel<PnlMainMenu>(root, Named(typeof(Button), "BtnPlayNow", "BtnTournaments", "BtnRules", "BtnSettings",
+                "BtnDrivingRange", "BtnSwingRecorder", "BtnSmartLogo", "BtnBlickAmAbend").Append(("BtnPlayNow/TxtLabel", typeof(Text))).ToArray());
+        }
+
         /// <summary>Starts with the language and intro done (saved), and waits at the login until the editor's throwaway user is logged in.</summary>
         internal static string StartAtLogin(Action<Transform> panels, string dir = null, bool android = false)
         {
@@ -51,8 +58,7 @@ namespace Braravex.Tests
                 EngineStandIn.Platform = RuntimePlatform.Android;
             Harness.Start(root =>
             {
-                Harness.Panel<PnlMainMenu>(root, Named(typeof(Button), "BtnPlayNow", "BtnTournaments", "BtnRules", "BtnSettings",
-                    "BtnDrivingRange", "BtnSwingRecorder", "BtnSmartLogo", "BtnBlickAmAbend").Append(("BtnPlayNow/TxtLabel", typeof(Text))).ToArray());
+                MainMenu(root);
                 Harness.Panel<PnlTM_TournamentInfo_Active>(root, ("TxtCountdown", typeof(Text)), ("TxtSubtitle", typeof(Text)),
                     ("BtnDrivingRange", typeof(Button)), ("BtnStats", typeof(Button)), ("BtnPlayNow", typeof(Button)));
                 Harness.Panel<PnlLoadingOverlay>(root, ("TxtBody", typeof(Text)), ("ImgIcon", typeof(Image)));

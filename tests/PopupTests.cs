@@ -20,12 +20,10 @@ namespace Braravex.Tests
 {
     public class PopupTests
     {
-        /// <summary>The popup panel and the two bars, with the children they look up.</summary>
-        private static void PopupPanels(Transform root)
+        /// <summary>The popup panel and the two bars, with the children they look up (TournamentTests adds them too).</summary>
+        internal static void PopupPanels(Transform root)
         {
-            Harness.Panel<PnlFullscreenPopup>(root, ("BtnProceed", typeof(Button)), ("BtnProceed/TxtLabel", typeof(Text)),
-                ("BtnOptional", typeof(Button)), ("BtnOptional/TxtLabel", typeof(Text)), ("TxtHeader", typeof(Text)), ("TxtBody", typeof(Text)),
-                ("ImgIcon", typeof(Image)), ("ImgBackgroundElement", typeof(Image)));
+            AccountTests.Popup(root);
             Harness.Panel<PnlInfo_Top_Compact>(root, ("TxtBody", typeof(Text)));
             Harness.Panel<PnlInfo_Top_Extended>(root, ("BtnConfirm", typeof(Button)), ("BtnConfirm/TxtLabel", typeof(Text)),
                 ("ImgBGOverlay", typeof(Image)), ("TxtBody", typeof(Text)), ("ImgIcon", typeof(Image)));

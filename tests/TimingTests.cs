@@ -6,21 +6,23 @@ using Xunit;
 
 namespace Braravex.Tests
 {
+    /// <summary>A polling service that only counts its polls (TimingTests, TournamentTests).</summary>
+    internal class CountingPollingService : PollingService<string>
+    {
+        public int Polls;
+
+        public CountingPollingService(double rate) : base(rate, false) {}
+
+        protected override void HandleOnConfigUpdated(Config config) {}
+
+        protected override void Poll()
+        {
+            Polls++;
+        }
+    }
+
     public class TimingTests
     {
-        private class CountingPollingService : PollingService<string>
-        {
-            public int Polls;
-
-            public CountingPollingService() : base(1000, false) {}
-
-            protected override void HandleOnConfigUpdated(Config config) {}
-
-            protected override void Poll()
-            {
-                Polls++;
-            }
-        }
 
         private static void RunFrames(int count, float deltaTime)
         {
@@ -56,7 +58,7 @@ namespace Braravex.Tests
         public void PollingRunsOnTheFrameLoopOnlyWhileResumed()
         {
             EngineStandIn.Reset();
-            var service = new CountingPollingService();
+            var service = new CountingPollingService(1000);
 
             RunFrames(30, 0.1f);
             Assert.Equal(0, service.Polls);

@@ -45,42 +45,34 @@ namespace Braravex.Tests
 
         // ---- scene, start and moves ----
 
-        /// <summary>Adds a panel of type T with its named children, each "Path: Component, Component".</summary>
+        /// <summary>Adds a panel of type T with its named children, each "Path" or "Path: Component".</summary>
         private static void Add<T>(Transform ui, params string[] children) where T : UIPanel
         {
-            Type[] types = { typeof(Button), typeof(Text), typeof(Image), typeof(CanvasGroup), typeof(Toggle) };
-            Harness.Panel<T>(ui, children.SelectMany(child =>
+            Type[] types = { typeof(Button), typeof(Text), typeof(Image), typeof(Toggle) };
+            Harness.Panel<T>(ui, children.Select(child =>
             {
                 var parts = child.Split(':');
-                var named = parts.Length > 1 ? parts[1].Split(',').Select(t => types.First(x => x.Name == t.Trim())) : new Type[] { null };
-                return named.Select(t => (parts[0], t));
+                return (parts[0], parts.Length > 1 ? types.First(t => t.Name == parts[1].Trim()) : null);
             }).ToArray());
         }
 
         private static void TournamentPanels(Transform ui)
         {
-            Add<PnlMainMenu>(ui, "BtnPlayNow: Button", "BtnPlayNow/TxtLabel: Text", "BtnTournaments: Button", "BtnRules: Button", "BtnSettings: Button",
-                "BtnDrivingRange: Button", "BtnSwingRecorder: Button", "BtnSmartLogo: Button", "BtnBlickAmAbend: Button");
+            MenuTests.MainMenu(ui);
             Add<PnlMenuBar>(ui, "BtnBack: Button", "BtnMenu: Button");
             Add<PnlTM_TournamentList>(ui, "PnlContent");
             string[] info = { "TxtCountdown: Text", "TxtSubtitle: Text", "BtnDrivingRange: Button", "BtnStats: Button", "BtnPlayNow: Button" };
             Add<PnlTM_TournamentInfo_TooEarly>(ui, info);
             Add<PnlTM_TournamentInfo_Active>(ui, info);
             Add<PnlTM_TournamentInfo_TooLate>(ui, info);
-            Add<PnlDR_Tutorial>(ui, "BtnNext: Button", "BtnPrevious: Button", "PnlLetterBox/PnlSlide0", "PnlLetterBox/PnlSlide1");
-            Add<PnlMapShared>(ui, "BtnOutline", "BtnSwing: Button", "BtnRelocate: Button", "BtnRelocate/ImgIcon: Image", "BtnClubs: Button",
-                "BtnClubs/ImgIcon: Image", "PnlClubSelector/PnlSelectionArea");
+            DrivingRangeTests.Tutorial(ui);
+            DrivingRangeTests.MapShared(ui);
             Add<PnlTM_MapView>(ui, "BtnForceTimeout: Button");
             Add<PnlTM_MapTopBar>(ui, "BtnMenu: Button", "BtnStats: Button", "PnlTargetsComplete/TxtValue: Text", "PnlClubsRemaining/TxtValue: Text",
                 "PnlTimeRemaining/TxtValue: Text");
-            Add<PnlSwingShared>(ui, "PnlSwingVisualizer/PnlBackgroundImage/ImgFloor: Image", "PnlSwingVisualizer/PnlBallImage",
-                "PnlSwingVisualizer/PnlLines/ImgTopLine: Image", "PnlSwingVisualizer/PnlLines/ImgBottomLine: Image",
-                "PnlSwingVisualizer/PnlAlignment/ImgClub: Image", "PnlClub: CanvasGroup", "BtnSwing: Button", "BtnBack: Button", "PnlDataLogger",
-                "PnlRecordedSwings");
+            DrivingRangeTests.SwingShared(ui);
             Add<PnlTM_SwingMode>(ui);
-            Add<PnlReplayShared>(ui, "PnlStatistics/PnlDistanceSwing/TxtData: Text", "PnlStatistics/PnlDistanceRemaining/TxtData: Text",
-                "PnlStatistics/PnlSwingCount/TxtData: Text", "PnlStatistics/PnlSwingCount/TxtHeader: Text", "BtnRestartReplay: Button",
-                "BtnContinue: Button", "PnlReplayWindow: CanvasGroup");
+            DrivingRangeTests.ReplayShared(ui);
             Add<PnlTM_Replay>(ui);
             Add<PnlTM_TournamentCompleted>(ui, "BtnStats: Button", "BtnProceed: Button", "BtnShare: Button", "PnlClubStatisticBars", "PnlStatistics",
                 "PnlRoundStats/PnlUsedSwings/TxtValue: Text", "PnlRoundStats/PnlDistance/TxtValue: Text", "PnlRoundStats/PnlTime/TxtValue: Text");
@@ -88,10 +80,7 @@ namespace Braravex.Tests
                 "BtnNextPage: Button", "BtnPreviousPage: Button", "PnlToggleFriends/TglSelectFriends: Toggle", "TxtPages: Text");
             Add<PnlBurgerMenuShared>(ui, "PnlContent", "BtnMenu: Button");
             Add<PnlBurger_TMIngame>(ui, "BtnProceed: Button", "BtnSettings: Button", "BtnRules: Button", "BtnMainMenu: Button");
-            Add<PnlFullscreenPopup>(ui, "BtnProceed: Button", "BtnProceed/TxtLabel: Text", "BtnOptional: Button", "BtnOptional/TxtLabel: Text",
-                "TxtHeader: Text", "TxtBody: Text", "ImgIcon: Image", "ImgBackgroundElement: Image");
-            Add<PnlInfo_Top_Compact>(ui, "TxtBody: Text");
-            Add<PnlInfo_Top_Extended>(ui, "BtnConfirm: Button", "BtnConfirm/TxtLabel: Text", "ImgBGOverlay: Image", "TxtBody: Text", "ImgIcon: Image");
+            PopupTests.PopupPanels(ui);
             Harness.Child(ui, "PnlSystemBarOffset", typeof(RectTransform));
         }
 
@@ -672,14 +661,6 @@ namespace Braravex.Tests
             Poll.HandleResponseExternal(PlayerAnswer(4, 2, 2, 1));
             Assert.Equal("End", Tmc.CurrentState.Name);
             Assert.Equal(SUGGameStates.S_4_5_TM_TOURNAMENT_COMPLETED, Harness.State);
-        }
-
-        private class CountingPollingService : PollingService<string>
-        {
-            public int Polls;
-            public CountingPollingService(double rate) : base(rate, false) { }
-            protected override void HandleOnConfigUpdated(Config config) { }
-            protected override void Poll() { Polls++; }
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using Braravex.Extensions;
+
 namespace Braravex
 {
     /// <summary>
@@ -16,7 +18,7 @@ namespace Braravex
 
         public float GetRandom(System.Random random)
         {
-            return min + (float)random.NextDouble() * (max - min);
+            return min + random.NextFloat() * (max - min);
         }
     }
 }

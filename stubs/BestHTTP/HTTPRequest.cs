@@ -105,7 +105,7 @@ namespace BestHTTP
         }
 
         /// <summary>
-        /// A placeholder texture with the image's size read from its PNG or JPEG header (1x1 for anything else);
+        /// A placeholder texture with the image's size read by Texture2D.LoadImage (1x1 for anything but PNG or JPEG);
         /// the pixels are not decoded, as nothing is drawn.
         /// </summary>
         public Texture2D DataAsTexture2D
@@ -114,36 +114,10 @@ namespace BestHTTP
             {
                 if (texture == null)
                 {
-                    int width = 1, height = 1;
-                    ReadImageSize(data, ref width, ref height);
-                    texture = new Texture2D(width, height);
+                    texture = new Texture2D(1, 1);
+                    texture.LoadImage(data);
                 }
                 return texture;
-            }
-        }
-
-        private static void ReadImageSize(byte[] d, ref int width, ref int height)
-        {
-            if (d == null || d.Length < 24)
-                return;
-            if (d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
-            {
-                width = d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19];
-                height = d[20] << 24 | d[21] << 16 | d[22] << 8 | d[23];
-                return;
-            }
-            if (d[0] != 0xFF || d[1] != 0xD8)
-                return;
-            // JPEG: walk the segments to the first start-of-frame marker (C0-CF except C4, C8 and CC).
-            for (int i = 2; i + 9 < d.Length && d[i] == 0xFF; i += 2 + (d[i + 2] << 8 | d[i + 3]))
-            {
-                byte marker = d[i + 1];
-                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                {
-                    height = d[i + 5] << 8 | d[i + 6];
-                    width = d[i + 7] << 8 | d[i + 8];
-                    return;
-                }
             }
         }
     }

@@ -10,11 +10,9 @@ namespace Facebook.Unity
 {
     public delegate void InitDelegate();
 
-    public delegate void HideUnityDelegate(bool isUnityShown);
-
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public interface IResult
     {
@@ -59,7 +57,7 @@ namespace Facebook.Unity
 
         public static bool IsInitialized { get; private set; }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(InitDelegate onInitComplete = null)
         {
             EngineStandIn.Post(() =>
             {
@@ -104,18 +102,15 @@ namespace Facebook.Unity
 
     public static class Utilities
     {
-        /// <summary>The value under key as T, or T's default when it is absent or of another type.</summary>
-        public static T GetValueOrDefault<T>(this IDictionary<string, object> dictionary, string key, bool logWarning = true)
+        /// <summary>The value under key as T, or (with a warning) T's default when it is absent or of another type.</summary>
+        public static T GetValueOrDefault<T>(this IDictionary<string, object> dictionary, string key)
         {
             object value;
             if (dictionary != null && dictionary.TryGetValue(key, out value) && value is T)
             {
                 return (T)value;
             }
-            if (logWarning)
-            {
-                Debug.LogWarning("Did not find expected value '" + key + "' in dictionary");
-            }
+            Debug.LogWarning("Did not find expected value '" + key + "' in dictionary");
             return default(T);
         }
     }

@@ -28,22 +28,13 @@ namespace I2.Loc
         public static string CurrentLanguageCode
         {
             get { Load(); return current < 0 ? string.Empty : languageCodes[current]; }
-            set { Load(); Select(languageCodes.FindIndex(c => string.Equals(c, value, StringComparison.OrdinalIgnoreCase))); }
         }
 
-        /// <summary>
-        /// The name of the language with this code, or null. Without exactMatch a regional code such as
-        /// "de-CH" also matches the plain language "de" (and the reverse).
-        /// </summary>
-        public static string GetLanguageFromCode(string code, bool exactMatch = true)
+        /// <summary>The name of the language with this code (in any case), or null.</summary>
+        public static string GetLanguageFromCode(string code)
         {
             Load();
             int index = languageCodes.FindIndex(c => string.Equals(c, code, StringComparison.OrdinalIgnoreCase));
-            if (index < 0 && !exactMatch && !string.IsNullOrEmpty(code))
-            {
-                string baseCode = BaseCode(code);
-                index = languageCodes.FindIndex(c => string.Equals(BaseCode(c), baseCode, StringComparison.OrdinalIgnoreCase));
-            }
             return index < 0 ? null : languageNames[index];
         }
 
@@ -59,11 +50,6 @@ namespace I2.Loc
             }
             Translation = current < row.Length ? row[current] : string.Empty;
             return true;
-        }
-
-        private static string BaseCode(string code)
-        {
-            return code.Split('-', '_')[0];
         }
 
         private static void Select(int index)

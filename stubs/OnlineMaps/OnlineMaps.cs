@@ -1,6 +1,6 @@
 // Stand-in for the Online Maps asset (global namespace): not the vendor's code; only what the game calls.
 // The map keeps its centre, zoom, ranges and markers and works out corners and screen positions with Web-Mercator
-// math (256-pixel tiles) for a view of width x height pixels (a setting). Nothing is drawn and no tiles are fetched.
+// math (256-pixel tiles) for a view of ViewWidth x ViewHeight pixels. Nothing is drawn and no tiles are fetched.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -46,8 +46,7 @@ public class OnlineMaps : MonoBehaviour
     public static OnlineMaps instance;
 
     /// <summary>The view's size in pixels.</summary>
-    public int width = 1080;
-    public int height = 1920;
+    internal const int ViewWidth = 1080, ViewHeight = 1920;
 
     public OnlineMapsProviderEnum provider;
     public string customProviderURL;
@@ -96,7 +95,7 @@ public class OnlineMaps : MonoBehaviour
 
     public Vector2 bottomRightPosition
     {
-        get { return ViewPointToLngLat(width, height); }
+        get { return ViewPointToLngLat(ViewWidth, ViewHeight); }
     }
 
     /// <summary>Moves the centre, kept inside positionRange, and raises OnChangePosition when it changed.</summary>
@@ -152,7 +151,7 @@ public class OnlineMaps : MonoBehaviour
         double cx, cy, px, py;
         OnlineMapsUtils.LngLatToPixel(longitude, latitude, zoomLevel, out cx, out cy);
         OnlineMapsUtils.LngLatToPixel(lng, lat, zoomLevel, out px, out py);
-        return new Vector2((float)(px - cx + width / 2.0), (float)(height / 2.0 - (py - cy)));
+        return new Vector2((float)(px - cx + ViewWidth / 2.0), (float)(ViewHeight / 2.0 - (py - cy)));
     }
 
     /// <summary>Moves the centre by a drag of the given view pixels.</summary>
@@ -169,7 +168,7 @@ public class OnlineMaps : MonoBehaviour
     {
         double cx, cy, lng, lat;
         OnlineMapsUtils.LngLatToPixel(longitude, latitude, zoomLevel, out cx, out cy);
-        OnlineMapsUtils.PixelToLngLat(cx - width / 2.0 + x, cy - height / 2.0 + y, zoomLevel, out lng, out lat);
+        OnlineMapsUtils.PixelToLngLat(cx - ViewWidth / 2.0 + x, cy - ViewHeight / 2.0 + y, zoomLevel, out lng, out lat);
         return new Vector2((float)lng, (float)lat);
     }
 
@@ -207,8 +206,7 @@ public static class OnlineMapsUtils
             maxY = Math.Max(maxY, p.y);
         }
         center = new Vector2((minX + maxX) / 2f, (minY + maxY) / 2f);
-        var map = OnlineMaps.instance;
-        double halfWidth = (map != null ? map.width : 1080) / 2.0, halfHeight = (map != null ? map.height : 1920) / 2.0;
+        double halfWidth = OnlineMaps.ViewWidth / 2.0, halfHeight = OnlineMaps.ViewHeight / 2.0;
         for (zoom = 20; zoom > 1; zoom--)
         {
             double cx, cy, left, top, right, bottom;

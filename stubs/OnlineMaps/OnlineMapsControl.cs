@@ -1,6 +1,6 @@
 // Stand-in for the Online Maps asset's control and markers (global namespace): not the vendor's code; only what
 // the game calls. The control sits on the map's object: a press and release on a marker (Input's mouse) clicks it,
-// a press and move drags the map, the scroll wheel axis steps the zoom. World positions lie in the map object's
+// a press and move drags the map (there is no wheel to zoom with). World positions lie in the map object's
 // x-z plane, one unit per view pixel, the view's centre at the object's origin.
 using System;
 using System.Collections.Generic;
@@ -77,14 +77,6 @@ public class OnlineMapsControlBase : MonoBehaviour
             if (marker != null && marker.OnClick != null)
                 marker.OnClick(marker);
         }
-
-        float wheel = Input.GetAxis("Mouse ScrollWheel");
-        if (allowZoom && wheel != 0)
-        {
-            map.zoom += wheel > 0 ? 1 : -1;
-            if (OnMapZoom != null)
-                OnMapZoom();
-        }
     }
 }
 
@@ -95,9 +87,8 @@ public class OnlineMapsTileSetControl : OnlineMapsControlBase
     /// <summary>The world position of a place on the map's plane.</summary>
     public Vector3 GetRealWorldPosition(double lng, double lat)
     {
-        var m = map;
-        Vector2 p = m.GetScreenPosition(lng, lat);
-        return transform.TransformPoint(new Vector3(p.x - m.width / 2f, 0, p.y - m.height / 2f));
+        Vector2 p = map.GetScreenPosition(lng, lat);
+        return transform.TransformPoint(new Vector3(p.x - OnlineMaps.ViewWidth / 2f, 0, p.y - OnlineMaps.ViewHeight / 2f));
     }
 
     private void Awake()

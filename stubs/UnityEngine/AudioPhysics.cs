@@ -3,7 +3,7 @@
 
 namespace UnityEngine
 {
-    /// <summary>A sound; the blank placeholders that Resources.Load returns last 0 seconds.</summary>
+    /// <summary>A sound; the blank placeholders that Resources.Load returns last a second.</summary>
     public sealed class AudioClip : Object
     {
         public float length { get; internal set; }

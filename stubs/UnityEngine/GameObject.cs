@@ -7,12 +7,7 @@ namespace UnityEngine
 {
     public enum PrimitiveType
     {
-        Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
-        Cube = 3,
-        Plane = 4,
-        Quad = 5
+        Cube = 3
     }
 
     /// <summary>An object of the scene: a Transform (first component) and further components.</summary>
@@ -106,12 +101,11 @@ namespace UnityEngine
             return EngineStandIn.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
 
+        /// <summary>A cube with its mesh and, as in Unity, its BoxCollider.</summary>
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
-            var go = new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer));
+            var go = new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider));
             go.GetComponent<MeshFilter>().sharedMesh = new Mesh { name = type.ToString() };
-            if (type == PrimitiveType.Cube)
-                go.AddComponent<BoxCollider>();
             return go;
         }
 
@@ -131,9 +125,9 @@ namespace UnityEngine
                 return null;
             }
             for (var t = componentType; t != null; t = t.BaseType)
-                foreach (var a in t.GetCustomAttributesData().Where(a => a.AttributeType.Name == "RequireComponent"))
-                    foreach (var arg in a.ConstructorArguments)
-                        if (arg.Value is Type required && GetComponent(required) == null)
+                foreach (RequireComponent a in t.GetCustomAttributes(typeof(RequireComponent), false))
+                    foreach (var required in new[] { a.m_Type0, a.m_Type1 })
+                        if (required != null && GetComponent(required) == null)
                             AddComponent(required);
             var component = CreateComponent(componentType);
             if (component is MonoBehaviour mb && activeInHierarchy)

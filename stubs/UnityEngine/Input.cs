@@ -6,16 +6,14 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        RightShift = 303, LeftShift,
+        A = 97,
+        D = 100,
+        E = 101,
+        Q = 113,
+        S = 115,
+        W = 119,
         Mouse0 = 323, Mouse1, Mouse2
     }
 
@@ -68,7 +66,7 @@ namespace UnityEngine
                 held.Remove(key);
         }
 
-        /// <summary>Stand-in only: the value GetAxis returns for the axis.</summary>
+        /// <summary>Stand-in only: the value GetAxis returns for the axis (the editor reads "Horizontal" as the phone's tilt).</summary>
         public static void SetAxis(string name, float value)
         {
             axes[name] = value;
@@ -131,9 +129,7 @@ namespace UnityEngine
     {
         public float latitude { get; set; }
         public float longitude { get; set; }
-        public float altitude { get; set; }
         public float horizontalAccuracy { get; set; }
-        public float verticalAccuracy { get; set; }
         public double timestamp { get; set; }
     }
 

@@ -8,8 +8,9 @@ namespace UnityEngine
     /// <summary>A perspective camera (60° vertical field of view) over the Screen.</summary>
     public sealed class Camera : Behaviour
     {
+        private const double FieldOfView = 60.0;
+
         public Color backgroundColor { get; set; }
-        public float fieldOfView { get; set; } = 60f;
 
         /// <summary>The first enabled camera tagged MainCamera, else the first camera.</summary>
         public static Camera main
@@ -29,7 +30,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             var p = transform.InverseTransformPoint(position);
-            float halfHeight = (float)Math.Tan(fieldOfView * Math.PI / 360.0) * p.z;
+            float halfHeight = (float)Math.Tan(FieldOfView * Math.PI / 360.0) * p.z;
             float halfWidth = halfHeight * Screen.width / Screen.height;
             return new Vector3(halfWidth == 0f ? 0.5f : 0.5f + p.x / (2f * halfWidth), halfHeight == 0f ? 0.5f : 0.5f + p.y / (2f * halfHeight), p.z);
         }
@@ -38,8 +39,7 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceCamera = 1
     }
 
     public sealed class Canvas : Behaviour
@@ -121,12 +121,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        DXT1 = 10,
-        DXT5 = 12
+        DXT1 = 10
     }
 
     public class Texture : Object
@@ -141,22 +136,20 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
-        {
-        }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain)
+        public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            this.format = format;
+        }
+
+        /// <summary>The pixels are not kept, so their format and mipmaps make no difference.</summary>
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
+        {
         }
 
         internal Texture2D() : this(4, 4)
         {
         }
-
-        public TextureFormat format { get; private set; }
 
         /// <summary>Takes the size of PNG or JPEG data (the pixels are not decoded: nothing is drawn).</summary>
         public bool LoadImage(byte[] data)
@@ -170,7 +163,7 @@ namespace UnityEngine
                 return true;
             }
             // JPEG: walk the segments to the start-of-frame marker (C0..CF except C4, C8, CC), which holds the size.
-            for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 8 < data.Length && data[i] == 0xFF; i += 2 + ((data[i + 2] << 8) | data[i + 3]))
+            for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length && data[i] == 0xFF; i += 2 + ((data[i + 2] << 8) | data[i + 3]))
             {
                 byte marker = data[i + 1];
                 if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
@@ -190,13 +183,10 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
+        /// <summary>Named after the texture; nothing is drawn, so the rest is not kept.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+            return new Sprite { name = texture != null ? texture.name : "" };
         }
     }
 

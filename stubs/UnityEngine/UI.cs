@@ -10,9 +10,8 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight,
-        MiddleLeft, MiddleCenter, MiddleRight,
-        LowerLeft, LowerCenter, LowerRight
+        UpperLeft = 0,
+        LowerLeft = 6
     }
 }
 
@@ -86,7 +85,7 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// Set raises onValueChanged only when the value changes. Turning on a toggle of a group turns the
-        /// group's other toggles off; in a group without allowSwitchOff the last one on stays on.
+        /// group's other toggles off; the last one on in a group stays on.
         /// </summary>
         public bool isOn
         {
@@ -98,7 +97,7 @@ namespace UnityEngine.UI
                     return;
                 }
                 on = value;
-                if (toggleGroup != null && IsActive() && (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff)))
+                if (toggleGroup != null && IsActive() && (on || !toggleGroup.AnyTogglesOn()))
                 {
                     on = true;
                     toggleGroup.NotifyToggleOn(this);
@@ -158,8 +157,6 @@ namespace UnityEngine.UI
         /// <summary>Not copied by Instantiate: the copied toggles register themselves when enabled.</summary>
         [NonSerialized]
         readonly List<Toggle> toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
 
         public void RegisterToggle(Toggle toggle)
         {
@@ -229,8 +226,8 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(Canvas))]
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+        public enum ScaleMode { ScaleWithScreenSize = 1 }
+        public enum ScreenMatchMode { MatchWidthOrHeight = 0 }
 
         public ScaleMode uiScaleMode { get; set; }
         public ScreenMatchMode screenMatchMode { get; set; }

@@ -6,16 +6,16 @@ using UnityEngine;
 
 namespace Vectrosity
 {
-    public enum EndCap { Front, Back, Both, Mirror, None }
+    public enum EndCap { Back = 1, Mirror = 3 }
 
-    public enum Joins { Fill, Weld, None }
+    public enum Joins { Weld = 1 }
 
-    public enum LineType { Continuous, Discrete, Points }
+    public enum LineType { Continuous = 0 }
 
     public class VectorLine
     {
-        /// <summary>End caps registered by name with SetEndCap; a line refers to one through endCap.</summary>
-        private static readonly Dictionary<string, KeyValuePair<EndCap, Texture2D[]>> endCaps = new Dictionary<string, KeyValuePair<EndCap, Texture2D[]>>();
+        /// <summary>The names of the end caps registered with SetEndCap; a line refers to one through endCap.</summary>
+        private static readonly HashSet<string> endCaps = new HashSet<string>();
 
         private readonly GameObject gameObject;
         private string endCapName;
@@ -43,7 +43,7 @@ namespace Vectrosity
             get { return this.endCapName; }
             set
             {
-                if (!string.IsNullOrEmpty(value) && !endCaps.ContainsKey(value))
+                if (!string.IsNullOrEmpty(value) && !endCaps.Contains(value))
                 {
                     Debug.LogError("VectorLine: end cap \"" + value + "\" is not set up");
                     return;
@@ -61,9 +61,10 @@ namespace Vectrosity
 
         public void Draw3D() { }
 
+        /// <summary>Registers the name; the cap's look is not kept, as nothing is drawn.</summary>
         public static void SetEndCap(string name, EndCap capType, float offset, params Texture2D[] textures)
         {
-            endCaps[name] = new KeyValuePair<EndCap, Texture2D[]>(capType, textures);
+            endCaps.Add(name);
         }
 
         /// <summary>Destroys the line's object and clears the caller's reference.</summary>

@@ -19,8 +19,6 @@ namespace Braravex.Engine
             this.tickRateMs = tickRateMs;
         }
 
-        public double TickRateMs { get { return tickRateMs; } }
-
         public bool IsRunning { get { return running; } }
 
         public void Update(float deltaMs)
