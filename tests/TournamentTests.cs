@@ -509,6 +509,26 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void RejoiningWithTheBallInHandAsksForTheTargetHoleFirst()
+        {
+            string dir = Boot(device: true);
+            Enter();
+            Target(3);
+            Swing(0, 0, 0.1f);
+            Harness.RunUntil(() => Tmc.CurrentState.Name == "Swing", 10, "ball collected");
+
+            // A restart (the saved login signs in again) forgets the target hole; the server still has the ball in hand.
+            Boot(device: true, dir, login: users => { });
+            Enter();
+            Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+            Assert.Equal(InfoTopDataType.COMPACT_CHOOSE_TARGET_HOLE.Body, Get<Text>(P<PnlInfo_Top_Compact>(), "TxtBody").text);
+            Assert.False(Get<Button>(P<PnlMapShared>(), "BtnSwing").interactable);
+            Target(2);
+            Swing(0, 0, 0.1f);
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+        }
+
+        [Fact]
         public void ItemsAreConsumedAndOtherPlayersAndTheirSwingsDrawn()
         {
             Boot(device: false);

@@ -107,9 +107,13 @@ namespace Braravex.SUG.TM {
                 Ignore(TMTrigger.ON_LEAVE);
 
             // The destination after initialization comes from the cached server response, which
-            // HandleOnInitialized stores before this trigger is expected to fire.
+            // HandleOnInitialized stores before this trigger is expected to fire. The target hole
+            // lives only in the client, so a rejoin in SWING without one selects it first.
             stateMachine.Configure(initializing)
-                .PermitDynamic(TMTrigger.ON_INITIALIZATION_SUCCESSFUL, GetCurrentPlayerServerState)
+                .PermitDynamic(TMTrigger.ON_INITIALIZATION_SUCCESSFUL, () => {
+                    TMState serverState = GetCurrentPlayerServerState();
+                    return serverState == swing && !HasTargetSelected ? selectTargetHole : serverState;
+                })
                 .Permit(TMTrigger.ON_LEAVE, standby);
 
             stateMachine.Configure(firstHole)
