@@ -90,7 +90,7 @@ namespace Braravex.Tests
             Assert.Equal(SUGGameStates.S_0_3_CREATE_USER, Harness.State);
 
             Type(panel, "InpUser", "ab");
-            Assert.Equal(SOLBEVANLoc._ERROR_USER.GetTranslation(), Get<Text>(panel, "TxtErrorMessage").text);
+            Assert.Equal("The user name needs 3 to 10 characters.", Get<Text>(panel, "TxtErrorMessage").text);
             Assert.Equal(Constant.Colors.INVALID_FIELD, Get<Image>(panel, "InpUser/ImgBorder").color);
             Type(panel, "InpBirthdayYear", (DateTime.Today.Year - 17).ToString());
             Type(panel, "InpBirthdayMonth", "1");
@@ -102,7 +102,7 @@ namespace Braravex.Tests
             Get<Toggle>(panel, "TglButtonHandLeft").isOn = true;
             Get<Toggle>(panel, "TglBasel").isOn = true;
             Click(Harness.Child(panel.transform, "BtnProceed"));
-            Assert.NotEqual(string.Empty, Get<Text>(panel, "TxtFeedback").text);
+            Assert.Equal("Please fill in all fields correctly.", Get<Text>(panel, "TxtFeedback").text);
             Assert.Equal(Constant.Colors.INVALID_FIELD, Get<Image>(panel, "TglTerms/ImgBorder").color);
 
             Get<Toggle>(panel, "TglTerms").isOn = true;
@@ -112,6 +112,7 @@ namespace Braravex.Tests
                 Click(Harness.Child(panel.transform, "BtnProceed"));
                 Harness.RunUntil(() => Get<Text>(panel, "TxtFeedback").text != string.Empty, 10, "the register answer");
                 Harness.Run(0.5f);
+                Assert.Equal("This user name or e-mail address is already taken.", Get<Text>(panel, "TxtFeedback").text);
                 Assert.Equal(SUGGameStates.S_0_3_CREATE_USER, Harness.State);
                 Assert.Equal(-1, users.PlayerID);
             }
@@ -144,10 +145,10 @@ namespace Braravex.Tests
 
             Click(Harness.Child(panel.transform, "BtnResetPassword"));
             Harness.RunUntil(() => Harness.Child(panel.transform, "TxtResetMessage").activeSelf, 10, "the reset message");
-            Assert.Equal(SOLBEVANLoc._BODY_CONFIRM_PW.GetTranslation(), Get<Text>(panel, "TxtResetMessage").text);
+            Assert.Equal("We have sent you an e-mail to reset your password.", Get<Text>(panel, "TxtResetMessage").text);
             Assert.False(Harness.Child(panel.transform, "BtnResetPassword").activeSelf);
             Invoke(panel, "onResetFailed", new HttpRequestException("502 Bad Gateway")); // a failed reset request: the user/password error term
-            Assert.Equal(SOLBEVANLoc._0_2_ERROR_USERPW.Key, Get<I2.Loc.Localize>(panel, "TxtResetMessage").Term);
+            Assert.Equal("Unknown e-mail address or wrong password.", Get<Text>(panel, "TxtResetMessage").text);
 
             Type(panel, "InpPassword", PASSWORD);
             Click(Harness.Child(panel.transform, "BtnLogin"));

@@ -210,7 +210,7 @@ namespace Braravex.Tests
 
             Click<PnlDR_StatsCurrent>("BtnShare");
             var shared = (VoxelBusters.NativePlugins.ShareSheet)VoxelBusters.NativePlugins.NPBinding.Sharing.LastShownView;
-            Assert.Equal(string.Format(SOLBEVANLoc._SHARE_TEXT.GetTranslation(), 67, DifficultyLevel.EASY.DisplayName), shared.Text);
+            Assert.Equal("I hit 67% on the driving range (Easy). Can you beat me?", shared.Text);
             Assert.True(stats.FindComponent<Button>("BtnShare").interactable);
 
             Click<PnlDR_StatsCurrent>("BtnStatsOverall");

@@ -146,6 +146,26 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void LanguageChosenOnOneStartIsStillInUseOnTheNext()
+        {
+            string Slide() => UI<PnlIntroSlides>().GetComponentsInChildren<Text>().First(t => t.name == "TxtDescription").text;
+            string dir = Reset();
+            Harness.Start(StartupPanels);
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_0_0_LANGUAGE_SELECTION, 20, "language selection");
+            UI<PnlLanguageSelection>().GetComponentsInChildren<Button>()[1].onClick.Invoke();
+            Assert.Equal("Jouez au golf dans les rues de votre ville : la carte est votre parcours.", Slide());
+
+            // Another installation (a data folder of its own) starts in the table's first language; this one's next start in French.
+            Reset();
+            Assert.Equal("en", LocalizationManager.CurrentLanguageCode);
+            Reset(dir);
+            Harness.Start(StartupPanels);
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_0_1_INTRO_SLIDES, 20, "intro");
+            Assert.Equal("fr", LocalizationManager.CurrentLanguageCode);
+            Assert.Equal("Jouez au golf dans les rues de votre ville : la carte est votre parcours.", Slide());
+        }
+
+        [Fact]
         public void TermsMainMenuRulesAndMenuBarLeadToTheirScreensAndBack()
         {
             StartAtLogin(root =>
@@ -183,7 +203,7 @@ namespace Braravex.Tests
             EngineStandIn.OpenedUrls.Clear();
             foreach (var link in new[] { "BtnGuidebook", "BtnRules", "BtnFaq" })
                 Click(UI<PnlRules>(), link);
-            Assert.Equal(new[] { SOLBEVANLoc._URL_GUIDEBOOK, SOLBEVANLoc._URL_RULES, SOLBEVANLoc._URL_FAQ }.Select(k => k.GetTranslation()), EngineStandIn.OpenedUrls);
+            Assert.Equal(new[] { "http://www.game.example/en/guidebook", "http://www.game.example/en/rules", "http://www.game.example/en/faq" }, EngineStandIn.OpenedUrls);
             Click(UI<PnlRules>(), "BtnBack");
             Assert.Equal(SUGGameStates.S_1_0_MAIN_MENU, Harness.State);
 

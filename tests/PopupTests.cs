@@ -62,7 +62,7 @@ namespace Braravex.Tests
             Assert.Equal("Basel opens tomorrow", Text(popup, "TxtBody"));
             Assert.Equal("Power-Up_900x900", Icon(popup));
             Assert.True(Shown(popup, "BtnProceed") && !Shown(popup, "BtnOptional"));
-            Assert.Equal(SOLBEVANLoc._BTN_OK.GetTranslation(), Text(popup, "BtnProceed/TxtLabel"));
+            Assert.Equal("OK", Text(popup, "BtnProceed/TxtLabel"));
 
             // OK closes it; a push without a title is headed by the app's name.
             Click(popup, "BtnProceed");
@@ -84,8 +84,9 @@ namespace Braravex.Tests
             Harness.System<TournamentModeControlSystem>().RetrySwing();
             Assert.True(popup.IsActive && UI<PnlMainMenu>().IsActive);
             Assert.Equal("T_Icon_BallVerloren", Icon(popup));
-            Assert.Equal(SOLBEVANLoc._BTN_BACK.GetTranslation(), Text(popup, "BtnProceed/TxtLabel"));
-            Assert.Equal(SOLBEVANLoc._BTN_RESET_BALL.GetTranslation(), Text(popup, "BtnOptional/TxtLabel"));
+            Assert.Equal("Where is your ball?", Text(popup, "TxtHeader"));
+            Assert.Equal("Back", Text(popup, "BtnProceed/TxtLabel"));
+            Assert.Equal("Reset ball", Text(popup, "BtnOptional/TxtLabel"));
 
             // A failed request nobody handles drops the loading overlay and puts the (more important) connection popup on top.
             Harness.System<LoadingOverlayDisplaySystem>().Show();

@@ -364,6 +364,7 @@ namespace Braravex.Tests
             string dir = Boot(device: false);
             var menu = P<PnlMainMenu>();
             Harness.RunUntil(() => Get<Text>(menu, "TxtLabel").text != "", 10, "play now");
+            Assert.Equal("Play now in Zürich", Get<Text>(menu, "TxtLabel").text);
             Assert.True(Get<Button>(menu, "BtnPlayNow").gameObject.activeSelf);
             Click(menu, "BtnPlayNow");
             Assert.Equal(SUGGameStates.S_3_2_TM_TOURNAMENT_INFO, Harness.State);

@@ -1,8 +1,10 @@
 // Stand-in for the I2 Localization asset (namespace I2.Loc): not the vendor's code; only what the game calls.
 // Languages and terms come from the table "I2Languages" in the game's Resources folder (a CSV text asset):
 // a header "Key,English [en],German [de],..." (one column per language, its name and code), then one row per term.
+// The chosen language is kept in a small file beside the saved data, as the plug-in keeps it in PlayerPrefs.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using UnityEngine;
 
@@ -11,13 +13,15 @@ namespace I2.Loc
     public static class LocalizationManager
     {
         private const string TABLE_RESOURCE = "I2Languages";
+        private const string SAVED_LANGUAGE_FILE = "I2Language.txt";
 
         private static List<string> languageNames;
         private static List<string> languageCodes;
         private static Dictionary<string, string[]> terms;
         private static int current = -1;
+        private static string savedLanguageFolder;
 
-        /// <summary>The current language by name; the table's first language until one is set. Unknown names are ignored.</summary>
+        /// <summary>The current language by name; the saved one, else the table's first. Unknown names are ignored.</summary>
         public static string CurrentLanguage
         {
             get { Load(); return current < 0 ? string.Empty : languageNames[current]; }
@@ -59,6 +63,8 @@ namespace I2.Loc
                 return;
             }
             current = index;
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, SAVED_LANGUAGE_FILE), languageNames[index]);
             // Shown texts follow the new language.
             foreach (Localize localize in UnityEngine.Object.FindObjectsOfType<Localize>())
             {
@@ -68,10 +74,22 @@ namespace I2.Loc
 
         private static void Load()
         {
-            if (terms != null)
+            if (terms == null)
             {
-                return;
+                LoadTable();
             }
+            // A start with another data folder (a new start in the tests) reads that folder's saved language.
+            if (savedLanguageFolder != Application.persistentDataPath)
+            {
+                savedLanguageFolder = Application.persistentDataPath;
+                string saved = Path.Combine(savedLanguageFolder, SAVED_LANGUAGE_FILE);
+                int index = File.Exists(saved) ? languageNames.IndexOf(File.ReadAllText(saved).Trim()) : -1;
+                current = index >= 0 ? index : (languageNames.Count > 0 ? 0 : -1);
+            }
+        }
+
+        private static void LoadTable()
+        {
             languageNames = new List<string>();
             languageCodes = new List<string>();
             terms = new Dictionary<string, string[]>();
@@ -103,7 +121,6 @@ namespace I2.Loc
                     terms[row[0]] = row.GetRange(1, row.Count - 1).ToArray();
                 }
             }
-            current = languageNames.Count > 0 ? 0 : -1;
         }
 
         /// <summary>Splits CSV text into rows of cells; quoted cells may hold commas, line breaks and doubled quotes.</summary>
