@@ -522,7 +522,7 @@ namespace Braravex.Tests
             Boot(device: true, dir, login: users => { });
             Enter();
             Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
-            Assert.Equal(InfoTopDataType.COMPACT_CHOOSE_TARGET_HOLE.Body, Get<Text>(P<PnlInfo_Top_Compact>(), "TxtBody").text);
+            Assert.Equal("Choose your target hole on the map.", Get<Text>(P<PnlInfo_Top_Compact>(), "TxtBody").text);
             Assert.False(Get<Button>(P<PnlMapShared>(), "BtnSwing").interactable);
             Target(2);
             Swing(0, 0, 0.1f);
