@@ -19,9 +19,11 @@ namespace Braravex.Engine.CollisionSystem
         public event CollisionHandler OnCollisionExit;
 
         /// <summary>
-        /// Entities already reported this frame. The set is cleared in LateUpdate.
+        /// Entities already reported this frame, enters and exits apart, so an exit in the frame
+        /// of its enter still gets through. The sets are cleared in LateUpdate.
         /// </summary>
         HashSet<IGameEntity> collisions = new HashSet<IGameEntity>();
+        HashSet<IGameEntity> exits = new HashSet<IGameEntity>();
 
         private IGameEntity obj;
 
@@ -57,12 +59,12 @@ namespace Braravex.Engine.CollisionSystem
         {
             var otherObj = other.GetObject();
 
-            if (collisions.Contains(otherObj))
+            if (exits.Contains(otherObj))
             {
                 return;
             }
             
-            collisions.Add(otherObj);
+            exits.Add(otherObj);
 
             if (OnCollisionExit != null)
             {
@@ -163,6 +165,7 @@ namespace Braravex.Engine.CollisionSystem
             if (isDirty)
             {
                 collisions.Clear();
+                exits.Clear();
                 isDirty = false;
             }
         }

@@ -14,7 +14,12 @@ namespace Braravex.Engine.CollisionSystem.Testing
         {
             gameObject = GameObject.CreatePrimitive(PrimitiveType.Cube);
             gameObject.name = name;
-            gameObject.AddComponent<BoxCollider>();
+            // The cube primitive already has its box collider; a second one would stay solid
+            // when a subclass makes the first a trigger.
+            if (gameObject.GetComponent<BoxCollider>() == null)
+            {
+                gameObject.AddComponent<BoxCollider>();
+            }
             gameObject.transform.position = startPosition;
 
             this.movementVector = movementVector;
