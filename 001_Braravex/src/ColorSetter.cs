@@ -31,14 +31,13 @@ namespace Braravex
 
         private ColorPalette GetPalette()
         {
-            // Returns null when there is no controller instead of falling back to the default
-            // palette.
             if(Main.Controller == null)
             {
-                return null;
+                return defaultColorPalette;
             }
 
-            ColorPalette cp = Main.GetSystem<ColorPalette>();
+            ColorPalette cp;
+            Main.TryGetSystem(out cp);
 
             if(cp != null)
                 return cp;
