@@ -86,5 +86,24 @@ namespace Braravex.Tests
                 Assert.InRange(p.Latitude, rect.Min.Latitude, rect.Max.Latitude);
             }
         }
+
+        [Fact]
+        public void TwoWayMapOfTheMarkersStaysOneToOneWhenAnEntryIsSetAgain()
+        {
+            var map = new BiDictionary<string, int>();
+            map.Add("a", 1);
+            map.Add("b", 2);
+            map["a"] = 3;
+            Assert.False(map.ContainsValue(1));
+            Assert.Equal("a", map[3]);
+            map[2] = "c";
+            Assert.False(map.ContainsKey("b"));
+            Assert.Equal(2, map["c"]);
+            // A value another key holds moves to the key set.
+            map["c"] = 3;
+            Assert.Equal(new[] { ("c", 3) }, map.Select(p => (p.Key, p.Value)));
+            Assert.Equal(new[] { 3 }, map.Values);
+            Assert.Equal(1, map.Count);
+        }
     }
 }

@@ -17,8 +17,13 @@ public class BiDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>
 
 	public void Add(TKey key, TValue value)
 	{
-		// If the value already exists this throws after the key was added, leaving the two maps
-		// out of step.
+		// The value is checked before the key is added, so a duplicate on either side throws
+		// with both maps unchanged.
+		if (dictionary2.ContainsKey(value))
+		{
+			throw new System.ArgumentException("An item with the same value has already been added.");
+		}
+
 		dictionary1.Add(key, value);
 		dictionary2.Add(value, key);
 	}
@@ -100,7 +105,10 @@ public class BiDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>
 		get { return dictionary1[key]; }
 		set
 		{
-			// Setting a key that already exists leaves its old value in the reverse map.
+			// The key's old pair and the value's old pair are removed first, so both maps stay
+			// one to one.
+			Remove(key);
+			Remove(value);
 			dictionary1[key] = value;
 			dictionary2[value] = key;
 		}
@@ -111,6 +119,8 @@ public class BiDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>
 		get { return dictionary2[key]; }
 		set
 		{
+			Remove(key);
+			Remove(value);
 			dictionary1[value] = key;
 			dictionary2[key] = value;
 		}
