@@ -417,6 +417,14 @@ namespace Braravex.Tests
             map.SetMapPosition(new GeoPoint(9, 48));
             Assert.Equal((8.5525, 47.3835), (Math.Round(map.Map.position.x, 4), Math.Round(map.Map.position.y, 4)));
 
+            // Back (the Android key) after the in-game menu's "proceed" follows the history, to the map itself; once the
+            // history is used up it does nothing.
+            Click(bar, "BtnMenu");
+            Click(P<PnlBurger_TMIngame>(), "BtnProceed");
+            Harness.System<GameStateSystem>().GoBack();
+            Harness.System<GameStateSystem>().GoBack();
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+
             Click(bar, "BtnMenu");
             Assert.Equal(SUGGameStates.S_3_5_TM_MENU_INGAME, Harness.State);
             Click(P<PnlBurger_TMIngame>(), "BtnMainMenu");

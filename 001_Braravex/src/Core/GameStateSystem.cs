@@ -176,8 +176,9 @@ namespace Braravex.Core
                     Debug.Log("On unhandled GoBack: CurrentState:" + state.Name + ", PreviousState from History:" + historyPrevState.Name);
                     this.OnBackPressed(state);
                     // The permit stays configured, so later GoBack triggers from this state take
-                    // the dynamic route directly.
-                    this.stateMachine.Configure(state).PermitDynamic(trigger, this.GetBackDestinationState);
+                    // the dynamic route directly while there is history; with none they come back
+                    // here.
+                    this.stateMachine.Configure(state).PermitDynamicIf(trigger, this.GetBackDestinationState, () => stateHistory.Count > 0);
                     this.Fire(trigger);
                 }
                 else if(state == this.ROOT_STATE)
