@@ -10,6 +10,7 @@ using Braravex.SUG.Networking;
 using Braravex.SUG.Systems;
 using Braravex.SUG.TM;
 using Braravex.SUG.UI;
+using Braravex.Unity.Engine.Audio;
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
@@ -219,6 +220,14 @@ namespace Braravex.Tests
             Harness.Run(1.1f);
             Assert.Empty(playing());
             Assert.All(sources, s => Assert.Null(s.clip));
+
+            // A clip at half pitch plays for two seconds and keeps its channel that long.
+            Harness.System<SoundSystem>().TryPlay(new SoundClip(new SoundResource("click")).SetPitch(0.5f));
+            Harness.Run(1.5f);
+            Assert.Equal(new[] { "click" }, playing());
+            Harness.Run(0.6f);
+            Assert.Empty(playing());
+            Assert.Equal(0, Harness.System<SoundSystem>().ActiveSourceCount);
         }
 
         [Fact]

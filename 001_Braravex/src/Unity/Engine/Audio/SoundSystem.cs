@@ -73,7 +73,8 @@ namespace Braravex.Unity.Engine.Audio
         SoundClipInstance lastStartedInstance;
 
         /// <summary>
-        /// Returns null when every source is busy. Callers must handle a null instance.
+        /// Returns null when every source is busy or the clip can't be loaded. Callers must handle
+        /// a null instance.
         /// </summary>
         public SoundClipInstance TryPlay(SoundClip soundClip)
         {
@@ -87,6 +88,12 @@ namespace Braravex.Unity.Engine.Audio
             var source = TakeSource(soundClipInstance);
             var audioClip = soundClip.AudioClip;
 
+            if (audioClip == null)
+            {
+                ReleaseSource(soundClipInstance);
+                return null;
+            }
+
             source.clip = audioClip;
             source.volume = soundClip.Volume;
             source.pitch = soundClip.Pitch;
@@ -95,11 +102,13 @@ namespace Braravex.Unity.Engine.Audio
             // Clamped so a start position past the end does not exceed the clip length.
             source.time = Mathf.Min(soundClip.StartPosition, audioClip.length);
             
-            // Non-looping clips free their source after audioClip.length seconds. Looping clips
-            // keep it until TryStop or StopAll.
+            // Non-looping clips free their source once the rest of the clip from the start
+            // position has played at the clip's pitch. Looping clips keep it until TryStop or
+            // StopAll.
             if (!soundClip.DoLoop)
             {
-                var stopCoroutine = soundSystemMB.StartCoroutine(StopClipCo(soundClipInstance, audioClip.length));
+                float playTime = (audioClip.length - Mathf.Min(soundClip.StartPosition, audioClip.length)) / soundClip.Pitch;
+                var stopCoroutine = soundSystemMB.StartCoroutine(StopClipCo(soundClipInstance, playTime));
                 soundClipInstance.SetCoroutine(stopCoroutine);
             }
 
