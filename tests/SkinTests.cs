@@ -53,6 +53,8 @@ namespace Braravex.Tests
             var buttons = menu.GetComponentsInChildren<Button>();
             Assert.Equal(new[] { "Main", "Dark" }, buttons.Select(b => b.GetComponentInChildren<Text>().text));
 
+            // An empty slot (of a deleted template asset) is passed over.
+            dark.skinTemplates.Insert(0, null);
             buttons[1].onClick.Invoke();
             Assert.Equal(Color.black, skinned.GetComponent<Image>().color);
             Assert.Equal(30, label.fontSize);

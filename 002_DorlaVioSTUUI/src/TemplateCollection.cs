@@ -103,6 +103,8 @@ namespace DorlaVio.STUUI
                 collectionMap.Clear();
                 foreach (SkinTemplate mS in skinTemplates)
                 {
+                    // An empty slot, e.g. of a deleted asset, holds no template.
+                    if (mS == null) { continue; }
                     // If two templates share a name, the later list entry wins.
                     collectionMap[mS.name.Normalize()] = mS;
                 }
