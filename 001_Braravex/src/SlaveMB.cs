@@ -36,7 +36,7 @@ public class SlaveMB : MonoBehaviour
     }
     IEnumerator ExecuteNextFrameCo(Action action)
     {
-        yield return new WaitForEndOfFrame();
+        yield return null;
         action();
     }
     IEnumerator ExecuteDelayedCo(Action action, float delay)

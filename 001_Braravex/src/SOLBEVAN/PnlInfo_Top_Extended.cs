@@ -71,11 +71,12 @@ namespace Braravex.SOLBEVAN
       txtBody.text = data.Body;
       txtBtnConfirmLabel.text = data.BtnLabel;
 
-      // With no sprite path the icon keeps whatever sprite was set by an earlier request.
+      // With no sprite path the icon is hidden, so no sprite of an earlier request shows.
       if (!string.IsNullOrEmpty(data.SpritePath))
       {
         imgIcon.sprite = ResourceManager.Self.Get<UnityEngine.Sprite>(data.SpritePath);
       }
+      imgIcon.gameObject.SetActive(!string.IsNullOrEmpty(data.SpritePath));
 
       imgBGOverlay.gameObject.SetActive(data.HasOverlay);
     }

@@ -81,7 +81,7 @@ namespace Braravex.SUG
 
             HideInfoFullscreen();
 
-            Debug.Log("TryHideInfoFullscreen@InfoPanelDisplaySystem:" + data.ToString());
+            Debug.Log("TryHideInfoFullscreen@InfoPanelDisplaySystem:" + data);
 
 			return true;
 		}

@@ -43,7 +43,7 @@ namespace DorlaVio.STUUI.Examples
         void BuildButton(TemplateCollection collection)
         {
             var but = Instantiate(buttonPrefab);
-            but.transform.SetParent(transform);
+            but.transform.SetParent(transform, false);
             var txt = but.GetComponentInChildren<Text>();
             txt.text = collection != null
                        ? collection.Name
