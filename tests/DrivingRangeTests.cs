@@ -96,6 +96,11 @@ namespace Braravex.Tests
             }
             Assert.Equal(new[] { "0/4", "-", "12/12" }, Counters());
             Assert.False(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
+
+            // Each circle's mesh is filled: n - 2 triangles over its n outline points on the map's x-z plane.
+            var polygons = UnityEngine.Object.FindObjectsOfType<PolygonMarker>();
+            Assert.Equal(4, polygons.Length);
+            Assert.All(polygons, p => Assert.Equal((p.Coordinates.Length - 2) * 3, p.GetComponent<MeshFilter>().sharedMesh.triangles.Length));
         }
 
         [Fact]

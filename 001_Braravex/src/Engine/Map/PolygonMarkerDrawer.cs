@@ -183,7 +183,7 @@ namespace Braravex.Engine.Map
             
             // einfaches 2D triangulieren um drawCalls zu sparen, braucht keine unterstützung
             // für z-fighting oder sonstiges
-            Vector2[] vertices2D = vertices.Select(vertex => new Vector2(vertex.x, vertex.y)).ToArray();
+            Vector2[] vertices2D = vertices.Select(vertex => new Vector2(vertex.x, vertex.z)).ToArray();
             var triangulator = new Triangulator(vertices2D);
             int[] indices = triangulator.Triangulate();
 
