@@ -101,6 +101,17 @@ namespace Braravex.Tests
             var polygons = UnityEngine.Object.FindObjectsOfType<PolygonMarker>();
             Assert.Equal(4, polygons.Length);
             Assert.All(polygons, p => Assert.Equal((p.Coordinates.Length - 2) * 3, p.GetComponent<MeshFilter>().sharedMesh.triangles.Length));
+
+            // An area that loses its outline (completed) gets it back when it turns to an outlined type again.
+            var outlines = Harness.System<MapControlSystem>().OnlineMapsRootTransform.FindComponent<Transform>("PolygonMarkerOutlineDrawerRoot");
+            Assert.Equal(4, outlines.childCount);
+            var area = areas.GetContainingAreas(round.Targets[0].Center).Single();
+            areas.UpdateAreaType(area, Braravex.SUG.Map.MapAreaType.DR_TARGET_COMPLETE);
+            Harness.Step();
+            Assert.Equal(3, outlines.childCount);
+            areas.UpdateAreaType(area, Braravex.SUG.Map.MapAreaType.DR_TARGET_HIGHLIGHTED);
+            Harness.Step();
+            Assert.Equal(4, outlines.childCount);
         }
 
         [Fact]

@@ -31,6 +31,10 @@ namespace Braravex.SUG.Map
             {
                 return areaType;
             }
+            internal set
+            {
+                areaType = value;
+            }
         }
 
         public MapArea(MapAreaType areaType, PolygonMarkerToken token)

@@ -124,6 +124,8 @@ namespace Braravex.SUG.Map {
           this.outlineDrawingSystem.DestroyOutline(area);
         }
       }
+
+      area.AreaType = type;
     }
 
     /// <summary>
