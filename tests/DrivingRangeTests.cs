@@ -67,6 +67,16 @@ namespace Braravex.Tests
             Assert.Same(InfoFullscreenPopupType.NO_GPS_DR_GATE, popup);
             Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
 
+            // Switched off while still initializing, the service stops and stays off until switched on again.
+            var gps = Harness.System<LocationInputProvider>();
+            Assert.Equal(LocationServiceStatus.Initializing, Input.location.status);
+            gps.SetGPSActive(false);
+            Harness.Run(1.5f);
+            Assert.Equal(LocationServiceStatus.Stopped, Input.location.status);
+            gps.SetGPSActive(true);
+            Harness.Run(1.5f);
+            Assert.Equal(LocationServiceStatus.Initializing, Input.location.status);
+
             Fix(Lng, Lat);
             Harness.Run(1.5f);
             Click<PnlDR_Menu>("BtnPlay");

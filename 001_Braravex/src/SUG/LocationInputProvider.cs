@@ -142,7 +142,7 @@ namespace Braravex.SUG
             {
                 Input.location.Start(desiredAccuracyInMeters, updateDistanceInMeters);
             }
-            else if (!desiredStatus && Status == LocationServiceStatus.Running)
+            else if (!desiredStatus && Status != LocationServiceStatus.Stopped)
             {
                 Input.location.Stop();
             }
@@ -180,12 +180,12 @@ namespace Braravex.SUG
         }
 
         /// <summary>
-        /// A request matching the current running state is skipped, so the wanted state changes
-        /// only when it differs; the next poll applies it.
+        /// A request matching the wanted state is skipped; the next poll applies it, also while the
+        /// service is still initializing.
         /// </summary>
         public virtual void SetGPSActive(bool active)
         {
-            if (IsRunning == active)
+            if (desiredStatus == active)
             {
                 return;
             }
