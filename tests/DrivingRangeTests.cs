@@ -125,6 +125,17 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void CompassStillUpdatesAfterTheMapRotationIsReset()
+        {
+            Harness.Reset();
+            EngineStandIn.IsEditor = false;
+            Harness.Start();
+            Harness.System<Braravex.SUG.Map.RotateTargetWithGPSMarkerSystem>().Reset();
+            Heading(90);
+            Assert.Equal(90, Harness.System<CompassInputProvider>().Heading, 1);
+        }
+
+        [Fact]
         public void MapChoosesTheTargetAndTheClub()
         {
             Boot();

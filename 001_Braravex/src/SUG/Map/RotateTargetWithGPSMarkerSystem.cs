@@ -57,8 +57,8 @@ namespace Braravex.SUG.Map {
     }
 
     /// <summary>
-    /// Restores the previous target's initial rotation before switching. A null target is allowed,
-    /// but a compass update afterwards will throw in SetRotation.
+    /// Restores the previous target's initial rotation before switching. A null target is allowed;
+    /// compass updates are then ignored until a target is set again.
     /// </summary>
     public void SetTarget(Transform target) {
       if (this.target != null) {
@@ -88,7 +88,7 @@ namespace Braravex.SUG.Map {
     }
 
     private void HandleOnCompassBearingUpdated(float bearing) {
-      if (this.lockRotation) {
+      if (this.lockRotation || this.target == null) {
         return;
       }
 
