@@ -3,6 +3,9 @@ using System.Linq;
 using Braravex;
 using Braravex.Engine.Map;
 using Braravex.Engine.Map.Integrations;
+using Braravex.Extensions;
+using Braravex.SUG;
+using Braravex.SUG.Map;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
 using Newtonsoft.Json;
@@ -68,6 +71,27 @@ namespace Braravex.Tests
             Assert.Equal(new GeoPoint(8.49, 47.49), corners[0]);
             Assert.True(MathUtils.ContainsPoint(corners.Select(OnlineMapsGeoPointConverter.GeoPointToVector2).ToArray(),
                 OnlineMapsGeoPointConverter.GeoPointToVector2(hole.CenterPoint)));
+        }
+
+        [Fact]
+        public void LinePointsStayPutWhenTheMapTiltsForTheReplay()
+        {
+            Harness.Reset();
+            Harness.Start();
+            var map = Harness.System<MapControlSystem>();
+            var control = (OnlineMapsTileSetControl)map.OnlineMapsControl;
+            map.SetMapPosition(Zurich);
+            var line = new UnityEngine.GameObject("BallLine", typeof(UnityEngine.RectTransform)).GetComponent<UnityEngine.RectTransform>();
+            line.SetParent(map.OnlineMapsRootTransform.FindComponent<UnityEngine.Transform>("BallFlightLineDrawerRoot"), false);
+            var points = new[] { Zurich, Zurich.Translate(50, 45) };
+
+            // The points are in the line's own space, which tilts with the map: the angled view must not move them on it.
+            var flat = VectrosityOnlineMapsDrawUtility.GeoPointToVectorCoordinates(line, control, points, 0.0055f);
+            map.SetMapViewType(MapViewType.ANGLED);
+            Harness.Run(1.1f);
+            Assert.Equal(55, map.OnlineMapsRootTransform.localEulerAngles.x, 1);
+            var tilted = VectrosityOnlineMapsDrawUtility.GeoPointToVectorCoordinates(line, control, points, 0.0055f);
+            Assert.All(flat.Zip(tilted, (a, b) => (a - b).magnitude), d => Assert.InRange(d, 0, 0.0005));
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace Braravex.Engine.Map.Integrations
             return  geoPoints
                 .Select(x => tilesetControl.GetRealWorldPosition(x.Longitude, x.Latitude))
                 .Select(x => referenceTransform.InverseTransformPoint(x))
-                .Select(x => x = x - referenceTransform.forward * offset)
+                .Select(x => x = x - Vector3.forward * offset)
                 .ToList();
         }
    }
