@@ -334,6 +334,8 @@ namespace Braravex.SUG
 
             if (this.hiddenMarkerTypes.Contains(type))
                 marker.SetVisible(false); 
+            else
+                marker.SetVisible(true);
 
             SetRedrawFlag();
         }
