@@ -129,15 +129,21 @@ namespace Braravex.SUG.Map {
 
 
     /// <summary>
-    /// Old components are destroyed and new ones built for the new type; their OnDestroyed
-    /// subscriptions on this marker stay, so they are called again when the marker is destroyed.
+    /// Old components are destroyed, which drops their OnDestroyed subscriptions, and new ones
+    /// built for the new type. The scale keeps any change made since, swapping only the modifier.
     /// </summary>
     public void UpdateType(MarkerType markerType) {
+      var oldScaleModifier = this.markerType.ScaleModifier;
       this.markerType = markerType;
 
       var icon = ResourceManager.Self.Get<Texture2D>(this.markerType.IconPath);
       onlineMapsMarker.texture = icon;
       onlineMapsMarker.Init();
+
+      this.onlineMapsMarker.customData = markerType.Layer;
+      this.onlineMapsMarker.scale *= this.markerType.ScaleModifier / oldScaleModifier;
+      this.onlineMapsMarker.align = this.markerType.Alignment;
+      this.onlineMapsMarker.isCollisionEnabled = this.markerType.IsCollisionEnabled;
 
       foreach (var component in components) {
         component.Destroy();

@@ -15,6 +15,7 @@ namespace Braravex.SUG.Map {
      * Destroy this instance
      */
     public void Destroy() {
+      this.marker.OnDestroyed -= HandleOnDestroyed;
       this.HandleOnDestroyed(this.marker);
     }
 
