@@ -73,7 +73,7 @@ namespace Braravex.SUG.Map {
 
       // The line is reparented under the map's draw root once the map plugin exists, either now or
       // when it finishes initializing.
-      this.mapControlSystem.OnMapRedraw += (obj) => HandleOnMapViewUpdated();
+      this.mapControlSystem.OnMapRedraw += HandleOnMapViewUpdated;
       if (this.mapControlSystem.IsMapInitialized) {
         HandleOnMapInitialized(this.mapControlSystem.Map);
       }
@@ -91,6 +91,8 @@ namespace Braravex.SUG.Map {
     private float LineWidth { get { return (LINE_WIDTH_BASE * (Screen.height / Main.GetSystem<CanvasSetupSystem>().ReferenceHeight)); } }
 
     protected override void HandleOnDestroyed(Marker obj) {
+      this.mapControlSystem.OnMapRedraw -= HandleOnMapViewUpdated;
+      this.mapControlSystem.OnMapPluginInitialized -= HandleOnMapInitialized;
       VectorLine.Destroy(ref line);
       addPositionTicker.Destroy();
       updateTicker.Destroy();
@@ -125,7 +127,7 @@ namespace Braravex.SUG.Map {
       line.rectTransform.SetParent(drawRoot);
     }
 
-    private void HandleOnMapViewUpdated() {
+    private void HandleOnMapViewUpdated(MapControlSystem.MapRedrawReason reason) {
       this.redrawFlag = true;
     }
 
