@@ -67,6 +67,16 @@ namespace Braravex.Tests
             Assert.Same(InfoFullscreenPopupType.NO_GPS_DR_GATE, popup);
             Assert.Equal(SUGGameStates.S_2_1_DR_MENU, Harness.State);
 
+            // Switched off while still initializing, the service stops and stays off until switched on again.
+            var gps = Harness.System<LocationInputProvider>();
+            Assert.Equal(LocationServiceStatus.Initializing, Input.location.status);
+            gps.SetGPSActive(false);
+            Harness.Run(1.5f);
+            Assert.Equal(LocationServiceStatus.Stopped, Input.location.status);
+            gps.SetGPSActive(true);
+            Harness.Run(1.5f);
+            Assert.Equal(LocationServiceStatus.Initializing, Input.location.status);
+
             Fix(Lng, Lat);
             Harness.Run(1.5f);
             Click<PnlDR_Menu>("BtnPlay");
@@ -96,6 +106,33 @@ namespace Braravex.Tests
             }
             Assert.Equal(new[] { "0/4", "-", "12/12" }, Counters());
             Assert.False(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
+
+            // Each circle's mesh is filled: n - 2 triangles over its n outline points on the map's x-z plane.
+            var polygons = UnityEngine.Object.FindObjectsOfType<PolygonMarker>();
+            Assert.Equal(4, polygons.Length);
+            Assert.All(polygons, p => Assert.Equal((p.Coordinates.Length - 2) * 3, p.GetComponent<MeshFilter>().sharedMesh.triangles.Length));
+
+            // An area that loses its outline (completed) gets it back when it turns to an outlined type again.
+            var outlines = Harness.System<MapControlSystem>().OnlineMapsRootTransform.FindComponent<Transform>("PolygonMarkerOutlineDrawerRoot");
+            Assert.Equal(4, outlines.childCount);
+            var area = areas.GetContainingAreas(round.Targets[0].Center).Single();
+            areas.UpdateAreaType(area, Braravex.SUG.Map.MapAreaType.DR_TARGET_COMPLETE);
+            Harness.Step();
+            Assert.Equal(3, outlines.childCount);
+            areas.UpdateAreaType(area, Braravex.SUG.Map.MapAreaType.DR_TARGET_HIGHLIGHTED);
+            Harness.Step();
+            Assert.Equal(4, outlines.childCount);
+        }
+
+        [Fact]
+        public void CompassStillUpdatesAfterTheMapRotationIsReset()
+        {
+            Harness.Reset();
+            EngineStandIn.IsEditor = false;
+            Harness.Start();
+            Harness.System<Braravex.SUG.Map.RotateTargetWithGPSMarkerSystem>().Reset();
+            Heading(90);
+            Assert.Equal(90, Harness.System<CompassInputProvider>().Heading, 1);
         }
 
         [Fact]
