@@ -87,6 +87,19 @@ namespace DG.Tweening
             running.Remove(tween);
         }
 
+        /// <summary>Kills the running tweens (not those inside a sequence) made on the target; returns how many.</summary>
+        internal static int Kill(object target)
+        {
+            int count = 0;
+            foreach (var tween in running)
+                if (!tween.killed && !tween.completed && ReferenceEquals(tween.Target, target))
+                {
+                    tween.killed = true;
+                    count++;
+                }
+            return count;
+        }
+
         private static void Update()
         {
             float deltaTime = Time.deltaTime;

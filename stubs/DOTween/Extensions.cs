@@ -58,10 +58,22 @@ namespace DG.Tweening
             t.playing = true;
             return t;
         }
+
+        /// <summary>Stops the tween where it is, without calling its OnComplete.</summary>
+        public static void Kill(this Tween t)
+        {
+            t.killed = true;
+        }
     }
 
     public static class ShortcutExtensions
     {
+        /// <summary>Kills the tweens made on the target, without calling their OnComplete; returns how many.</summary>
+        public static int DOKill(this Component target)
+        {
+            return DOTween.Kill(target);
+        }
+
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return DOTween.Make(() => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, Snap(y, snapping), target.localPosition.z),

@@ -1,6 +1,6 @@
 // Stand-in for the DOTween tweening asset (namespace DG.Tweening): not the vendor's code; only what the game calls.
 // Tween, Tweener and Sequence: a tween takes its start value when it starts, runs over its duration with its ease,
-// then calls OnComplete; a tween whose target object was destroyed stops silently.
+// then calls OnComplete; a tween whose target object was destroyed, or that was killed, stops silently.
 using System;
 using System.Collections.Generic;
 
@@ -14,10 +14,12 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal bool playing = true;
         internal bool completed;
+        internal bool killed;
         private bool started;
         private float position;
 
         internal abstract float Duration { get; }
+        internal virtual object Target { get { return null; } }
         internal virtual bool TargetDestroyed { get { return false; } }
         internal virtual void Begin() { }
         internal abstract void Apply(float time);
@@ -25,6 +27,8 @@ namespace DG.Tweening
         /// <summary>Advances a free-running tween by deltaTime; true once it is done.</summary>
         internal bool Advance(float deltaTime)
         {
+            if (killed)
+                return true;
             if (!playing)
                 return false;
             position += deltaTime;
@@ -69,6 +73,7 @@ namespace DG.Tweening
         }
 
         internal override float Duration { get { return duration; } }
+        internal override object Target { get { return target; } }
         internal override bool TargetDestroyed { get { return !ReferenceEquals(target, null) && target == null; } }
         internal override void Begin() { begin(); }
         internal override void Apply(float time) { apply(time < duration ? DOTween.Evaluate(ease, time / duration) : 1f); }
