@@ -273,6 +273,8 @@ namespace Braravex.Tests
                 Assert.All(placed.Targets, t => Assert.Equal(90, center.GetBearing(t.Center), 1));
                 Assert.Equal(clubs.Select(c => (double)c.OptimalDistanceMeters), placed.Targets.Select(t => Math.Round(center.GetDistanceKm(t.Center) * 1000, 1)));
             }
+            // One club is both the nearest and the farthest: it gets the nearest club's radius.
+            Assert.Equal(3, new DrivingRangeRound(DifficultyLevel.EASY, center, 90, 0, 2, 10, new[] { clubs[1] }).Targets.Single().RadiusMeters, 3);
 
             var round = new DrivingRangeRound(DifficultyLevel.EASY, center, 0, 360, 2, 10, clubs);
             var ts = round.Targets;

@@ -119,9 +119,9 @@ namespace Braravex.SUG.DR
 			var maxDist = distances[distances.Length-1];
 			foreach(var club in clubs) {
 				var dist = (double)club.OptimalDistanceMeters;
-				// Normalises the distance to 0..1. When the minimum and maximum are equal this
-				// divides by zero and gives NaN.
-				var distRange = (dist - minDist) / (maxDist - minDist);
+				// Normalises the distance to 0..1. When the minimum and maximum are equal (one
+				// club) every club counts as the nearest, as 0/0 would give NaN.
+				var distRange = maxDist > minDist ? (dist - minDist) / (maxDist - minDist) : 0;
 				// Scales the radius from 0.3x for the nearest club to 2.0x for the farthest, e.g.
 				// distRange 0.5 gives 1.15.
 				var adjFactor = 0.3f + (distRange * 1.7f);
