@@ -191,6 +191,20 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void RestartedRoundStillCountsItsBalls()
+        {
+            Boot();
+            StartRound("BtnEasy");
+            var dr = Harness.System<DrivingRangeSystem>();
+            dr.RestartRound();
+            var putter = dr.ActiveRound.Targets[0];
+            SelectTarget(putter);
+            PlayBall(putter, true);
+            Assert.Equal(SUGGameStates.S_2_3_DR_MAP, Harness.State);
+            Assert.Equal((1, 2), (putter.ScoredBallCount, putter.RemainingBallCount));
+        }
+
+        [Fact]
         public void RoundPlaysToItsStatsAndIsSavedIntoTheOverallStats()
         {
             string dir = Boot(results: PreviousRound);

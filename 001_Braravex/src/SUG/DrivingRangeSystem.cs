@@ -111,12 +111,6 @@ namespace Braravex.SUG
 			RestartRound();
 
 			Main.GetSystem<ClubDistancePreviewLineDrawerSystem>().Show();
-
-			var replaySystem = Main.GetSystem<ReplayPlaybackSystem>();
-			replaySystem.OnReplayAcknowledged += HandleOnReplayAcknowledged;
-			replaySystem.OnEndPlayback += HandleOnReplayCompleted;
-			replaySystem.OnEndPlaybackImmediate += HandleOnReplayCompletedImmediate;
-			replaySystem.OnRestartPlayback += HandleOnReplayRestarted;
 		}
 
 		public void RestartRound()
@@ -135,6 +129,12 @@ namespace Braravex.SUG
 			if( OnRoundStarted != null ) {
 				OnRoundStarted.Invoke(activeRound);
 			}
+
+			var replaySystem = Main.GetSystem<ReplayPlaybackSystem>();
+			replaySystem.OnReplayAcknowledged += HandleOnReplayAcknowledged;
+			replaySystem.OnEndPlayback += HandleOnReplayCompleted;
+			replaySystem.OnEndPlaybackImmediate += HandleOnReplayCompletedImmediate;
+			replaySystem.OnRestartPlayback += HandleOnReplayRestarted;
 		}
 
 		public void EnterSwingMode()
@@ -247,8 +247,7 @@ namespace Braravex.SUG
 			activeRound = null;
 
 			var replaySystem = Main.GetSystem<ReplayPlaybackSystem>();
-			// StartRound subscribes these and RestartRound calls CleanUp, so a restart removes
-			// them; only StartRound adds them back.
+			// RestartRound subscribes these again after its CleanUp.
 			replaySystem.OnReplayAcknowledged -= HandleOnReplayAcknowledged;
 			replaySystem.OnEndPlayback -= HandleOnReplayCompleted;
 			replaySystem.OnEndPlaybackImmediate -= HandleOnReplayCompletedImmediate;
