@@ -205,6 +205,34 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void ReplayRestartAndContinueStopTheEarlierFlightAndAutoContinue()
+        {
+            Harness.Reset();
+            Harness.Start();
+            // Built as by default, continuing by itself after the landing delay.
+            var replay = new ReplayPlaybackSystem(0.5f);
+            replay.PostInitialize();
+            int landings = 0, acknowledged = 0;
+            replay.OnEndPlaybackImmediate += _ => landings++;
+            replay.OnReplayAcknowledged += _ => acknowledged++;
+            var center = new GeoPoint(Lng, Lat);
+            replay.RequestReplay(Harness.System<LinearReplayGeneratorSystem>().GenerateReplay(center, center.Translate(80, 90)));
+            replay.StartPlayback();
+
+            Harness.Run(0.5f);
+            replay.RestartPlayback(); // in the air
+            Harness.RunUntil(() => landings > 0, 10, "the landing");
+            Harness.Step();
+            replay.RestartPlayback(); // before the auto-continue
+            Harness.Run(1.5f);
+            Assert.Equal((1, 0), (landings, acknowledged));
+            Harness.RunUntil(() => landings > 1, 10, "the second landing");
+            replay.AcknowledgePlayback(); // before the auto-continue
+            Harness.Run(2f);
+            Assert.Equal((2, 1, false), (landings, acknowledged, replay.IsPlaying));
+        }
+
+        [Fact]
         public void RoundPlaysToItsStatsAndIsSavedIntoTheOverallStats()
         {
             string dir = Boot(results: PreviousRound);

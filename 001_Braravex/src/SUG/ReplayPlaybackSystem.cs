@@ -49,6 +49,8 @@ namespace Braravex.SUG
 
         private ReplayData currentReplayData;
         private bool isPlaying;
+        private Sequence animSequence;
+        private Coroutine autoContinueCoroutine;
 
         private HoleToken targetHoleToUpdate;
         private HoleState startHoleState;
@@ -229,6 +231,11 @@ namespace Braravex.SUG
                 throw new Exception("Replay is not in progress, can't end playback!");
             }
 
+            if (autoContinueCoroutine != null)
+            {
+                SlaveMB.Self.StopCoroutine(autoContinueCoroutine);
+            }
+
             if (OnReplayAcknowledged != null)
             {
                 OnReplayAcknowledged(currentReplayData);
@@ -245,7 +252,18 @@ namespace Braravex.SUG
         public void RestartPlayback()
         {
             // Rewinds the data and the hole state and plays again from the first point; the camera
-            // and isPlaying stay as they were.
+            // and isPlaying stay as they were. The earlier flight and its auto-continue are stopped
+            // so they don't advance or end the new one.
+            if (animSequence != null)
+            {
+                animSequence.Kill();
+            }
+
+            if (autoContinueCoroutine != null)
+            {
+                SlaveMB.Self.StopCoroutine(autoContinueCoroutine);
+            }
+
             InitializePlayback();
 
             if (OnRestartPlayback != null)
@@ -292,9 +310,8 @@ namespace Braravex.SUG
 
             if (enableAutoContinue)
             {
-                // AcknowledgePlayback throws if the replay was already acknowledged before this
-                // delay runs out.
-                SlaveMB.Self.ExecuteDelayed(AcknowledgePlayback, delayAfterLandingSeconds);
+                // Acknowledging or restarting before this delay runs out stops this call.
+                autoContinueCoroutine = SlaveMB.Self.ExecuteDelayed(AcknowledgePlayback, delayAfterLandingSeconds);
             }
         }
 
@@ -343,7 +360,7 @@ namespace Braravex.SUG
                 // 1.5 times its size at mid-flight.
                 float newScale = initialScale * DELAY_AFTER_LANDING_SECONDS_DEFAULT;
 
-                Sequence animSequence = DOTween.Sequence();
+                animSequence = DOTween.Sequence();
 
                 // main(ish) part of the animation
                 animSequence
