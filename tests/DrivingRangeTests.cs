@@ -126,6 +126,14 @@ namespace Braravex.Tests
             var button = Panel<PnlSwingShared>().transform.FindComponent<Button>("BtnSwing");
             Harness.Run(0.6f);
             Assert.True(button.interactable);
+            // Swing mode keeps the last samples: only those taken so far (33 ms apart), each snapshot as long as its samples.
+            var recorder = Harness.System<SwingRecorderSystem>();
+            var held = recorder.GetSlidingSnapshot();
+            Assert.InRange(held.SampleCount, 15, 20);
+            Assert.Equal(held.SampleCount * 33, held.Duration.TotalMilliseconds, 0);
+            var last = recorder.GetSlidingSnapshot(5);
+            Assert.Equal(held.Samples.Skip(held.SampleCount - 5), last.Samples);
+            Assert.Equal(5 * 33, last.Duration.TotalMilliseconds, 0);
             Heading(10);
             Assert.True(button.interactable);
             Heading(40);

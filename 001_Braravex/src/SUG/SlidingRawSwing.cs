@@ -78,13 +78,13 @@ namespace Braravex.SUG
 
 
         /// <summary>
-        /// The start time is worked back from now by the derived duration, so it assumes samples
-        /// arrived at a steady sampleRateMs. DateTime.Now is read twice, so the end can be a tick
+        /// The start time is worked back from now by the snapshot's own sample count, so it assumes
+        /// samples arrived at a steady sampleRateMs. DateTime.Now is read twice, so the end can be a tick
         /// later than the start plus the duration.
         /// </summary>
         private RawSwing GetRawSwing(List<SwingSample> snapshot)
         {
-            return new RawSwing(snapshot, DateTime.Now - Duration, DateTime.Now, sampleRateMs, accelerometerSamplerVersion);
+            return new RawSwing(snapshot, DateTime.Now - TimeSpan.FromMilliseconds(sampleRateMs * snapshot.Count), DateTime.Now, sampleRateMs, accelerometerSamplerVersion);
         }
     }
 }

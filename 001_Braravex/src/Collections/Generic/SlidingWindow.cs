@@ -18,7 +18,7 @@ namespace Braravex.Collections.Generic
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.elements.GetEnumerator();
+            return this.GetEnumerator();
         }
 
         public int Count
@@ -51,7 +51,11 @@ namespace Braravex.Collections.Generic
 
         public IEnumerator<T> GetEnumerator()
         {
-            return ((IEnumerable<T>)this.elements).GetEnumerator();
+            // Only the slots filled so far; the rest still hold default values.
+            for (int i = 0; i < this.index; i++)
+            {
+                yield return this.elements[i];
+            }
         }
 
         public T this[int index]
