@@ -107,7 +107,9 @@ namespace Braravex.Tests
             SelectTarget(putter);
             Assert.True(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
             Assert.Equal(new[] { "0/4", "0/3", "12/12" }, Counters());
+            // Chosen while the club selector still slides out: it slides in again and stays.
             SelectTarget(driver);
+            Assert.True(Panel<PnlMapShared>().transform.FindComponent<RectTransform>("PnlClubSelector").gameObject.activeSelf);
             Assert.Equal(DrivingRangeTarget.State.NOT_STARTED, putter.TargetState);
             Assert.Equal("DRIVER_Icon", Panel<PnlMapShared>().transform.FindComponent<Button>("BtnClubs").transform.FindComponent<Image>().sprite.name);
         }

@@ -76,6 +76,8 @@ namespace Braravex.SUG
 			base.Show();
 			isAnimating = true;
 
+			// A hide slide still running would otherwise hide the panel again when it ends.
+			Root.DOKill();
 			Root.DOLocalMoveY(0f, 1)
 					.SetEase(Ease.OutBounce)
 					.OnComplete(() => {
