@@ -63,6 +63,9 @@ namespace Braravex.Tests
             var popup = new RectTransformPopupAnimation(popped, 1f, 0.3f, _ => done.Add("popped"));
             var wiggle = new RectTransformWiggleAnimator(wiggled, 0.1f, 10f);
             wiggle.Play();
+            var still = new GameObject("Still").transform; // built with the defaults: stays at its origin
+            var stillWiggle = new RectTransformWiggleAnimator(still);
+            stillWiggle.Play();
             var bodyMovement = new RigidbodyMovementAnimator();
             bodyMovement.Play(body, new Vector3(4, 0, 0), 0f, 1f, () => done.Add("body"));
             var timer = new ActionTimer();
@@ -74,6 +77,7 @@ namespace Braravex.Tests
                 movement.Update();
                 popup.Update();
                 wiggle.Update();
+                stillWiggle.Update();
                 bodyMovement.Update();
                 timer.Update();
                 reds.Add(glow.GetComponent<SpriteRenderer>().color.r > 0.95f ? (byte)255 : glow.GetComponent<SpriteRenderer>().color.r < 0.05f ? (byte)0 : (byte)128);
@@ -83,7 +87,7 @@ namespace Braravex.Tests
 
             Assert.Equal(new Vector2(0.4f, 0.6f), popped.anchorMin, new Vector3Comparer()); // the popup starts collapsed to its centre
             Run(0.5f, update);
-            Assert.Equal("A. ", typed.text); // the pause after the punctuation
+            Assert.Equal("A.", typed.text); // the pause right after the punctuation
             Assert.Equal(Vector2.zero, moved.anchorMin, new Vector3Comparer()); // still in its delay
             Assert.Equal(new Vector3(2, 0, 0), body.position, new Vector3Comparer());
             Run(0.5f, update);
@@ -100,6 +104,7 @@ namespace Braravex.Tests
             Assert.Contains((byte)255, reds);
             Assert.InRange(angles.Min(), -10f, -9f);
             Assert.InRange(angles.Max(), 9f, 10f);
+            Assert.Equal(1f, still.rotation.w); // unturned, not NaN
 
             wiggle.PauseAtOrigin();
             Run(2f, update);

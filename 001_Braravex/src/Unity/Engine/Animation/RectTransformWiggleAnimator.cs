@@ -44,8 +44,8 @@ namespace Braravex.Unity.Engine.Animation
 
 		private void UpdateRotation(){
 			// Angle in degrees around origin. For example, amplitude 10 swings z between origin-10
-			// and origin+10.
-			float zRotation = origin + Mathf.Sin ((timeElapsed + phase) / interval) * amplitude;
+			// and origin+10. An interval of 0 (the default) stays at origin instead of NaN.
+			float zRotation = interval == 0f ? origin : origin + Mathf.Sin ((timeElapsed + phase) / interval) * amplitude;
 			// The pause waits until the swing comes within 1 degree of origin, then snaps exactly
 			// to it.
 			if (doPauseAtOrigin && Mathf.Abs (zRotation - origin) < 1f) {
@@ -84,7 +84,7 @@ namespace Braravex.Unity.Engine.Animation
 
 				timeElapsed += CustomTime.DeltaTime;
 
-				float value = (origin + Mathf.Sin ((timeElapsed + phase) / interval) * amplitude);
+				float value = interval == 0f ? origin : (origin + Mathf.Sin ((timeElapsed + phase) / interval) * amplitude);
 
 				rectTransform.eulerAngles = new Vector3
 				(

@@ -81,10 +81,10 @@ namespace Braravex.Unity.Engine.Animation
 
 			timer += CustomTime.DeltaTime;
 
-			// Leftover time carries over by subtraction. After punctuation the larger interval is
-			// subtracted, which pushes the timer negative and creates the pause. At most one
-			// character is added per frame.
-			if (timer > this.updateInterval) {
+			// Leftover time carries over by subtraction. After punctuation the next character waits
+			// for the larger interval, which is then subtracted, so the pause comes right after the
+			// punctuation. At most one character is added per frame.
+			if (timer > (Char.IsPunctuation (this.lastPrintedChar) ? this.updateIntervalAfterPunctuation : this.updateInterval)) {
 				if (Char.IsPunctuation (this.lastPrintedChar)) {
 					timer -= this.updateIntervalAfterPunctuation;
 				} else {
