@@ -29,6 +29,7 @@ namespace Braravex.SUG
        		float maxValue;
 			float currentValue;
        		Image imgBar;
+			Tween labelTween;
             // ------ -------------------------------------------------
 
             // Initialization
@@ -50,7 +51,11 @@ namespace Braravex.SUG
 				// MIN_TWEEN_DURATION and MAX_TWEEN_DURATION.
 				float tweenDuration = 1f + 0.75f * value;
 
-				// Reset to empty first so a repeated call replays the animation from zero.
+				// Reset to empty first so a repeated call replays the animation from zero; the
+				// earlier call's tweens are killed so they stop driving the bar.
+				this.barLayoutElement.DOKill();
+				this.imgBar.DOKill();
+				if (this.labelTween != null) this.labelTween.Kill();
 				this.barLayoutElement.preferredHeight = 0f;
 				this.imgBar.color = START_COLOR;
 				this.currentValue = 0f;
@@ -64,7 +69,7 @@ namespace Braravex.SUG
 
 				// The label starts half a second after the bar and colour, so it finishes 0.5 s
 				// later than they do.
-				DOTween.To(() => this.currentValue, x => this.currentValue = x, value, tweenDuration).OnUpdate(() => 
+				this.labelTween = DOTween.To(() => this.currentValue, x => this.currentValue = x, value, tweenDuration).OnUpdate(() => 
 				{
 					this.UpdatePercentageLabel();
 				}).SetDelay(0.5f);

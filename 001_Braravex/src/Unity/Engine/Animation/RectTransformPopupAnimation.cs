@@ -61,6 +61,10 @@ namespace Braravex.Unity.Engine.Animation
 
         public void EndInstantly()
         {
+            // Already finished: its completion was reported then.
+            if (counter >= totalDuration)
+                return;
+
             SetScaling(1.0f);
             this.counter = totalDuration;
 
