@@ -144,7 +144,9 @@ namespace Braravex.Tests
             SelectTarget(putter);
             Assert.True(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
             Assert.Equal(new[] { "0/4", "0/3", "12/12" }, Counters());
+            // Chosen while the club selector still slides out: it slides in again and stays.
             SelectTarget(driver);
+            Assert.True(Panel<PnlMapShared>().transform.FindComponent<RectTransform>("PnlClubSelector").gameObject.activeSelf);
             Assert.Equal(DrivingRangeTarget.State.NOT_STARTED, putter.TargetState);
             Assert.Equal("DRIVER_Icon", Panel<PnlMapShared>().transform.FindComponent<Button>("BtnClubs").transform.FindComponent<Image>().sprite.name);
         }
@@ -163,6 +165,14 @@ namespace Braravex.Tests
             var button = Panel<PnlSwingShared>().transform.FindComponent<Button>("BtnSwing");
             Harness.Run(0.6f);
             Assert.True(button.interactable);
+            // Swing mode keeps the last samples: only those taken so far (33 ms apart), each snapshot as long as its samples.
+            var recorder = Harness.System<SwingRecorderSystem>();
+            var held = recorder.GetSlidingSnapshot();
+            Assert.InRange(held.SampleCount, 15, 20);
+            Assert.Equal(held.SampleCount * 33, held.Duration.TotalMilliseconds, 0);
+            var last = recorder.GetSlidingSnapshot(5);
+            Assert.Equal(held.Samples.Skip(held.SampleCount - 5), last.Samples);
+            Assert.Equal(5 * 33, last.Duration.TotalMilliseconds, 0);
             Heading(10);
             Assert.True(button.interactable);
             Heading(40);
@@ -225,6 +235,48 @@ namespace Braravex.Tests
             Assert.True(wedge.IsCompleted);
             Assert.Equal(new[] { "1/4", "-", "9/12" }, Counters());
             Assert.False(Panel<PnlMapShared>().transform.FindComponent<Button>("BtnSwing").interactable);
+        }
+
+        [Fact]
+        public void RestartedRoundStillCountsItsBalls()
+        {
+            Boot();
+            StartRound("BtnEasy");
+            var dr = Harness.System<DrivingRangeSystem>();
+            dr.RestartRound();
+            var putter = dr.ActiveRound.Targets[0];
+            SelectTarget(putter);
+            PlayBall(putter, true);
+            Assert.Equal(SUGGameStates.S_2_3_DR_MAP, Harness.State);
+            Assert.Equal((1, 2), (putter.ScoredBallCount, putter.RemainingBallCount));
+        }
+
+        [Fact]
+        public void ReplayRestartAndContinueStopTheEarlierFlightAndAutoContinue()
+        {
+            Harness.Reset();
+            Harness.Start();
+            // Built as by default, continuing by itself after the landing delay.
+            var replay = new ReplayPlaybackSystem(0.5f);
+            replay.PostInitialize();
+            int landings = 0, acknowledged = 0;
+            replay.OnEndPlaybackImmediate += _ => landings++;
+            replay.OnReplayAcknowledged += _ => acknowledged++;
+            var center = new GeoPoint(Lng, Lat);
+            replay.RequestReplay(Harness.System<LinearReplayGeneratorSystem>().GenerateReplay(center, center.Translate(80, 90)));
+            replay.StartPlayback();
+
+            Harness.Run(0.5f);
+            replay.RestartPlayback(); // in the air
+            Harness.RunUntil(() => landings > 0, 10, "the landing");
+            Harness.Step();
+            replay.RestartPlayback(); // before the auto-continue
+            Harness.Run(1.5f);
+            Assert.Equal((1, 0), (landings, acknowledged));
+            Harness.RunUntil(() => landings > 1, 10, "the second landing");
+            replay.AcknowledgePlayback(); // before the auto-continue
+            Harness.Run(2f);
+            Assert.Equal((2, 1, false), (landings, acknowledged, replay.IsPlaying));
         }
 
         [Fact]
@@ -310,6 +362,8 @@ namespace Braravex.Tests
                 Assert.All(placed.Targets, t => Assert.Equal(90, center.GetBearing(t.Center), 1));
                 Assert.Equal(clubs.Select(c => (double)c.OptimalDistanceMeters), placed.Targets.Select(t => Math.Round(center.GetDistanceKm(t.Center) * 1000, 1)));
             }
+            // One club is both the nearest and the farthest: it gets the nearest club's radius.
+            Assert.Equal(3, new DrivingRangeRound(DifficultyLevel.EASY, center, 90, 0, 2, 10, new[] { clubs[1] }).Targets.Single().RadiusMeters, 3);
 
             var round = new DrivingRangeRound(DifficultyLevel.EASY, center, 0, 360, 2, 10, clubs);
             var ts = round.Targets;
