@@ -530,6 +530,31 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void LeavingMidHoleAndEnteringAgainAsksForTheTargetAndTimesOutAgain()
+        {
+            Boot(device: true);
+            Enter();
+            Target(3);
+            // A server clock a minute past the tournament's end: the time-out popup comes with the next tick.
+            var config = Harness.System<SUGConfigReaderSystem>().Config;
+            Action pastTheEnd = () => config.ct = EpochTime.CurrentMilliseconds + 60000 +
+                (long)(Tmc.CurrentTournament.End - config.CurrentServerTime).TotalMilliseconds;
+            pastTheEnd();
+            Harness.RunUntil(() => Popup() == "T_Icon_TimeOut", 10, "time-out popup");
+            Dismiss();
+            config.ct = EpochTime.CurrentMilliseconds;
+            Click(P<PnlTM_MapTopBar>(), "BtnMenu");
+            Click(P<PnlBurger_TMIngame>(), "BtnMainMenu");
+
+            // Entering again in the same run: the ball is still in hand, the target is asked for again, the time-out shown again.
+            Enter();
+            Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+            Target(2);
+            pastTheEnd();
+            Harness.RunUntil(() => Popup() == "T_Icon_TimeOut", 10, "second time-out popup");
+        }
+
+        [Fact]
         public void ItemsAreConsumedAndOtherPlayersAndTheirSwingsDrawn()
         {
             Boot(device: false);

@@ -214,6 +214,10 @@ namespace Braravex.SUG.TM {
 
             boundaries.Clear();
             tournamentData = null;
+            currentHole = null;
+            timeOut = false;
+            if (remainingTimeUpdateTicker != null)
+                remainingTimeUpdateTicker.Destroy();
 
             Fire(TMTrigger.ON_LEAVE);
         }
@@ -271,8 +275,8 @@ namespace Braravex.SUG.TM {
             holeMap.Clear();
             foreach (HoleData hole in data.Holes) {
                 HoleState state;
-                // currentHole is not cleared by Reset, so a hole still selected from before is
-                // drawn as selected again.
+                // Reset has cleared currentHole, so every hole starts open and the target is
+                // chosen again after entering.
                 if (currentHole == hole)
                     state = (hole.Id == tournamentData.FinalHoleId) ? HoleState.FINAL_SELECTED : HoleState.SELECTED;
                 else
@@ -317,8 +321,8 @@ namespace Braravex.SUG.TM {
             DateTime now = Main.GetSystem<SUGConfigReaderSystem>().Config.CurrentServerTime;
             TimeSpan remainingTime = CurrentTournament.End.Subtract(now);
             
-            // The timeOut flag makes the timeout event fire once only; the update event keeps
-            // firing with negative spans after that.
+            // The timeOut flag makes the timeout event fire once per tournament; the update event
+            // keeps firing with negative spans after that.
             if (!timeOut && remainingTime.TotalMilliseconds <= 0){
                 if (OnTournamentTimeOut != null)
                     OnTournamentTimeOut();
