@@ -384,9 +384,9 @@ namespace Braravex.SUG.TM {
             }
 
             // The previously selected hole goes back to its open look before the new one is marked
-            // selected. Its state is picked from the new hole's id, not the previous one's.
+            // selected.
             if (currentHole != null) {
-                HoleState state = (hole.Id == tournamentData.FinalHoleId) ? HoleState.FINAL_OPEN : HoleState.OPEN;
+                HoleState state = (currentHole.Id == tournamentData.FinalHoleId) ? HoleState.FINAL_OPEN : HoleState.OPEN;
                 holeDrawerSystem.UpdateHoleState(holeMap[currentHole], state);
             }
             currentHole = hole;
