@@ -738,5 +738,16 @@ namespace Braravex.Tests
             Assert.Equal(4, holeUpdates);
             Assert.Equal(new long[] { 1, 3 }, Poll.CurrentCompletedHoles);
         }
+
+        [Fact]
+        public void AOneTimePollCallbackMayAskForTheNextResponse()
+        {
+            Boot(device: false);
+            int first = 0, second = 0;
+            Poll.PollInstantly(r => { first++; Poll.PollInstantly(n => second++); });
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 1, 1));
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 1, 1));
+            Assert.Equal((1, 1), (first, second));
+        }
     }
 }

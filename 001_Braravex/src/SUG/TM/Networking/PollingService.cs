@@ -115,10 +115,12 @@ namespace Braravex.SUG.TM.Networking
         {
             if (OnUpdate != null)
                 OnUpdate(response);
-            // One-time callbacks run after the OnUpdate subscribers, then the list is cleared.
-            foreach (var onEvent in oneTimeEvents)
-                onEvent(response);
+            // One-time callbacks run after the OnUpdate subscribers. The list is cleared first, so
+            // a callback that asks for another poll keeps its new callback for the next response.
+            var events = oneTimeEvents.ToArray();
             oneTimeEvents.Clear();
+            foreach (var onEvent in events)
+                onEvent(response);
         }
     }
 }
