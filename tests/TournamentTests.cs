@@ -586,6 +586,37 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void ATagReplacedByAnotherLeavesTheNextTagOfItsPlayerOpen()
+        {
+            Boot(device: false);
+            var random = new System.Random();
+            var a = new GeoPoint(8.5370 + random.Next(1000) * 1e-5, 47.3755 + random.Next(250) * 1e-5);
+            var b = new GeoPoint(a.Longitude + 0.0003, a.Latitude);
+            string nameA = Unique(), nameB = Unique();
+            Server("sendPosition", $"{OtherPlayer(nameA)}&lat={a.Latitude}&lng={a.Longitude}&ts=0");
+            Server("sendPosition", $"{OtherPlayer(nameB)}&lat={b.Latitude}&lng={b.Longitude}&ts=0");
+            Enter();
+            Harness.Run(3);
+            var tags = Harness.System<UISystem>().UiRoot.FindComponent<RectTransform>("PnlSystemBarOffset");
+            bool Tagged(string name) => tags.GetComponentsInChildren<Text>().Any(t => t.name == "TxtName" && t.text == name);
+
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(a)?.Type);
+            Harness.RunUntil(() => Tagged(nameA), 10, "A's tag");
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(b)?.Type);
+            Harness.RunUntil(() => Tagged(nameB) && !Tagged(nameA), 10, "B's tag instead");
+            // Moving the map closes B's tag; A's tag opened again stays while the map moves by less than its limit.
+            var map = Harness.System<MapControlSystem>();
+            map.SetMapPosition(new GeoPoint(map.Map.position.x + 0.001, map.Map.position.y));
+            Harness.Step();
+            Assert.False(Tagged(nameB));
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(a)?.Type);
+            Harness.RunUntil(() => Tagged(nameA), 10, "A's tag again");
+            map.SetMapPosition(new GeoPoint(map.Map.position.x + 0.00001, map.Map.position.y));
+            Harness.Step();
+            Assert.True(Tagged(nameA));
+        }
+
+        [Fact]
         public void CompletingEveryHoleShowsTheStatsAndTheLeaderboard()
         {
             Boot(device: true);

@@ -20,6 +20,7 @@ public class PlayerTagOverlaySystem
 {
     private GameObject currentTagOverlay;
     private long currentTagOverlayId; 
+    private Action currentTagOverlayMoveHandler;
     private FriendManagerSystem friendManager;
     private Dictionary<long, GameObject> listPlayersOverlay = new Dictionary<long, GameObject>();
     readonly string prefabPathNormal ="Prefabs/UI/PlayerTagOverlaySimple";
@@ -55,6 +56,7 @@ public class PlayerTagOverlaySystem
         {
             if (currentTagOverlay != null)
             {
+                OnlineMaps.instance.OnChangePosition -= currentTagOverlayMoveHandler;
                 GameObject.Destroy(currentTagOverlay);
                 listPlayersOverlay.Remove(currentTagOverlayId); 
                 currentTagOverlayId = 0; 
@@ -114,6 +116,7 @@ public class PlayerTagOverlaySystem
             listPlayersOverlay.Add(assignedPlayerId, newOverlay);
             currentTagOverlay = newOverlay;
             currentTagOverlayId = assignedPlayerId;
+            currentTagOverlayMoveHandler = destroyOverlayTagAction;
         }
     }
 
