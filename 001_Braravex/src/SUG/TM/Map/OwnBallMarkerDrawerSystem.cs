@@ -68,9 +68,8 @@ namespace Braravex.SUG.TM.Map
 
         private void MoveOrCreateMarker(GeoPoint geoPoint)
         {
-            // With no new point and nothing cached there is nothing to place; a null point with a
-            // cache set still falls through.
-            if (geoPoint == null && cachedPosition == null)
+            // With no new point there is nothing to place.
+            if (geoPoint == null)
                 return;
 
             // Until the map plugin is ready, only the latest point is kept; HandleOnMapInitialized
