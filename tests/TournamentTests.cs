@@ -538,6 +538,31 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void LeavingMidHoleAndEnteringAgainAsksForTheTargetAndTimesOutAgain()
+        {
+            Boot(device: true);
+            Enter();
+            Target(3);
+            // A server clock a minute past the tournament's end: the time-out popup comes with the next tick.
+            var config = Harness.System<SUGConfigReaderSystem>().Config;
+            Action pastTheEnd = () => config.ct = EpochTime.CurrentMilliseconds + 60000 +
+                (long)(Tmc.CurrentTournament.End - config.CurrentServerTime).TotalMilliseconds;
+            pastTheEnd();
+            Harness.RunUntil(() => Popup() == "T_Icon_TimeOut", 10, "time-out popup");
+            Dismiss();
+            config.ct = EpochTime.CurrentMilliseconds;
+            Click(P<PnlTM_MapTopBar>(), "BtnMenu");
+            Click(P<PnlBurger_TMIngame>(), "BtnMainMenu");
+
+            // Entering again in the same run: the ball is still in hand, the target is asked for again, the time-out shown again.
+            Enter();
+            Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+            Target(2);
+            pastTheEnd();
+            Harness.RunUntil(() => Popup() == "T_Icon_TimeOut", 10, "second time-out popup");
+        }
+
+        [Fact]
         public void ItemsAreConsumedAndOtherPlayersAndTheirSwingsDrawn()
         {
             Boot(device: false);
@@ -566,6 +591,37 @@ namespace Braravex.Tests
             Walk(StartLat, StartLng);
             Harness.Run(3);
             Assert.NotEqual(MarkerType.POWERUP_STATIC, TapMap(item)?.Type);
+        }
+
+        [Fact]
+        public void ATagReplacedByAnotherLeavesTheNextTagOfItsPlayerOpen()
+        {
+            Boot(device: false);
+            var random = new System.Random();
+            var a = new GeoPoint(8.5370 + random.Next(1000) * 1e-5, 47.3755 + random.Next(250) * 1e-5);
+            var b = new GeoPoint(a.Longitude + 0.0003, a.Latitude);
+            string nameA = Unique(), nameB = Unique();
+            Server("sendPosition", $"{OtherPlayer(nameA)}&lat={a.Latitude}&lng={a.Longitude}&ts=0");
+            Server("sendPosition", $"{OtherPlayer(nameB)}&lat={b.Latitude}&lng={b.Longitude}&ts=0");
+            Enter();
+            Harness.Run(3);
+            var tags = Harness.System<UISystem>().UiRoot.FindComponent<RectTransform>("PnlSystemBarOffset");
+            bool Tagged(string name) => tags.GetComponentsInChildren<Text>().Any(t => t.name == "TxtName" && t.text == name);
+
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(a)?.Type);
+            Harness.RunUntil(() => Tagged(nameA), 10, "A's tag");
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(b)?.Type);
+            Harness.RunUntil(() => Tagged(nameB) && !Tagged(nameA), 10, "B's tag instead");
+            // Moving the map closes B's tag; A's tag opened again stays while the map moves by less than its limit.
+            var map = Harness.System<MapControlSystem>();
+            map.SetMapPosition(new GeoPoint(map.Map.position.x + 0.001, map.Map.position.y));
+            Harness.Step();
+            Assert.False(Tagged(nameB));
+            Assert.Equal(MarkerType.PLAYER_AVATAR, TapMap(a)?.Type);
+            Harness.RunUntil(() => Tagged(nameA), 10, "A's tag again");
+            map.SetMapPosition(new GeoPoint(map.Map.position.x + 0.00001, map.Map.position.y));
+            Harness.Step();
+            Assert.True(Tagged(nameA));
         }
 
         [Fact]
@@ -720,6 +776,17 @@ namespace Braravex.Tests
             Assert.Equal(2, consumed);
             Assert.Equal(4, holeUpdates);
             Assert.Equal(new long[] { 1, 3 }, Poll.CurrentCompletedHoles);
+        }
+
+        [Fact]
+        public void AOneTimePollCallbackMayAskForTheNextResponse()
+        {
+            Boot(device: false);
+            int first = 0, second = 0;
+            Poll.PollInstantly(r => { first++; Poll.PollInstantly(n => second++); });
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 1, 1));
+            Poll.HandleResponseExternal(PlayerAnswer(3, 18, 1, 1));
+            Assert.Equal((1, 1), (first, second));
         }
     }
 }
