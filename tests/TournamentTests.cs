@@ -458,6 +458,25 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void HoleCompletedScreenSharesTheHoleItsSwingsAndTheHolesLeft()
+        {
+            Boot(device: true);
+            var ui = Harness.System<UISystem>().UiRoot;
+            Add<PnlTM_HoleCompleted>(ui, "BtnShare: Button", "BtnProceed: Button", "TxtTitle: Text", "PnlRoundStats/PnlUsedSwings/TxtValue: Text",
+                "PnlRoundStats/PnlDistance/TxtValue: Text", "PnlRoundStats/PnlTime/TxtValue: Text");
+            var screen = ui.FindComponent<PnlTM_HoleCompleted>();
+            screen.Init();
+            Enter();
+            Target(3);
+            int swings = PlayTo(3);
+            Dismiss();
+            screen.Show();
+            Click(screen, "BtnShare");
+            var shared = (VoxelBusters.NativePlugins.ShareSheet)VoxelBusters.NativePlugins.NPBinding.Sharing.LastShownView;
+            Assert.Equal($"I holed Limmat in {swings} swings. 2 holes to go!", shared.Text);
+        }
+
+        [Fact]
         public void FirstSwingIntoTheHoleIsAHoleInOne()
         {
             // The closest start (30 m from hole 1) lies 229 m from hole 3: the driver's spread at that length makes a hit

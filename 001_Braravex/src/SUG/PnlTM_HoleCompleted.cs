@@ -90,11 +90,9 @@ namespace Braravex.SUG
             btnShare.interactable = false;
             string codedBodyText = (string)new LocalizationKey("GENERATED_Exportable/4_4_SHARE_BODY");
             int holesRemaining = Main.GetSystem<TournamentModeControlSystem>().NumHolesRemaining;
-            // The formatted body is built but never passed on; ShareAll below receives only the
-            // title text.
             string generatedBodyText = String.Format(codedBodyText, numSwings, playedHole, holesRemaining);
 
-            Main.GetSystem<SocialShareSystem>().ShareAll(txtTitle.text, OnShareComplete);
+            Main.GetSystem<SocialShareSystem>().ShareAll(generatedBodyText, OnShareComplete);
         }
 
 
