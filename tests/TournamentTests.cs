@@ -359,6 +359,22 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void ListShowsEachTournamentOnceAfterAValidationRetry()
+        {
+            Boot(device: false);
+            var validation = Harness.System<ValidationServerControlSystem>();
+            int validated = 0;
+            validation.OnValidationSuccessful += () => validated++;
+            // A failed validation answer is retried; its success fetches the list again.
+            validation.GetType().GetMethod("HandleException", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(validation, new object[] { new HttpRequestException("502 Bad Gateway") });
+            Harness.RunUntil(() => validated > 0, 15, "the retry");
+            Settle();
+            Click(P<PnlMainMenu>(), "BtnTournaments");
+            Assert.Equal(3, Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent").childCount);
+        }
+
+        [Fact]
         public void PlayNowEntersTheRunningTournamentAfterTheTutorialOnce()
         {
             string dir = Boot(device: false);

@@ -35,12 +35,16 @@ namespace Braravex.SUG
 		}
 
 		/// <summary>
-		/// Appends without clearing, so a repeated fetch adds a second set of rows alongside the
-		/// existing ones.
+		/// Replaces the rows of an earlier fetch, so a repeated fetch shows each tournament once.
 		/// </summary>
 		private void PopulateList(List<TournamentInfoData> results)
 		{
 			var contentRoot = this.FindComponent<RectTransform>("PnlContent");
+
+			foreach (var widget in widgets) {
+				widget.Destroy();
+			}
+			widgets.Clear();
 
 			foreach (var res in results) {
 				var widget = new TournamentListEntryWidget(res);
