@@ -407,6 +407,25 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void ReopenedInfoKeepsTheTournamentsDetailsForPlay()
+        {
+            Boot(device: false);
+            var menu = P<PnlMainMenu>();
+            Harness.RunUntil(() => Get<Text>(menu, "TxtLabel").text != "", 10, "play now");
+            Click(menu, "BtnPlayNow");
+            Settle();
+            Click(P<PnlMenuBar>(), "BtnBack");
+            // Zürich again, from the list (id 1, city 0): its details are already there, so play needs no wait.
+            Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent").GetChild(0).FindComponent<Button>().onClick.Invoke();
+            Click(P<PnlTM_TournamentInfo_Active>(), "BtnPlayNow");
+            Assert.Equal(SUGGameStates.S_2_0_DR_TUTORIAL, Harness.State);
+            Click(P<PnlDR_Tutorial>(), "BtnNext");
+            Click(P<PnlDR_Tutorial>(), "BtnNext");
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+            Assert.Equal(1, Tmc.CurrentTournament?.TournamentId);
+        }
+
+        [Fact]
         public void MapShowsTheHolesSendsPositionsAndTakesOnlyAnOpenTargetHole()
         {
             Boot(device: false);
