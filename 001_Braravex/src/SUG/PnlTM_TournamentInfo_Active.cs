@@ -79,9 +79,14 @@ namespace Braravex.SUG
 
 		/// <summary>
 		/// Needs a GPS fix; without one a fullscreen notice is shown and no state change happens.
+		/// Before the details have arrived there is nothing to start, so the press is ignored.
 		/// </summary>
 		private void HandleOnBtnPlayClicked()
 		{
+			if (!HasReceivedData) {
+				return;
+			}
+
 			var hasGPSFix = Main.GetSystem<LocationInputProvider>().IsLocated;
 
 			if (hasGPSFix) {
