@@ -68,9 +68,13 @@ namespace Braravex.SUG
 		{
 			base.UpdateView();
 			if (isActiveAndEnabled) {
-				// Counts down against server time, not device time. A delta of 1 day 2 h 3 min 4 s
-				// shows as 01:02:03:04; days above 99 show in full.
+				// Counts down against server time, not device time, and stops at zero once the end
+				// has passed. A delta of 1 day 2 h 3 min 4 s shows as 01:02:03:04; days above 99
+				// show in full.
 				var delta = infoData.EndDate - Main.GetSystem<SUGConfigReaderSystem>().Config.CurrentServerTime;
+				if (delta < System.TimeSpan.Zero) {
+					delta = System.TimeSpan.Zero;
+				}
 				var deltaString = string.Format("{0:00}:{1:00}:{2:00}:{3:00}", delta.Days, delta.Hours, delta.Minutes, delta.Seconds);
 
 				txtCountdown.text = deltaString;

@@ -66,8 +66,11 @@ namespace Braravex.SUG
 			base.UpdateView();
 			if (isActiveAndEnabled) {
 				// Uses device UTC time, unlike the active panel which uses server time. Once the
-				// start passes, the parts go negative, e.g. -00:-05:...
+				// start passes, it stops at zero.
 				var delta = infoData.StartDate - DateTime.UtcNow;
+				if (delta < TimeSpan.Zero) {
+					delta = TimeSpan.Zero;
+				}
 				var deltaString = string.Format("{0:00}:{1:00}:{2:00}:{3:00}", delta.Days, delta.Hours, delta.Minutes, delta.Seconds);
 
 				txtCountdown.text = deltaString;
