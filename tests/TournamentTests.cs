@@ -359,6 +359,20 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void TooEarlyCountdownRunsOnServerTime()
+        {
+            Boot(device: false);
+            var list = Server("getTournaments", "pid=-1").AsArray();
+            // A device clock two hours behind the server's.
+            Harness.System<SUGConfigReaderSystem>().Config.ct = EpochTime.CurrentMilliseconds + 2 * 3600000;
+            Click(P<PnlMainMenu>(), "BtnTournaments");
+            Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent").GetChild(1).FindComponent<Button>().onClick.Invoke();
+            Harness.Step();
+            var untilStart = EpochTime.DateTimeFromMilliseconds((long)list[1]["timestamp_start"]) - DateTime.UtcNow.AddHours(2);
+            Assert.InRange((Countdown(P<PnlTM_TournamentInfo_TooEarly>()) - untilStart).TotalSeconds, -2, 2);
+        }
+
+        [Fact]
         public void ListShowsEachTournamentOnceAfterAValidationRetry()
         {
             Boot(device: false);

@@ -65,9 +65,9 @@ namespace Braravex.SUG
 		{
 			base.UpdateView();
 			if (isActiveAndEnabled) {
-				// Uses device UTC time, unlike the active panel which uses server time. Once the
-				// start passes, it stops at zero.
-				var delta = infoData.StartDate - DateTime.UtcNow;
+				// Counts down against server time, as the tournament's state does, and stops at
+				// zero once the start has passed.
+				var delta = infoData.StartDate - Main.GetSystem<SUGConfigReaderSystem>().Config.CurrentServerTime;
 				if (delta < TimeSpan.Zero) {
 					delta = TimeSpan.Zero;
 				}
