@@ -121,11 +121,13 @@ namespace Braravex.SUG
 		private void RequestPlayerData()
 		{
 			var control = Main.GetSystem<TournamentModeControlSystem>();
+			// Statistics of an earlier visit are not shared for this one.
+			statsData = null;
+			btnShare.interactable = false;
 
 			if (control.CurrentTournament != null) {
 				Main.GetSystem<LoadingOverlayDisplaySystem>().Show();
-				// The error callback only hides the overlay, leaving the share button in whatever
-				// state it had.
+				// The error callback only hides the overlay, leaving the share button disabled.
 				Main.GetSystem<SUGDataProvider>().Request<TournamentPlayerResponse>(new GetTournamentPlayerSelf(control.CurrentTournament.TournamentId), OnPlayerDataLoaded, e => {
 					Main.GetSystem<LoadingOverlayDisplaySystem>().Hide();
 				});
@@ -134,8 +136,8 @@ namespace Braravex.SUG
 
 		private void OnPlayerDataLoaded(TournamentPlayerResponse response)
 		{
-			// Any non-success response keeps the previous statsData, but the overlay is hidden
-			// either way.
+			// Any non-success response leaves statsData empty and sharing disabled, but the
+			// overlay is hidden either way.
 			if (response.r == Response.SUCCESS) {
 				statsData = response.data.stats;
 
