@@ -27,9 +27,9 @@ namespace Braravex.SUG
 		public void Refresh(TM.TournamentInfoData data)
 		{
 			Localize headerTxt = Root.FindComponent<Localize>("TxtHeader");
-			// The header gets two sources: the Localize term and a translated string set directly,
-			// and which one shows depends on I2 Localization's update timing.
-			headerTxt.Term = string.Format("GENERATED_Exportable/3_0_SUBTITLE_CITY{0}", data.Id);
+			// The Localize term and the text set directly are the same city name, so a later
+			// re-localization (a language change) keeps it.
+			headerTxt.Term = string.Format("GENERATED_Exportable/3_0_CITY{0}", data.Id);
 
 			Text headerText = Root.FindComponent<Text>("TxtHeader");
 			LocalizationKey key_1 = new LocalizationKey(string.Format("GENERATED_Exportable/3_0_CITY{0}", data.Id));
