@@ -37,9 +37,9 @@ namespace Braravex.SUG.UI
       txtDistance.text = data.TotalDistance.ToString();
 
       var txtTimePlay = Root.FindComponent<Text>("TxtTimePlayed");
-      // Only hours and minutes are shown, each two digits: 1 h 5 min gives "01:05". Days are not
-      // included, so 26 hours shows "02:…".
-      var txtStr = string.Format("{0}:{1}", data.TimePlayed.Hours.ToString("D2"), data.TimePlayed.Minutes.ToString("D2"));
+      // Only hours and minutes are shown, at least two digits each: 1 h 5 min gives "01:05". Days
+      // count as hours, so 26 hours shows "26:…".
+      var txtStr = string.Format("{0}:{1}", ((int)data.TimePlayed.TotalHours).ToString("D2"), data.TimePlayed.Minutes.ToString("D2"));
       txtTimePlay.text = txtStr;
 
       var isFriend = Main.GetSystem<SUGUserManagementSystem>().Friends.IsFriend(data.Id);
