@@ -359,6 +359,36 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void TooEarlyCountdownRunsOnServerTime()
+        {
+            Boot(device: false);
+            var list = Server("getTournaments", "pid=-1").AsArray();
+            // A device clock two hours behind the server's.
+            Harness.System<SUGConfigReaderSystem>().Config.ct = EpochTime.CurrentMilliseconds + 2 * 3600000;
+            Click(P<PnlMainMenu>(), "BtnTournaments");
+            Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent").GetChild(1).FindComponent<Button>().onClick.Invoke();
+            Harness.Step();
+            var untilStart = EpochTime.DateTimeFromMilliseconds((long)list[1]["timestamp_start"]) - DateTime.UtcNow.AddHours(2);
+            Assert.InRange((Countdown(P<PnlTM_TournamentInfo_TooEarly>()) - untilStart).TotalSeconds, -2, 2);
+        }
+
+        [Fact]
+        public void ListShowsEachTournamentOnceAfterAValidationRetry()
+        {
+            Boot(device: false);
+            var validation = Harness.System<ValidationServerControlSystem>();
+            int validated = 0;
+            validation.OnValidationSuccessful += () => validated++;
+            // A failed validation answer is retried; its success fetches the list again.
+            validation.GetType().GetMethod("HandleException", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(validation, new object[] { new HttpRequestException("502 Bad Gateway") });
+            Harness.RunUntil(() => validated > 0, 15, "the retry");
+            Settle();
+            Click(P<PnlMainMenu>(), "BtnTournaments");
+            Assert.Equal(3, Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent").childCount);
+        }
+
+        [Fact]
         public void PlayNowEntersTheRunningTournamentAfterTheTutorialOnce()
         {
             string dir = Boot(device: false);
@@ -388,6 +418,25 @@ namespace Braravex.Tests
             Boot(device: false, dir);
             Enter();
             Assert.Equal("SelectTargetHole", Tmc.CurrentState.Name);
+        }
+
+        [Fact]
+        public void ReopenedInfoKeepsTheTournamentsDetailsForPlay()
+        {
+            Boot(device: false);
+            var menu = P<PnlMainMenu>();
+            Harness.RunUntil(() => Get<Text>(menu, "TxtLabel").text != "", 10, "play now");
+            Click(menu, "BtnPlayNow");
+            Settle();
+            Click(P<PnlMenuBar>(), "BtnBack");
+            // Zürich again, from the list (id 1, city 0): its details are already there, so play needs no wait.
+            Get<RectTransform>(P<PnlTM_TournamentList>(), "PnlContent").GetChild(0).FindComponent<Button>().onClick.Invoke();
+            Click(P<PnlTM_TournamentInfo_Active>(), "BtnPlayNow");
+            Assert.Equal(SUGGameStates.S_2_0_DR_TUTORIAL, Harness.State);
+            Click(P<PnlDR_Tutorial>(), "BtnNext");
+            Click(P<PnlDR_Tutorial>(), "BtnNext");
+            Assert.Equal(SUGGameStates.S_4_0_TM_MAP, Harness.State);
+            Assert.Equal(1, Tmc.CurrentTournament?.TournamentId);
         }
 
         [Fact]
@@ -463,6 +512,25 @@ namespace Braravex.Tests
             Dismiss();
             Harness.RunUntil(() => Tmc.CurrentState.Name == "Swing", 10, "ball back");
             Assert.True(from.GetDistanceKm(Poll.CurrentBallLocation) < 0.001);
+        }
+
+        [Fact]
+        public void HoleCompletedScreenSharesTheHoleItsSwingsAndTheHolesLeft()
+        {
+            Boot(device: true);
+            var ui = Harness.System<UISystem>().UiRoot;
+            Add<PnlTM_HoleCompleted>(ui, "BtnShare: Button", "BtnProceed: Button", "TxtTitle: Text", "PnlRoundStats/PnlUsedSwings/TxtValue: Text",
+                "PnlRoundStats/PnlDistance/TxtValue: Text", "PnlRoundStats/PnlTime/TxtValue: Text");
+            var screen = ui.FindComponent<PnlTM_HoleCompleted>();
+            screen.Init();
+            Enter();
+            Target(3);
+            int swings = PlayTo(3);
+            Dismiss();
+            screen.Show();
+            Click(screen, "BtnShare");
+            var shared = (VoxelBusters.NativePlugins.ShareSheet)VoxelBusters.NativePlugins.NPBinding.Sharing.LastShownView;
+            Assert.Equal($"I holed Limmat in {swings} swings. 2 holes to go!", shared.Text);
         }
 
         [Fact]

@@ -65,9 +65,12 @@ namespace Braravex.SUG
 		{
 			base.UpdateView();
 			if (isActiveAndEnabled) {
-				// Uses device UTC time, unlike the active panel which uses server time. Once the
-				// start passes, the parts go negative, e.g. -00:-05:...
-				var delta = infoData.StartDate - DateTime.UtcNow;
+				// Counts down against server time, as the tournament's state does, and stops at
+				// zero once the start has passed.
+				var delta = infoData.StartDate - Main.GetSystem<SUGConfigReaderSystem>().Config.CurrentServerTime;
+				if (delta < TimeSpan.Zero) {
+					delta = TimeSpan.Zero;
+				}
 				var deltaString = string.Format("{0:00}:{1:00}:{2:00}:{3:00}", delta.Days, delta.Hours, delta.Minutes, delta.Seconds);
 
 				txtCountdown.text = deltaString;
