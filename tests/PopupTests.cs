@@ -90,8 +90,11 @@ namespace Braravex.Tests
 
             // A failed request nobody handles drops the loading overlay and puts the (more important) connection popup on top.
             Harness.System<LoadingOverlayDisplaySystem>().Show();
-            Harness.System<SUGDataProvider>().Request<TournamentData>(new GetTournamentInfo(999), data => { });
+            int answers = 0;
+            Harness.System<SUGDataProvider>().Request<TournamentData>(new GetTournamentInfo(999), data => answers++);
             Harness.RunUntil(() => Icon(popup) == "T_Icon_Internet", 10, "the connection popup");
+            Harness.Run(0.5f);
+            Assert.Equal(0, answers); // the failure is not also handed on as an answer
             Assert.False(UI<PnlLoadingOverlay>().IsActive);
             Assert.False(Shown(popup, "BtnOptional"));
             Click(popup, "BtnProceed");

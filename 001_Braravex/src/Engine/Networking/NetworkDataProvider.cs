@@ -85,8 +85,7 @@ namespace Braravex.Engine.Networking
 		}
 
 		/// <summary>
-		/// Same as Request, but Process is never called, so a PostRequest sent this way goes out
-		/// without its method and form being applied.
+		/// Same as Request, but hands the reply to onComplete as raw text.
 		/// </summary>
 		public void RequestAsText<TResponse>(Request<TResponse> request, Action<string> onComplete, Action<Exception> onException = null, UriBuilderSystem uriBuilderSystem = null)
 		{		
@@ -104,6 +103,8 @@ namespace Braravex.Engine.Networking
 															{ 
 																ReturnResponseText(httprequest, httpresponse, onComplete, onException, currentDebugIndex);
 															});
+
+				request.Process(httpRequest);
 
 				httpRequest.Send();
 				Debug.Log("<color=yellow>Request[" + currentDebugIndex + "]@NetworkJsonDataProvider:</color>\n" + uri.AbsoluteUri);
@@ -127,16 +128,23 @@ namespace Braravex.Engine.Networking
 		private void ReturnResponseText(HTTPRequest request, HTTPResponse response, Action<string> onComplete, Action<Exception> onException = null, int debugCounter = 0)
 		{
 			string responseText = ExtractResponseAsText(request, response, onException, debugCounter);
-			// Called even when extraction failed and handed the error to onException; in that case
-			// onComplete receives an empty string.
+			// An empty string means extraction failed and the error already went to onException.
+			if(string.IsNullOrEmpty(responseText))
+			{
+				return;
+			}
 			onComplete(responseText);
 		}
 
 		private void DeserializeResponse<TReturnValue>(HTTPRequest request, HTTPResponse response, Action<TReturnValue> onComplete, Action<Exception> onException = null, int debugCounter = 0)
 		{
-			// An empty string here means the error was already reported, and Json.NET gives null
-			// or default for empty input rather than throwing.
+			// An empty string here means the error was already reported, so onComplete is not
+			// called as well.
 			string responseText = ExtractResponseAsText(request, response, onException, debugCounter);
+			if(string.IsNullOrEmpty(responseText))
+			{
+				return;
+			}
 
 			TReturnValue deserializedResponse;
 			try
@@ -150,9 +158,8 @@ namespace Braravex.Engine.Networking
 					onException(ex);
 
 					// When the caller supplied its own handler, the global event also hears parse
-					// errors; it is assumed to have a subscriber, since it is invoked without a
-					// null check.
-					if(onException != OnUnhandledExceptionOccured)
+					// errors, if anything subscribes to it.
+					if(onException != OnUnhandledExceptionOccured && OnUnhandledExceptionOccured != null)
 					{
 						OnUnhandledExceptionOccured(ex);
 					}

@@ -57,7 +57,7 @@ namespace Braravex.Engine.Networking
 		{
 			// Path is already a string here, so ToString(",") relies on an extension from
 			// Braravex.Extensions.
-			return string.Format ("[UriType: path={0}, form={1}]", Path.ToString(","), form.ToString());
+			return string.Format ("[UriType: path={0}, form={1}]", Path.ToString(","), form);
 		}
 	}
 }
