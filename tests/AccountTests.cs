@@ -142,6 +142,7 @@ namespace Braravex.Tests
             Assert.True(Harness.Child(panel.transform, "PnlResetPassword").activeSelf);
             Assert.Equal(Constant.Colors.INVALID_FIELD, Get<Image>(panel, "InpPassword/ImgBorder").color);
             Assert.Equal(SUGGameStates.S_0_2_LOGIN, Harness.State);
+            Assert.False(Harness.System<SUGUserManagementSystem>().IsLoggedIn);
 
             Click(Harness.Child(panel.transform, "BtnResetPassword"));
             Harness.RunUntil(() => Harness.Child(panel.transform, "TxtResetMessage").activeSelf, 10, "the reset message");

@@ -208,7 +208,10 @@ namespace Braravex.SUG.Networking
             }
 
             Debug.Log("HandleOnLoginComplete@SUGUserManagementSystem: response=" + response.ToString());
-            session = response;
+            if (response.Response == Response.SUCCESS)
+            {
+                session = response;
+            }
 
             if (onLoginResponseReceived != null)
             {
