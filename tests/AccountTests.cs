@@ -117,6 +117,17 @@ namespace Braravex.Tests
                 Assert.Equal(-1, users.PlayerID);
             }
 
+            // A password or e-mail changed after its confirmation makes the confirmation wrong again.
+            FillForm(panel, "N" + tag, "new" + tag + "@example.ch", "1990");
+            Type(panel, "InpPassword", "other12");
+            Type(panel, "InpEmail", "other" + tag + "@example.ch");
+            Click(Harness.Child(panel.transform, "BtnProceed"));
+            Assert.Equal("Please fill in all fields correctly.", Get<Text>(panel, "TxtFeedback").text);
+            Assert.Equal(Constant.Colors.INVALID_FIELD, Get<Image>(panel, "InpPasswordConfirm/ImgBorder").color);
+            Assert.Equal(Constant.Colors.INVALID_FIELD, Get<Image>(panel, "InpEmailConfirm/ImgBorder").color);
+            Harness.Run(0.5f);
+            Assert.Equal(SUGGameStates.S_0_3_CREATE_USER, Harness.State);
+
             FillForm(panel, "N" + tag, "new" + tag + "@example.ch", "1990");
             Click(Harness.Child(panel.transform, "BtnProceed"));
             Harness.RunUntil(() => Harness.State == SUGGameStates.S_1_0_MAIN_MENU, 10, "the main menu");
@@ -206,6 +217,28 @@ namespace Braravex.Tests
             Click(Harness.Child(login.transform, "BtnFacebookLogin"));
             Harness.RunUntil(() => Harness.State == SUGGameStates.S_1_0_MAIN_MENU, 10, "the main menu");
             Assert.Equal(id, Harness.System<SUGUserManagementSystem>().PlayerID);
+        }
+
+        [Fact]
+        public void FacebookWithoutAnEmailAsksForItAndItsConfirmation()
+        {
+            FB.SetStandInLogin("token" + tag, "fb" + tag);
+            FB.SetStandInGraphResult(new Dictionary<string, object> { { "first_name", "Fiona" }, { "last_name", "Book" } });
+            PnlLogin login = null;
+            PnlCreateUser create = null;
+            StartGame(null, root => { login = LoginPanel(root); create = CreateUserPanel(root); });
+
+            Click(Harness.Child(login.transform, "BtnFacebookLogin"));
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_0_3_CREATE_USER, 10, "create user");
+            Assert.True(Harness.Child(create.transform, "InpEmail").activeSelf);
+            Assert.True(Harness.Child(create.transform, "InpEmailConfirm").activeSelf);
+            foreach (var (name, text) in new[] { ("InpUser", "E" + tag), ("InpEmail", "nomail" + tag + "@example.ch"), ("InpEmailConfirm", "nomail" + tag + "@example.ch"), ("InpMobileNumber", "0791234567") })
+                Type(create, name, text);
+            FillBirthday(create, "1990");
+            Get<Toggle>(create, "TglTerms").isOn = true;
+            Click(Harness.Child(create.transform, "BtnProceed"));
+            Harness.RunUntil(() => Harness.State == SUGGameStates.S_1_0_MAIN_MENU, 10, "the main menu");
+            Assert.True(Harness.System<SUGUserManagementSystem>().PlayerID > 0);
         }
 
         /// <summary>Starts the game as on a device with the language and intro done; waits for the login screen unless told not to.</summary>

@@ -83,9 +83,7 @@ namespace Braravex.SOLBEVAN
 				}, SOLBEVANLoc._ERROR_PASSWORD ),
 			        new InputFieldConfig(InpPasswordConfirm, (InputField input, string text) =>
             {
-					// The confirm check fails once the password is edited after the confirmation,
-					// but the confirm field is only re-checked when its own text changes or the
-					// form is colorized.
+					// The confirm field is checked again when its own text or the password changes.
 					return (passwordText == text) && ValidationUtility.IsPasswordValid(text, 5, 25);
             } ),
 				        new InputFieldConfig(InpName, (InputField input, string text) => ValidationUtility.IsStringLengthValid(text, 2, 30)),
@@ -161,6 +159,16 @@ namespace Braravex.SOLBEVAN
 				{
                     //if the component can't be found, do nothing
 				}
+			}
+
+			// A confirmation compares against the field it repeats, so a typed confirmation is
+			// checked again whenever that field changes.
+			foreach (var names in new[] { new[] { InpPassword, InpPasswordConfirm }, new[] { InpEmail, InpEmailConfirm } })
+			{
+				var primary = inputValidationMap.Keys.FirstOrDefault(input => input.name == names[0]);
+				var confirm = inputValidationMap.Keys.FirstOrDefault(input => input.name == names[1]);
+				if (primary != null && confirm != null)
+					primary.onValueChanged.AddListener((string text) => { if (confirm.text != string.Empty) confirm.onValueChanged.Invoke(confirm.text); });
 			}
 
 			tglButtonHandLeft = FindComponent<Toggle>("TglButtonHandLeft");
@@ -551,7 +559,7 @@ namespace Braravex.SOLBEVAN
 					key.text = lastName;
 					key.gameObject.SetActive(false);
 				}
-				else if((string.IsNullOrEmpty(email) == false && key.name == InpEmail) || key.name == InpEmailConfirm)
+				else if(string.IsNullOrEmpty(email) == false && (key.name == InpEmail || key.name == InpEmailConfirm))
 				{
 					key.text = email;
 					key.gameObject.SetActive(false);
