@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Braravex;
 using Braravex.Engine.Map;
 using Braravex.Engine.Map.Integrations;
+using Braravex.SUG;
 using Braravex.SUG.Networking;
 using Braravex.SUG.TM;
 using Newtonsoft.Json;
@@ -68,6 +71,23 @@ namespace Braravex.Tests
             Assert.Equal(new GeoPoint(8.49, 47.49), corners[0]);
             Assert.True(MathUtils.ContainsPoint(corners.Select(OnlineMapsGeoPointConverter.GeoPointToVector2).ToArray(),
                 OnlineMapsGeoPointConverter.GeoPointToVector2(hole.CenterPoint)));
+        }
+
+        [Fact]
+        public void OsmTextUsesADecimalPointOnADeviceWithADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var start = new MockReplayData().First;
+                Assert.Equal((47.3791, 8.5439), (Math.Round(start.Latitude, 4), Math.Round(start.Longitude, 4)));
+                Assert.Equal("47.3769/8.5417", OSMGeoPointConverter.GeoPointToOsm(Zurich));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -401,8 +402,24 @@ namespace Braravex.Tests
             Assert.Equal("0 / 18", BarText("PnlClubsRemaining"));
             Assert.Matches(@"^\d\d:\d\d$", BarText("PnlTimeRemaining"));
 
-            Walk(StartLat + 0.001, StartLng);
-            Harness.RunUntil(() => Poll.CurrentLocation.Latitude > StartLat + 0.0009, 10, "position sent and polled");
+            // On a device with a decimal comma (de-DE) the numbers still go out with a decimal point.
+            var culture = CultureInfo.CurrentCulture;
+            using (var log = new ProgramsTests.LogCapture())
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Walk(StartLat + 0.001, StartLng);
+                    Harness.RunUntil(() => Poll.CurrentLocation.Latitude > StartLat + 0.0009, 10, "position sent and polled");
+                    Harness.Run(3);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+                Assert.Matches(@"/sendPosition\?tid=1&lat=47\.\d+&lng=8\.\d+&", log.Text);
+                Assert.Matches(@"/getWorldState\?tid=1&north=47\.\d+&south=47\.\d+&east=8\.\d+&west=8\.\d+&", log.Text);
+            }
 
             Target(4);
             Assert.Equal("Zielloch_900x900", Popup());

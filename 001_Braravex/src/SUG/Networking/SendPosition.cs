@@ -1,3 +1,4 @@
+using System.Globalization;
 using BestHTTP.Forms;
 using Braravex.Engine.Map;
 using Braravex.Engine.Networking;
@@ -7,9 +8,9 @@ namespace Braravex.SUG.Networking
 	public class SendPosition : GetRequest<SimpleResponse>
 	{
 		/// <summary>
-		/// Latitude, longitude and timestamp are formatted with the current culture.
+		/// Latitude, longitude and timestamp are written in the invariant culture.
 		/// </summary>
-		public SendPosition(int tournamentId, GeoPoint geoPoint) : base("sendPosition", string.Format("tid={0}&lat={1}&lng={2}&ts={3}", tournamentId, geoPoint.Latitude, geoPoint.Longitude, geoPoint.TimeStamp))
+		public SendPosition(int tournamentId, GeoPoint geoPoint) : base("sendPosition", string.Format(CultureInfo.InvariantCulture, "tid={0}&lat={1}&lng={2}&ts={3}", tournamentId, geoPoint.Latitude, geoPoint.Longitude, geoPoint.TimeStamp))
 		{
 		}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 using BestHTTP;
 using BestHTTP.Forms;
@@ -20,13 +21,13 @@ namespace Braravex.SUG.Networking {
 		}
 
 		/// <summary>
-		/// The bearing is formatted with the current culture and the club is sent by its ServerId.
+		/// The bearing is written in the invariant culture and the club is sent by its ServerId.
 		/// </summary>
 		private static HTTPFormBase CreateForm(int tournamentId, float bearing, Club club, RawSwing rawSwing)
 		{
 			HTTPFormBase formPost = new HTTPUrlEncodedForm();
 			formPost.AddField("tid", tournamentId.ToString());
-			formPost.AddField("bearing", bearing.ToString());
+			formPost.AddField("bearing", bearing.ToString(CultureInfo.InvariantCulture));
 			formPost.AddField("club", club.ServerId.ToString());
 			
 			// Sends at most the last 150 input samples, with dates serialized as epoch values.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Braravex.Engine.Map.Integrations
 {
@@ -10,7 +11,7 @@ namespace Braravex.Engine.Map.Integrations
         public static string GeoPointToOsm(GeoPoint geoPoint)
         {
             // Writes latitude first, for example 52.5/13.4.
-            return string.Format("{0}/{1}", geoPoint.Latitude, geoPoint.Longitude);
+            return string.Format(CultureInfo.InvariantCulture, "{0}/{1}", geoPoint.Latitude, geoPoint.Longitude);
         }
         
         
@@ -28,10 +29,9 @@ namespace Braravex.Engine.Map.Integrations
                     ". Make sure it is in the following format: longitude/latitude");
             }
             
-            // Convert.ToSingle parses with the current culture, so the decimal separator depends
-            // on the device locale.
-            float lng = Convert.ToSingle(positions[0]);
-            float lat = Convert.ToSingle(positions[1]);
+            // Parsed in the invariant culture, as the text has a decimal point on every device.
+            float lng = Convert.ToSingle(positions[0], CultureInfo.InvariantCulture);
+            float lat = Convert.ToSingle(positions[1], CultureInfo.InvariantCulture);
             
             return new GeoPoint(lat, lng);
         }
