@@ -242,6 +242,26 @@ namespace Braravex.Tests
         }
 
         [Fact]
+        public void TheEnabledConnectionCheckKeepsReportingWhetherItsHostIsReachable()
+        {
+            StartAtLogin(PopupPanels);
+            bool resolves;
+            try { System.Net.Dns.GetHostEntry("google.ch"); resolves = true; }
+            catch (System.Net.Sockets.SocketException) { resolves = false; }
+            var checker = Harness.System<SUGNetworkConnectionCheckerSystem>();
+            var reports = new List<bool>();
+            checker.OnNetworkStatusChanged += reports.Add;
+            Harness.System<NoInternetWarningDisplaySystem>().SetEnabled(true);
+            checker.SetEnabled(true);
+
+            Harness.Run(12);
+            Assert.True(reports.Count >= 2, "checked every five seconds");
+            Assert.All(reports, available => Assert.Equal(resolves, available));
+            Assert.Equal(resolves, checker.InternetAvailable);
+            Assert.Equal(!resolves, UI<PnlFullscreenPopup>().IsActive);
+        }
+
+        [Fact]
         public void PopupSlotsKeepTheMoreImportantItemAndIgnoreStaleHides()
         {
             var info = new InfoPanelDisplaySystem();

@@ -65,18 +65,26 @@ namespace Braravex.SUG.Networking
             }
 
             string ip = string.Empty;
-            ip = GetHostByName("google.ch"); 
+            try
+            {
+                ip = GetHostByName("google.ch");
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                // The name can't be resolved without a network: no ping, reported as unavailable.
+                ip = null;
+            }
 
-            Ping ping = new Ping(ip);
+            Ping ping = ip == null ? null : new Ping(ip);
             var startTime = Time.time;
-            while(!ping.isDone && Time.time - startTime < TIMEOUT_SECONDS)
+            while(ping != null && !ping.isDone && Time.time - startTime < TIMEOUT_SECONDS)
             {
                 yield return null;
             }
 
             if(isEnabled)
             {
-                this.isNetworkAvailable = ping.isDone;
+                this.isNetworkAvailable = ping != null && ping.isDone;
                 if (this.OnNetworkStatusChanged != null)
                 {
                     this.OnNetworkStatusChanged(this.isNetworkAvailable);
