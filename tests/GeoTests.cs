@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Braravex;
 using Braravex.Engine.Map;
@@ -92,6 +94,23 @@ namespace Braravex.Tests
             Assert.Equal(55, map.OnlineMapsRootTransform.localEulerAngles.x, 1);
             var tilted = VectrosityOnlineMapsDrawUtility.GeoPointToVectorCoordinates(line, control, points, 0.0055f);
             Assert.All(flat.Zip(tilted, (a, b) => (a - b).magnitude), d => Assert.InRange(d, 0, 0.0005));
+        }
+
+        [Fact]
+        public void OsmTextUsesADecimalPointOnADeviceWithADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var start = new MockReplayData().First;
+                Assert.Equal((47.3791, 8.5439), (Math.Round(start.Latitude, 4), Math.Round(start.Longitude, 4)));
+                Assert.Equal("47.3769/8.5417", OSMGeoPointConverter.GeoPointToOsm(Zurich));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -91,8 +91,11 @@ namespace Braravex.Tests
 
             // A failed request nobody handles drops the loading overlay and puts the (more important) connection popup on top.
             Harness.System<LoadingOverlayDisplaySystem>().Show();
-            Harness.System<SUGDataProvider>().Request<TournamentData>(new GetTournamentInfo(999), data => { });
+            int answers = 0;
+            Harness.System<SUGDataProvider>().Request<TournamentData>(new GetTournamentInfo(999), data => answers++);
             Harness.RunUntil(() => Icon(popup) == "T_Icon_Internet", 10, "the connection popup");
+            Harness.Run(0.5f);
+            Assert.Equal(0, answers); // the failure is not also handed on as an answer
             Assert.False(UI<PnlLoadingOverlay>().IsActive);
             Assert.False(Shown(popup, "BtnOptional"));
             Click(popup, "BtnProceed");
@@ -245,6 +248,26 @@ namespace Braravex.Tests
 
             Harness.System<SocialShareSystem>().ShareAll("Hole 2 in 3", () => { });
             Assert.False(((ShareSheet)NPBinding.Sharing.LastShownView).IsScreenShotAttached);
+        }
+
+        [Fact]
+        public void TheEnabledConnectionCheckKeepsReportingWhetherItsHostIsReachable()
+        {
+            StartAtLogin(PopupPanels);
+            bool resolves;
+            try { System.Net.Dns.GetHostEntry("google.ch"); resolves = true; }
+            catch (System.Net.Sockets.SocketException) { resolves = false; }
+            var checker = Harness.System<SUGNetworkConnectionCheckerSystem>();
+            var reports = new List<bool>();
+            checker.OnNetworkStatusChanged += reports.Add;
+            Harness.System<NoInternetWarningDisplaySystem>().SetEnabled(true);
+            checker.SetEnabled(true);
+
+            Harness.Run(12);
+            Assert.True(reports.Count >= 2, "checked every five seconds");
+            Assert.All(reports, available => Assert.Equal(resolves, available));
+            Assert.Equal(resolves, checker.InternetAvailable);
+            Assert.Equal(!resolves, UI<PnlFullscreenPopup>().IsActive);
         }
 
         [Fact]
