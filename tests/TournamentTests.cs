@@ -507,7 +507,17 @@ namespace Braravex.Tests
             Target(3);
             var start = Poll.CurrentBallLocation;
             var hole = Hole(3);
-            Swing(2, start.GetBearing(hole.CenterPoint), 0.85f);
+            // On a device with a decimal comma (de-DE) the bearing still goes out with a decimal point.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Swing(2, start.GetBearing(hole.CenterPoint), 0.85f);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal("CollectBall", Tmc.CurrentState.Name);
             // The iron at its optimal power: 160 m along the bearing (± its 2.5° deviation).
             Assert.InRange(start.GetDistanceKm(Poll.CurrentBallLocation) * 1000, 159, 161);

@@ -537,9 +537,9 @@ namespace StandIn.Server
 
         // ---- numbers and geometry ----
 
-        /// <summary>The game formats numbers with the device's culture, so a decimal comma is read as a point.</summary>
+        /// <summary>Numbers come with a decimal point, whatever the device's culture.</summary>
         private static double? Number(string s) =>
-            double.TryParse(s?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double d) && double.IsFinite(d) ? d : null;
+            double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) && double.IsFinite(d) ? d : null;
 
         private static double Lerp(double a, double b, double t) => a + (b - a) * Math.Clamp(t, 0, 1);
 
