@@ -213,10 +213,17 @@ namespace Braravex.Tests
             int id = users.PlayerID;
             Assert.True(id > 0);
 
-            StartGame(null, root => login = LoginPanel(root));
+            StartGame(null, root => { login = LoginPanel(root); MenuTests.MainMenu(root); MenuTests.SettingsPanel(root); });
             Click(Harness.Child(login.transform, "BtnFacebookLogin"));
             Harness.RunUntil(() => Harness.State == SUGGameStates.S_1_0_MAIN_MENU, 10, "the main menu");
             Assert.Equal(id, Harness.System<SUGUserManagementSystem>().PlayerID);
+
+            // The settings of a Facebook account, which has no saved e-mail login, show its hand and language.
+            MenuTests.Click(MenuTests.UI<PnlMainMenu>(), "BtnSettings");
+            var settings = MenuTests.UI<PnlSettings>();
+            Assert.Equal(SUGGameStates.S_1_2_SETTINGS, Harness.State);
+            Assert.Equal("", Get<Text>(settings, "TxtEmailValue").text);
+            Assert.True(Get<Toggle>(settings, "TglButtonHandRight").isOn);
         }
 
         [Fact]

@@ -47,6 +47,13 @@ namespace Braravex.Tests
                 "BtnDrivingRange", "BtnSwingRecorder", "BtnSmartLogo", "BtnBlickAmAbend").Append(("BtnPlayNow/TxtLabel", typeof(Text))).ToArray());
         }
 
+        /// <summary>The settings screen with the children it looks up (AccountTests adds it too).</summary>
+        internal static PnlSettings SettingsPanel(Transform root) => Harness.Panel<PnlSettings>(root,
+            Named(typeof(Toggle), "TglButtonCityZuerich", "TglButtonCityBasel", "TglButtonCityLugano", "TglButtonCityGenf",
+                "TglButtonHandLeft", "TglButtonHandRight", "TglButtonLanguageDe", "TglButtonLanguageFr", "TglButtonLanguageIt", "TglButtonPushMsg")
+            .Concat(Named(typeof(Text), "TxtNameValue", "TxtRealNameValue", "TxtEmailValue", "TxtTelValue", "TxtBirthdayValue"))
+            .Concat(new[] { ("BtnSave", typeof(Button)), ("BtnBack", typeof(Button)), ("Scroll", typeof(ScrollRect)) }).ToArray());
+
         /// <summary>Starts with the language and intro done (saved), and waits at the login until the editor's throwaway user is logged in.</summary>
         internal static string StartAtLogin(Action<Transform> panels, string dir = null, bool android = false)
         {
@@ -221,11 +228,7 @@ namespace Braravex.Tests
         [Fact]
         public void SettingsAreSavedAndShownOnTheNextVisitAndTheNextStart()
         {
-            Action<Transform> settings = root => Harness.Panel<PnlSettings>(root,
-                Named(typeof(Toggle), "TglButtonCityZuerich", "TglButtonCityBasel", "TglButtonCityLugano", "TglButtonCityGenf",
-                    "TglButtonHandLeft", "TglButtonHandRight", "TglButtonLanguageDe", "TglButtonLanguageFr", "TglButtonLanguageIt", "TglButtonPushMsg")
-                .Concat(Named(typeof(Text), "TxtNameValue", "TxtRealNameValue", "TxtEmailValue", "TxtTelValue", "TxtBirthdayValue"))
-                .Concat(new[] { ("BtnSave", typeof(Button)), ("BtnBack", typeof(Button)), ("Scroll", typeof(ScrollRect)) }).ToArray());
+            Action<Transform> settings = root => SettingsPanel(root);
             string dir = StartAtLogin(settings);
             ToMainMenu();
             Click(UI<PnlMainMenu>(), "BtnSettings");

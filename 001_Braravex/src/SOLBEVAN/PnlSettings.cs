@@ -165,7 +165,9 @@ namespace Braravex.SOLBEVAN {
             scrollRect.verticalNormalizedPosition = 1f;
 
             Text txtEmail = FindComponent<Text>("TxtEmailValue");
-            txtEmail.text = Main.GetSystem<SUGUserManagementSystem>().LoginData.Username;
+            // An account that only ever signed in through Facebook has no saved login data.
+            SUGLoginData loginData = Main.GetSystem<SUGUserManagementSystem>().LoginData;
+            txtEmail.text = loginData != null ? loginData.Username : string.Empty;
 
             // The hand, push and language states are re-read on each Show, but the city toggles are
             // set only in Init.
