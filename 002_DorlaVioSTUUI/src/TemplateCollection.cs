@@ -72,13 +72,13 @@ namespace DorlaVio.STUUI
             // match.
             name = name.Normalize();
             // Lookups always use the resolved target collection's map, not this one's.
-            CurrentCollection.UpdateManagerMap();
+            CurrentCollection.UpdateCollectionMap();
 
             if (!CurrentCollection.collectionMap.ContainsKey(name))
             {
                 // It might be that we added something to the collection after the map was updated - let's try again
                 CurrentCollection.collectionMapIsUpToDate = false;
-                CurrentCollection.UpdateManagerMap();
+                CurrentCollection.UpdateCollectionMap();
                 if (!CurrentCollection.collectionMap.ContainsKey(name))
                 {
                     List<string> keys = new List<string>(CurrentCollection.collectionMap.Keys);
@@ -96,17 +96,17 @@ namespace DorlaVio.STUUI
 
         bool collectionMapIsUpToDate = false;
 
-        private void UpdateManagerMap()
+        private void UpdateCollectionMap()
         {
             if (!collectionMapIsUpToDate)
             {
                 collectionMap.Clear();
-                foreach (SkinTemplate mS in skinTemplates)
+                foreach (SkinTemplate skinTemplate in skinTemplates)
                 {
                     // An empty slot, e.g. of a deleted asset, holds no template.
-                    if (mS == null) { continue; }
+                    if (skinTemplate == null) { continue; }
                     // If two templates share a name, the later list entry wins.
-                    collectionMap[mS.name.Normalize()] = mS;
+                    collectionMap[skinTemplate.name.Normalize()] = skinTemplate;
                 }
                 collectionMapIsUpToDate = true;
             }
