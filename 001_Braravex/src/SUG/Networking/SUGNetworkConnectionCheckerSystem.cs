@@ -95,10 +95,10 @@ namespace Braravex.SUG.Networking
             SimpleConnectionTest();
         }
 
-        private string GetHostByName(string aURL)
+        private string GetHostByName(string hostName)
         {
-            IPHostEntry IPhst = Dns.GetHostEntry(aURL);
-            return IPhst.AddressList[0].ToString();
+            IPHostEntry hostEntry = Dns.GetHostEntry(hostName);
+            return hostEntry.AddressList[0].ToString();
         }
         #endregion
     }
