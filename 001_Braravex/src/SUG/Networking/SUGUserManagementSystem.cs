@@ -164,10 +164,10 @@ namespace Braravex.SUG.Networking
                                                                      operatingSystem), onRegistered, onException);
         }
 
-        public virtual void ResetPassword(string email, string languageCode, Action<SimpleResponse> onRegistered, Action<Exception> onException = null)
+        public virtual void ResetPassword(string email, string languageCode, Action<SimpleResponse> onResponse, Action<Exception> onException = null)
         {
             this.dataProvider.Request<SimpleResponse>(new ResetPassword(email, languageCode), 
-                                                      onRegistered, 
+                                                      onResponse, 
                                                       onException);
         }
 
@@ -189,8 +189,8 @@ namespace Braravex.SUG.Networking
         {
             HandleOnLoginComplete(loginData, response, onLoginResponseReceived);
 
-            FriendManagerSystem fms = Main.GetSystem<FriendManagerSystem>();
-            fms.UpdateFriendDataFromServer(OnFacebookFriendsReceived);
+            FriendManagerSystem friendManager = Main.GetSystem<FriendManagerSystem>();
+            friendManager.UpdateFriendDataFromServer(OnFacebookFriendsReceived);
         }
 
         private void OnFacebookFriendsReceived(GetFriendsResponse response)
