@@ -122,14 +122,14 @@ namespace Braravex.SUG.TM.Networking
             int value = response.data.stats.HitCount;
             // Remaining swings are available minus used; for example, 10 available and 10 used
             // gives 0, which counts as all consumed.
-            int availableTotal = response.data.stats.AvailableHitCount - response.data.stats.HitCount;
+            int remainingSwings = response.data.stats.AvailableHitCount - response.data.stats.HitCount;
 
             if (OnSwingCountUpdated != null)
                 OnSwingCountUpdated(new IntProgress(value, total));
 
             // OnSwingsConsumed fires once when the remaining count reaches zero or below, and can
             // fire again only after a later response shows swings remaining.
-            if (availableTotal <= 0)
+            if (remainingSwings <= 0)
             {
                 if (!allSwingsConsumed)
                 {
