@@ -70,10 +70,10 @@ namespace Braravex.SUG.TM.StateMachine
         {
             base.Enter();
 
-            TournamentPlayerPollingService playerState = Main.GetSystem<TournamentPlayerPollingService>();
+            TournamentPlayerPollingService pollingService = Main.GetSystem<TournamentPlayerPollingService>();
             // Must be removed in Exit, otherwise a later server update could fire a trigger from a
             // state that is no longer active.
-            playerState.OnPlayerStateUpdated += HandleOnServerPlayerStateChanged;
+            pollingService.OnPlayerStateUpdated += HandleOnServerPlayerStateChanged;
         }
 
         public override void Tick()
@@ -84,8 +84,8 @@ namespace Braravex.SUG.TM.StateMachine
         {
             base.Exit();
 
-            TournamentPlayerPollingService playerState = Main.GetSystem<TournamentPlayerPollingService>();
-            playerState.OnPlayerStateUpdated -= HandleOnServerPlayerStateChanged;
+            TournamentPlayerPollingService pollingService = Main.GetSystem<TournamentPlayerPollingService>();
+            pollingService.OnPlayerStateUpdated -= HandleOnServerPlayerStateChanged;
         }
 
         #endregion
