@@ -4,17 +4,17 @@ namespace Braravex.SUG.Networking
 {
     public class UserResponse
     {
-        private string n;
+        private string name;
 
         [JsonConstructor]
         public UserResponse(string n)
         {
-            this.n = n;
+            this.name = n;
         }
 
         public string Name {
             get {
-                return n;
+                return name;
             }
         }
     }
