@@ -263,15 +263,15 @@ namespace Braravex.SUG.TM {
             Main.GetSystem<DrivingRangeSystem>().CancelRound();
             Reset();
             tournamentData = data;
-            MapControlSystem controlSystem = Main.GetSystem<MapControlSystem>();
+            MapControlSystem mapControlSystem = Main.GetSystem<MapControlSystem>();
             // GeoPoint takes longitude first here, so West/South form the southwest corner and
             // East/North the northeast.
             GeoPoint southwest = new GeoPoint(data.West, data.South);
             GeoPoint northeast = new GeoPoint(data.East, data.North);
             GeoRect range = new GeoRect(southwest, northeast);
-            controlSystem.SetMapRange(range, 0.5f);
-            controlSystem.SetMapPosition(new GeoPoint(data.InitLng, data.InitLat));
-            controlSystem.SetMapZoom(data.InitZoom);
+            mapControlSystem.SetMapRange(range, 0.5f);
+            mapControlSystem.SetMapPosition(new GeoPoint(data.InitLng, data.InitLat));
+            mapControlSystem.SetMapZoom(data.InitZoom);
             holeMap.Clear();
             foreach (HoleData hole in data.Holes) {
                 HoleState state;
