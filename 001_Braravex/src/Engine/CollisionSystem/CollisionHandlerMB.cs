@@ -13,7 +13,7 @@ namespace Braravex.Engine.CollisionSystem
     /// </summary>
     public class CollisionHandlerMB : MonoBehaviour
     {
-        public delegate void CollisionHandler(IGameEntity colliable);
+        public delegate void CollisionHandler(IGameEntity collidable);
 
         public event CollisionHandler OnCollisionEnter;
         public event CollisionHandler OnCollisionExit;
