@@ -84,17 +84,17 @@ namespace Braravex.Engine.CollisionSystem
 
             // Also searches parents, so colliders on child objects resolve to the entity's
             // handler.
-            var otherGo = coll.GetComponentInParent<CollisionHandlerMB>();
+            var otherHandler = coll.GetComponentInParent<CollisionHandlerMB>();
 
-            if (otherGo == null)
+            if (otherHandler == null)
             {
                 return;
             }
 
             // Notifies the other side first and then this side, so both record the pair before the
             // other's own trigger callback runs.
-            otherGo.ReceiveOnCollisionEnter(this);
-            ReceiveOnCollisionEnter(otherGo);
+            otherHandler.ReceiveOnCollisionEnter(this);
+            ReceiveOnCollisionEnter(otherHandler);
         }
 
         void OnTriggerExit(Collider coll)
@@ -104,15 +104,15 @@ namespace Braravex.Engine.CollisionSystem
                 return;
             }
 
-            var otherGo = coll.GetComponentInParent<CollisionHandlerMB>();
+            var otherHandler = coll.GetComponentInParent<CollisionHandlerMB>();
 
-            if (otherGo == null)
+            if (otherHandler == null)
             {
                 return;
             }
 
-            otherGo.ReceiveOnCollisionExit(this);
-            ReceiveOnCollisionExit(otherGo);
+            otherHandler.ReceiveOnCollisionExit(this);
+            ReceiveOnCollisionExit(otherHandler);
         }
 
         void OnTriggerEnter2D(Collider2D coll)
@@ -122,15 +122,15 @@ namespace Braravex.Engine.CollisionSystem
                 return;
             }
 
-            var otherGo = coll.GetComponentInParent<CollisionHandlerMB>();
+            var otherHandler = coll.GetComponentInParent<CollisionHandlerMB>();
 
-            if (otherGo == null)
+            if (otherHandler == null)
             {
                 return;
             }
 
-            otherGo.ReceiveOnCollisionEnter(this);
-            ReceiveOnCollisionEnter(otherGo);
+            otherHandler.ReceiveOnCollisionEnter(this);
+            ReceiveOnCollisionEnter(otherHandler);
         }
 
         void OnTriggerExit2D(Collider2D coll)
@@ -140,15 +140,15 @@ namespace Braravex.Engine.CollisionSystem
                 return;
             }
 
-            var otherGo = coll.GetComponentInParent<CollisionHandlerMB>();
+            var otherHandler = coll.GetComponentInParent<CollisionHandlerMB>();
 
-            if (otherGo == null)
+            if (otherHandler == null)
             {
                 return;
             }
 
-            otherGo.ReceiveOnCollisionExit(this);
-            ReceiveOnCollisionExit(otherGo);
+            otherHandler.ReceiveOnCollisionExit(this);
+            ReceiveOnCollisionExit(otherHandler);
         }
 
         private IGameEntity GetObject()
