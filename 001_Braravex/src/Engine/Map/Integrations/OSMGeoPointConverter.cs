@@ -30,10 +30,10 @@ namespace Braravex.Engine.Map.Integrations
             }
             
             // Parsed in the invariant culture, as the text has a decimal point on every device.
-            float lng = Convert.ToSingle(positions[0], CultureInfo.InvariantCulture);
-            float lat = Convert.ToSingle(positions[1], CultureInfo.InvariantCulture);
+            float lat = Convert.ToSingle(positions[0], CultureInfo.InvariantCulture);
+            float lng = Convert.ToSingle(positions[1], CultureInfo.InvariantCulture);
             
-            return new GeoPoint(lat, lng);
+            return new GeoPoint(lng, lat);
         }
     }
 }
