@@ -22,7 +22,7 @@ namespace Braravex.SUG
             controlSystem.OnNoInternetDetected += HandleOnNoInternetDetected;
             controlSystem.OnServerDownDetected += HandleOnServerDownDetected;
             controlSystem.OnValidationSuccessful += HandleOnValidationSuccessful;
-            Braravex.Engine.Networking.NetworkDataProvider.OnUnhandledExceptionOccured += OnUnhandledNetworkException;
+            Braravex.Engine.Networking.NetworkDataProvider.OnUnhandledExceptionOccurred += OnUnhandledNetworkException;
         }
 
         private void OnUnhandledNetworkException(Exception obj)

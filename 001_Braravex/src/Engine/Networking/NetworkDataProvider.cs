@@ -14,18 +14,18 @@ namespace Braravex.Engine.Networking
 	{
 		private static int DEBUG_ID_COUNTER = 0;
 
-		public static event Action<Exception> OnUnhandledExceptionOccured;
+		public static event Action<Exception> OnUnhandledExceptionOccurred;
 
 		public NetworkDataProvider()
 		{}
 
 		public void Request<TResponse>(Request<TResponse> request, Action<TResponse> onComplete, Action<Exception> onException, UriBuilderSystem uriBuilderSystem = null)
 		{
-			// With no handler given, failures go to the static OnUnhandledExceptionOccured event;
+			// With no handler given, failures go to the static OnUnhandledExceptionOccurred event;
 			// if nothing subscribes there either, the exception is rethrown.
 			if(onException == null)
 			{
-				onException = OnUnhandledExceptionOccured;
+				onException = OnUnhandledExceptionOccurred;
 			}
 
 			// The counter is read here but bumped only after Send succeeds, so the id shown in the
@@ -159,9 +159,9 @@ namespace Braravex.Engine.Networking
 
 					// When the caller supplied its own handler, the global event also hears parse
 					// errors, if anything subscribes to it.
-					if(onException != OnUnhandledExceptionOccured && OnUnhandledExceptionOccured != null)
+					if(onException != OnUnhandledExceptionOccurred && OnUnhandledExceptionOccurred != null)
 					{
-						OnUnhandledExceptionOccured(ex);
+						OnUnhandledExceptionOccurred(ex);
 					}
 				}
 				else if (Application.isEditor)
