@@ -71,8 +71,7 @@ namespace Braravex.Engine.Networking
 
 		public string GetAbsoluteUri<TResponse>(Request<TResponse> request)
 		{
-			Uri uri = GetUri(request);
-			return uri.AbsoluteUri;
+			return GetUri(request).AbsoluteUri;
 		}
 		
 		public override string ToString()

@@ -73,8 +73,7 @@ namespace Braravex.Engine.UI
 		/// </summary>
 		public static UGUIButtonEventDispatcher AddDispatcher(this Button button)
 		{
-			UGUIButtonEventDispatcher dispatcher = new UGUIButtonEventDispatcher(button);
-			return dispatcher;
+			return new UGUIButtonEventDispatcher(button);
 		}
 	}
 }
