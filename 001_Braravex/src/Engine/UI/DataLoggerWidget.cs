@@ -56,7 +56,7 @@ namespace Braravex.Engine.UI
 			private readonly Text txt;
 			private readonly Func<object> func;
 
-			public Element (string label, Func<object> func) : base ("SimpleTextWidget")
+			public Element (string label, Func<object> func) : base (PREFAB_PATH)
 			{
 				this.label = label;
 				this.txt = this.Root.FindComponent <Text>();
