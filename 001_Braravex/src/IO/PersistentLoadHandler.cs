@@ -49,9 +49,9 @@ namespace Braravex.IO
             return text;
         }
 
-        protected override bool TryGetFallbackHandler(out LoadHandler saveHandler) 
+        protected override bool TryGetFallbackHandler(out LoadHandler loadHandler) 
         {
-            saveHandler = null;
+            loadHandler = null;
             return false;
         }
 

@@ -40,9 +40,9 @@ namespace Braravex.IO
             return textAsset != null? textAsset.text : string.Empty;
         }
 
-        protected override bool TryGetFallbackHandler(out LoadHandler saveHandler) 
+        protected override bool TryGetFallbackHandler(out LoadHandler loadHandler) 
         {
-            saveHandler = null;
+            loadHandler = null;
             return false;
         }
 
