@@ -14,11 +14,11 @@ namespace Braravex.IO
 
         #region implemented abstract members of SaveHandler
 
-        public override void WriteAllBytes(SaveFileInfo fileType, byte[] bytes) { }
+        public override void WriteAllBytes(SaveFileInfo fileInfo, byte[] bytes) { }
 
-        public override void WriteAllText(SaveFileInfo fileType, string text) { }
+        public override void WriteAllText(SaveFileInfo fileInfo, string text) { }
 
-        public override string GetPath(SaveFileInfo fileType) 
+        public override string GetPath(SaveFileInfo fileInfo) 
         {
             return string.Empty;
         }

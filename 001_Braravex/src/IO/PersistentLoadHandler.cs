@@ -25,9 +25,9 @@ namespace Braravex.IO
 
         #region implemented abstract members of LoadHandler
 
-        public override byte[] ReadAllBytes(SaveFileInfo fileType) 
+        public override byte[] ReadAllBytes(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             // A missing file gives null rather than an exception, and IOSystem passes that on as
             // null or default(T).
             if (!File.Exists(path))
@@ -38,9 +38,9 @@ namespace Braravex.IO
             return bytes;
         }
 
-        public override string ReadAllText(SaveFileInfo fileType) 
+        public override string ReadAllText(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             if (!File.Exists(path))
             {
                 return null;
@@ -55,9 +55,9 @@ namespace Braravex.IO
             return false;
         }
 
-        protected override bool DoesFileExist(SaveFileInfo fileType)
+        protected override bool DoesFileExist(SaveFileInfo fileInfo)
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             return File.Exists(path);
         }
         #endregion

@@ -25,24 +25,24 @@ namespace Braravex.IO
         /// Both writes create or overwrite the file. The containing directory is not created, so
         /// File.WriteAll* throws if it is missing.
         /// </summary>
-        public override void WriteAllBytes(SaveFileInfo fileType, byte[] bytes) 
+        public override void WriteAllBytes(SaveFileInfo fileInfo, byte[] bytes) 
         {
-            var path = this.GetPath(fileType);
+            var path = this.GetPath(fileInfo);
             File.WriteAllBytes(path, bytes);
         }
 
-        public override void WriteAllText(SaveFileInfo fileType, string text) 
+        public override void WriteAllText(SaveFileInfo fileInfo, string text) 
         {
-            var path = this.GetPath(fileType);
+            var path = this.GetPath(fileInfo);
             File.WriteAllText(path, text);
         }
 
         /// <summary>
         /// IOSystem.TryDelete deletes at this path, so it must stay equal to where the writes go.
         /// </summary>
-        public override string GetPath(SaveFileInfo fileType) 
+        public override string GetPath(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             return path;
         }
 

@@ -24,9 +24,9 @@ namespace Braravex.IO
 
         #region implemented abstract members of LoadHandler
 
-        public override byte[] ReadAllBytes(SaveFileInfo fileType) 
+        public override byte[] ReadAllBytes(SaveFileInfo fileInfo) 
         {
-            var textAsset = this.ReadTextAsset(fileType);
+            var textAsset = this.ReadTextAsset(fileInfo);
             return textAsset != null? textAsset.bytes : null;
         }
 
@@ -34,9 +34,9 @@ namespace Braravex.IO
         /// A missing asset gives an empty string, not null, and IOSystem.LoadText maps both to
         /// null.
         /// </summary>
-        public override string ReadAllText(SaveFileInfo fileType) 
+        public override string ReadAllText(SaveFileInfo fileInfo) 
         {
-            var textAsset = this.ReadTextAsset(fileType);
+            var textAsset = this.ReadTextAsset(fileInfo);
             return textAsset != null? textAsset.text : string.Empty;
         }
 
@@ -46,19 +46,19 @@ namespace Braravex.IO
             return false;
         }
 
-        protected override bool DoesFileExist(SaveFileInfo fileType) 
+        protected override bool DoesFileExist(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileType.Filename);
+            var path = PathUtil.Combine(DataPath, fileInfo.Filename);
             var target = Resources.Load(path);
             return target != null;
         }
         #endregion
 
-        private TextAsset ReadTextAsset(SaveFileInfo fileType) 
+        private TextAsset ReadTextAsset(SaveFileInfo fileInfo) 
         {
             // Resources.Load expects a path relative to a Resources folder without an extension.
             // This uses Filename, while persistent files use FullFilename.
-            var path = DataPath + "/" + fileType.Filename;
+            var path = DataPath + "/" + fileInfo.Filename;
             var textAsset = Resources.Load<TextAsset>(path);
             if (textAsset == null)
             {
