@@ -82,8 +82,7 @@ namespace Braravex.IO
                 return default(T);
             }
 
-            T data = JsonConvert.DeserializeObject<T>(serializedData);
-            return data;
+            return JsonConvert.DeserializeObject<T>(serializedData);
         }
 
         public void SaveBytes(SaveFileInfo fileInfo, byte[] data, SaveHandler saveHandler = null) 
@@ -121,8 +120,7 @@ namespace Braravex.IO
             }
 
             // This is null when the handler finds no file, as PersistentLoadHandler does.
-            var data = loadHandler.ReadAllBytes(fileInfo);
-            return data;
+            return loadHandler.ReadAllBytes(fileInfo);
         }
 
         public bool TryDelete(SaveFileInfo fileInfo, SaveHandler saveHandler = null)

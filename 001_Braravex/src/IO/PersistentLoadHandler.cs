@@ -34,8 +34,7 @@ namespace Braravex.IO
             {
                 return null;
             }
-            var bytes = File.ReadAllBytes(path);
-            return bytes;
+            return File.ReadAllBytes(path);
         }
 
         public override string ReadAllText(SaveFileInfo fileInfo) 
@@ -45,8 +44,7 @@ namespace Braravex.IO
             {
                 return null;
             }
-            var text = File.ReadAllText(path);
-            return text;
+            return File.ReadAllText(path);
         }
 
         protected override bool TryGetFallbackHandler(out LoadHandler loadHandler) 

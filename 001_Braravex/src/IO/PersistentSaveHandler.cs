@@ -42,8 +42,7 @@ namespace Braravex.IO
         /// </summary>
         public override string GetPath(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
-            return path;
+            return PathUtil.Combine(DataPath, fileInfo.FullFilename);
         }
 
         protected override bool TryGetFallbackHandler(out SaveHandler saveHandler) 
