@@ -76,7 +76,7 @@ namespace Braravex.Unity.Engine.Animation
 		/// Runs on its own local clock and ignores isPlaying. At the end, z is set to 0, not to
 		/// origin.
 		/// </summary>
-		public IEnumerator StartWiggleCroutine (float time) {
+		public IEnumerator StartWiggleCoroutine (float time) {
 		
 			float timeElapsed = 0;
 
