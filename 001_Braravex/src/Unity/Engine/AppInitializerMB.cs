@@ -11,7 +11,7 @@ namespace Braravex.Unity.Engine
     public class AppInitializerMB : MonoBehaviour
     {
         /// Unity takes the loading progress until this value in their asynchronous loading process.
-        private const float UNITY_ASYNC_LOADING_DONE_TRESHOLD = 0.9f;
+        private const float UNITY_ASYNC_LOADING_DONE_THRESHOLD = 0.9f;
 
         [SerializeField()]
         [Tooltip("The Scene which should be loaded and displayed as soon as it is ready.")]
@@ -45,7 +45,7 @@ namespace Braravex.Unity.Engine
                 }
                 // Async loading stops at 0.9 while activation is held back, so this value means
                 // loaded but not yet activated.
-                return loadLevelOperation.progress >= UNITY_ASYNC_LOADING_DONE_TRESHOLD;
+                return loadLevelOperation.progress >= UNITY_ASYNC_LOADING_DONE_THRESHOLD;
             }
         }
         
