@@ -77,14 +77,14 @@ namespace Braravex.Unity.Engine.Animation
                 return;
             }
 
-            Dictionary<string, Transform> originalTransforms = target.mapping;
-            foreach (KeyValuePair<string, Transform> kvp in originalTransforms)
+            Dictionary<string, Transform> targetTransforms = target.mapping;
+            foreach (KeyValuePair<string, Transform> kvp in targetTransforms)
             {
-                Transform source = kvp.Value;
+                Transform targetTransform = kvp.Value;
                 // This lookup by path relies on the hash check above having matched both key sets.
-                Transform current = this.mapping[kvp.Key];
+                Transform sourceTransform = this.mapping[kvp.Key];
 
-                current.CopyStateTo(source);
+                sourceTransform.CopyStateTo(targetTransform);
             }
         }
 
