@@ -146,8 +146,7 @@ namespace Braravex.Unity.Engine.Audio
             float horizontalPos = viewportPos.x;
 
             //Convert to signed
-            float pan = horizontalPos * 2f - 1;
-            panValue = pan;
+            panValue = horizontalPos * 2f - 1;
 
             return this;
         }

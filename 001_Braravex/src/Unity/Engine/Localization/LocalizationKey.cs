@@ -24,8 +24,7 @@ namespace Braravex.Unity.Engine.Localization
             this.placeholders = placeholders;
             for (var i = 0; i < count; i++) 
             {
-                var key = keyPrefix + (i + 1).ToString();
-                this.keys[i] = key;
+                this.keys[i] = keyPrefix + (i + 1).ToString();
             }
         }
 
