@@ -66,8 +66,7 @@ namespace Braravex.IO
 
         public void SaveJSON<T>(SaveFileInfo fileInfo, T data, SaveHandler saveHandler = null) 
         {
-            var serializedData = JsonConvert.SerializeObject(data);
-            this.SaveText(fileInfo, serializedData, saveHandler);
+            this.SaveText(fileInfo, JsonConvert.SerializeObject(data), saveHandler);
         }
 
         /// <summary>
@@ -148,8 +147,7 @@ namespace Braravex.IO
 
         public void Delete(SaveFileInfo fileInfo, SaveHandler saveHandler = null)
         {
-            var deleted = this.TryDelete(fileInfo, saveHandler);
-            if (!deleted)
+            if (!this.TryDelete(fileInfo, saveHandler))
             {
                 // This uses the same fallback to the default handler as TryDelete, so the reported
                 // path is the one that was checked. It resolves to Braravex.FileNotFoundException
