@@ -25,8 +25,7 @@ namespace Braravex.Engine.Map.Integrations
             if (geoPoints == null)
                 throw new System.ArgumentNullException("geoPoints");
 
-            var currentStepPoints = GeoPointToVectorCoordinates(vectorLine.rectTransform, tilesetControl, geoPoints, offset);
-            vectorLine.points3 = currentStepPoints;
+            vectorLine.points3 = GeoPointToVectorCoordinates(vectorLine.rectTransform, tilesetControl, geoPoints, offset);
 
             vectorLine.Draw3D();
         }
