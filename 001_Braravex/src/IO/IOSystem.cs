@@ -66,8 +66,7 @@ namespace Braravex.IO
 
         public void SaveJSON<T>(SaveFileInfo fileInfo, T data, SaveHandler saveHandler = null) 
         {
-            var serializedData = JsonConvert.SerializeObject(data);
-            this.SaveText(fileInfo, serializedData, saveHandler);
+            this.SaveText(fileInfo, JsonConvert.SerializeObject(data), saveHandler);
         }
 
         /// <summary>
@@ -82,8 +81,7 @@ namespace Braravex.IO
                 return default(T);
             }
 
-            T data = JsonConvert.DeserializeObject<T>(serializedData);
-            return data;
+            return JsonConvert.DeserializeObject<T>(serializedData);
         }
 
         public void SaveBytes(SaveFileInfo fileInfo, byte[] data, SaveHandler saveHandler = null) 
@@ -121,8 +119,7 @@ namespace Braravex.IO
             }
 
             // This is null when the handler finds no file, as PersistentLoadHandler does.
-            var data = loadHandler.ReadAllBytes(fileInfo);
-            return data;
+            return loadHandler.ReadAllBytes(fileInfo);
         }
 
         public bool TryDelete(SaveFileInfo fileInfo, SaveHandler saveHandler = null)
@@ -150,8 +147,7 @@ namespace Braravex.IO
 
         public void Delete(SaveFileInfo fileInfo, SaveHandler saveHandler = null)
         {
-            var deleted = this.TryDelete(fileInfo, saveHandler);
-            if (!deleted)
+            if (!this.TryDelete(fileInfo, saveHandler))
             {
                 // This uses the same fallback to the default handler as TryDelete, so the reported
                 // path is the one that was checked. It resolves to Braravex.FileNotFoundException

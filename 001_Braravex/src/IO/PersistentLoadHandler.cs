@@ -25,39 +25,37 @@ namespace Braravex.IO
 
         #region implemented abstract members of LoadHandler
 
-        public override byte[] ReadAllBytes(SaveFileInfo fileType) 
+        public override byte[] ReadAllBytes(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             // A missing file gives null rather than an exception, and IOSystem passes that on as
             // null or default(T).
             if (!File.Exists(path))
             {
                 return null;
             }
-            var bytes = File.ReadAllBytes(path);
-            return bytes;
+            return File.ReadAllBytes(path);
         }
 
-        public override string ReadAllText(SaveFileInfo fileType) 
+        public override string ReadAllText(SaveFileInfo fileInfo) 
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             if (!File.Exists(path))
             {
                 return null;
             }
-            var text = File.ReadAllText(path);
-            return text;
+            return File.ReadAllText(path);
         }
 
-        protected override bool TryGetFallbackHandler(out LoadHandler saveHandler) 
+        protected override bool TryGetFallbackHandler(out LoadHandler loadHandler) 
         {
-            saveHandler = null;
+            loadHandler = null;
             return false;
         }
 
-        protected override bool DoesFileExist(SaveFileInfo fileType)
+        protected override bool DoesFileExist(SaveFileInfo fileInfo)
         {
-            var path = PathUtil.Combine(DataPath, fileType.FullFilename);
+            var path = PathUtil.Combine(DataPath, fileInfo.FullFilename);
             return File.Exists(path);
         }
         #endregion
