@@ -185,8 +185,8 @@ namespace Braravex.SOLBEVAN
 			Main.GetSystem<FacebookIntegrationSystem>().OnFacebookDataReceived +=
 				OnFacebookDataReceived;
 
-			var suggss = (SUGGameStateSystem)Main.GetSystem<GameStateSystem>();
-			suggss.OnBackFromRootCreateUser += ResetForm;
+			var sugGameStateSystem = (SUGGameStateSystem)Main.GetSystem<GameStateSystem>();
+			sugGameStateSystem.OnBackFromRootCreateUser += ResetForm;
 		}
 
 		private void HandleOnTglButtonHandLeft(bool onOff)
