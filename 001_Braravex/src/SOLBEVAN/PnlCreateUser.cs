@@ -504,13 +504,11 @@ namespace Braravex.SOLBEVAN
 
 				if (accessToken != null && kv.Key.name != InpPassword && kv.Key.name != InpPasswordConfirm)
 				{
-					var keyName = kv.Value;
-					isValid &= keyName;
+					isValid &= kv.Value;
 				}
 				else if(accessToken == null)
 				{
-					var keyName = kv.Value;
-					isValid &= keyName;
+					isValid &= kv.Value;
 				}
 			}
 
