@@ -14,14 +14,14 @@ namespace Braravex.SOLBEVAN
 			base.Init();
 
 			// The map is keyed by button, so the three buttons must be different objects.
-			var optionToButton = new Dictionary<Button, DifficultyLevel>
+			var buttonToDifficulty = new Dictionary<Button, DifficultyLevel>
             {
 				{ FindComponent<Button>("BtnEasy"), DifficultyLevel.EASY },
 				{ FindComponent<Button>("BtnMedium"), DifficultyLevel.MEDIUM },
 				{ FindComponent<Button>("BtnHard"), DifficultyLevel.HARD }
 			};
 
-			foreach (var kv in optionToButton)
+			foreach (var kv in buttonToDifficulty)
 			{
 				// The value is copied into a local so each listener keeps its own difficulty.
 				var difficulty = kv.Value;
