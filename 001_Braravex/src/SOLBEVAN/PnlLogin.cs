@@ -69,9 +69,9 @@ namespace Braravex.SOLBEVAN
     }
 
     /// <summary>
-    /// Despite the name, true enables the button and false disables it and greys it out.
+    /// True enables the button; false disables it and greys it out.
     /// </summary>
-    void SetLoginButtonDisabled(bool enabled)
+    void SetLoginButtonEnabled(bool enabled)
     {
       // Disabling the component blocks clicks while a login request is in flight.
       btnLogin.enabled = enabled;
@@ -134,7 +134,7 @@ namespace Braravex.SOLBEVAN
       if (ValidateFields(true, true))
       {
         HideResetPassword();
-        SetLoginButtonDisabled(false);
+        SetLoginButtonEnabled(false);
         // The handler is added per attempt and removed in OnLoginResponse, so repeated presses
         // during one request could add it more than once.
         userManager.OnLoginResponse += OnLoginResponse;
@@ -177,7 +177,7 @@ namespace Braravex.SOLBEVAN
       }
 
       // Re-enabled for every response, including errors and the Facebook hand-over.
-      SetLoginButtonDisabled(true);
+      SetLoginButtonEnabled(true);
     }
 
     private void OnFieldValueChanged(string value)
