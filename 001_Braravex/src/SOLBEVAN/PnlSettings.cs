@@ -115,8 +115,7 @@ namespace Braravex.SOLBEVAN {
             // removed, and the array is rebuilt from it on each change.
             curSelectedCities = new List<int>();
             for (int i = 0; i < persistentData.PlayerSettings.subscribedToTournaments.Length; i++) {
-                int curToggle = persistentData.PlayerSettings.subscribedToTournaments[i];
-                curSelectedCities.Add(curToggle);
+                curSelectedCities.Add(persistentData.PlayerSettings.subscribedToTournaments[i]);
             }
             // Listeners are attached only after the initial state is applied, so setting up the
             // toggles here never writes back to the persistent data.
@@ -231,8 +230,7 @@ namespace Braravex.SOLBEVAN {
         /// Turns the enum into the int that is stored, e.g. City.BASEL becomes 1.
         /// </summary>
         private void UpdateActiveCities(City cityToToggle) {
-            int cityToToggleAsInt = (int)cityToToggle;
-            UpdateActiveCities(cityToToggleAsInt);
+            UpdateActiveCities((int)cityToToggle);
         }
 
         /// <summary>
@@ -282,8 +280,7 @@ namespace Braravex.SOLBEVAN {
                 Toggle curToggle = toggleGroup[i];
                 // Skips toggles that FindComponent did not find in the hierarchy.
                 if (curToggle == null) continue;
-                int cityToLookFor = i;
-                if (activeIndices.Contains(cityToLookFor)) {
+                if (activeIndices.Contains(i)) {
                     curToggle.isOn = true;
                 } else {
                     curToggle.isOn = false;
