@@ -41,8 +41,8 @@ namespace Braravex.SOLBEVAN
         {
             base.Init();
 
-            var btnContinue = FindComponent<Button>("BtnClose");
-            btnContinue.onClick.AddListener(Hide);
+            var btnClose = FindComponent<Button>("BtnClose");
+            btnClose.onClick.AddListener(Hide);
 
             // Two one-second tickers refresh values that don't raise events: the timestamp age and
             // the polled located state.

@@ -32,8 +32,8 @@ namespace Braravex.SOLBEVAN
             Main.GetSystem<GameStateSystem>().OnInitialized += HandleOnGameStateBecomeActive;
 
 
-            var btnContinue = FindComponent<Button>("BtnBack");
-            btnContinue.onClick.AddListener(() =>
+            var btnBack = FindComponent<Button>("BtnBack");
+            btnBack.onClick.AddListener(() =>
             {
                 Main.GetSystem<GameStateSystem>().Fire(GameStateSystem.ON_BACK);
             });
