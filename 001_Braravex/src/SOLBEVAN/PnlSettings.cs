@@ -256,11 +256,11 @@ namespace Braravex.SOLBEVAN {
         /// Radio-style group: exactly the given toggle ends up on, or none if it is null or not in
         /// the group.
         /// </summary>
-        private void ToggleButtonGroupOnlyOne(List<Toggle> toggleGroup, Toggle currentlyActiveBut) {
+        private void ToggleButtonGroupOnlyOne(List<Toggle> toggleGroup, Toggle currentlyActiveToggle) {
             DISABLE_FIRING = true;
             for (int i = 0; i < toggleGroup.Count; i++) {
                 Toggle curToggle = toggleGroup [i];
-                if (curToggle == currentlyActiveBut) {
+                if (curToggle == currentlyActiveToggle) {
                     curToggle.isOn = true;
                 } else {
                     curToggle.isOn = false;
