@@ -76,17 +76,17 @@ namespace Braravex.SOLBEVAN
       // Disabling the component blocks clicks while a login request is in flight.
       btnLogin.enabled = enabled;
       
-      Image imgBackground = btnLogin.transform.FindComponent<Image>("ImgBorder");
+      Image imgBorder = btnLogin.transform.FindComponent<Image>("ImgBorder");
       Text txtLabel = btnLogin.transform.FindComponent<Text>("TxtLabel");
 
       if (enabled)
       {
-        imgBackground.color = Color.black;
+        imgBorder.color = Color.black;
         txtLabel.color = Color.black;
       }
       else
       {
-        imgBackground.color = Color.grey;
+        imgBorder.color = Color.grey;
         txtLabel.color = Color.grey;
       }
     }
