@@ -185,8 +185,8 @@ namespace Braravex.SOLBEVAN
 			Main.GetSystem<FacebookIntegrationSystem>().OnFacebookDataReceived +=
 				OnFacebookDataReceived;
 
-			var suggss = (SUGGameStateSystem)Main.GetSystem<GameStateSystem>();
-			suggss.OnBackFromRootCreateUser += ResetForm;
+			var sugGameStateSystem = (SUGGameStateSystem)Main.GetSystem<GameStateSystem>();
+			sugGameStateSystem.OnBackFromRootCreateUser += ResetForm;
 		}
 
 		private void HandleOnTglButtonHandLeft(bool onOff)
@@ -504,13 +504,11 @@ namespace Braravex.SOLBEVAN
 
 				if (accessToken != null && kv.Key.name != InpPassword && kv.Key.name != InpPasswordConfirm)
 				{
-					var keyName = kv.Value;
-					isValid &= keyName;
+					isValid &= kv.Value;
 				}
 				else if(accessToken == null)
 				{
-					var keyName = kv.Value;
-					isValid &= keyName;
+					isValid &= kv.Value;
 				}
 			}
 

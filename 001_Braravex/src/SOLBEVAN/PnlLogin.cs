@@ -69,24 +69,24 @@ namespace Braravex.SOLBEVAN
     }
 
     /// <summary>
-    /// Despite the name, true enables the button and false disables it and greys it out.
+    /// True enables the button; false disables it and greys it out.
     /// </summary>
-    void SetLoginButtonDisabled(bool enabled)
+    void SetLoginButtonEnabled(bool enabled)
     {
       // Disabling the component blocks clicks while a login request is in flight.
       btnLogin.enabled = enabled;
       
-      Image imgBackground = btnLogin.transform.FindComponent<Image>("ImgBorder");
+      Image imgBorder = btnLogin.transform.FindComponent<Image>("ImgBorder");
       Text txtLabel = btnLogin.transform.FindComponent<Text>("TxtLabel");
 
       if (enabled)
       {
-        imgBackground.color = Color.black;
+        imgBorder.color = Color.black;
         txtLabel.color = Color.black;
       }
       else
       {
-        imgBackground.color = Color.grey;
+        imgBorder.color = Color.grey;
         txtLabel.color = Color.grey;
       }
     }
@@ -134,7 +134,7 @@ namespace Braravex.SOLBEVAN
       if (ValidateFields(true, true))
       {
         HideResetPassword();
-        SetLoginButtonDisabled(false);
+        SetLoginButtonEnabled(false);
         // The handler is added per attempt and removed in OnLoginResponse, so repeated presses
         // during one request could add it more than once.
         userManager.OnLoginResponse += OnLoginResponse;
@@ -177,7 +177,7 @@ namespace Braravex.SOLBEVAN
       }
 
       // Re-enabled for every response, including errors and the Facebook hand-over.
-      SetLoginButtonDisabled(true);
+      SetLoginButtonEnabled(true);
     }
 
     private void OnFieldValueChanged(string value)
