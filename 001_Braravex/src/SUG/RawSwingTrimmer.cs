@@ -41,22 +41,22 @@ namespace Braravex.SUG
 			
 			// This is the original list. The LINQ steps build new lists, so the source swing is
 			// never changed.
-			List<AccelerometerSample> trimmedSwings = rawSwing.Samples;
+			List<AccelerometerSample> trimmedSamples = rawSwing.Samples;
 			
 			if(trimStart) {
-				trimmedSwings = trimmedSwings.SkipWhile(x => x.GravityFilteredMagnitude < trimThreshold).ToList();
+				trimmedSamples = trimmedSamples.SkipWhile(x => x.GravityFilteredMagnitude < trimThreshold).ToList();
 			}
 			
 			if(trimEnd) {
 				// Reverse, skip, reverse drops the idle tail while keeping the order. If every
 				// sample is below the threshold, the result is empty.
-				trimmedSwings = trimmedSwings.AsEnumerable().Reverse().SkipWhile(x => x.GravityFilteredMagnitude < trimThreshold).Reverse().ToList();
+				trimmedSamples = trimmedSamples.AsEnumerable().Reverse().SkipWhile(x => x.GravityFilteredMagnitude < trimThreshold).Reverse().ToList();
 			}
 				
 			
 			// The times come from the untrimmed swing, so Duration does not shrink when samples
 			// are trimmed.
-			return new RawSwing(trimmedSwings,
+			return new RawSwing(trimmedSamples,
 			                    rawSwing.TimeStampStart,
 			                    rawSwing.TimeStampEnd,
 			                    rawSwing.SampleRateMs,
