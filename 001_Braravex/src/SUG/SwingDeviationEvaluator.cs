@@ -12,14 +12,14 @@ namespace Braravex.SUG {
 
         public override float Evaluate(float normalizedPower, float quality, float clubMaxNormalizedPower, float clubMinDeviation, float clubMaxDeviation) {
 
-            //powerness [0.0 .. 1.0]
-            float powerness = Math.Max(0f, normalizedPower - 1f) / (clubMaxNormalizedPower - 1f);
+            //overpower [0.0 .. 1.0]
+            float overpower = Math.Max(0f, normalizedPower - 1f) / (clubMaxNormalizedPower - 1f);
 
-            //"treffness" [0.0 .. 1.0]
-            float treffness = 1f - quality;
+            //inaccuracy [0.0 .. 1.0]
+            float inaccuracy = 1f - quality;
 
             //result [0.0 .. 1.0]
-            float resultMultiplier = (powerness + treffness) / 2f;
+            float resultMultiplier = (overpower + inaccuracy) / 2f;
 
             //deviation range is from min deviation to max deviation
             float deviationRange = clubMaxDeviation - clubMinDeviation;
