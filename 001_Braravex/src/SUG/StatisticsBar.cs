@@ -49,7 +49,7 @@ namespace Braravex.SUG
 			{
 				// Higher values animate longer: 0 takes 1 s, 1 takes 1.75 s, matching
 				// MIN_TWEEN_DURATION and MAX_TWEEN_DURATION.
-				float tweenDuration = 1f + 0.75f * value;
+				float tweenDuration = MIN_TWEEN_DURATION + (MAX_TWEEN_DURATION - MIN_TWEEN_DURATION) * value;
 
 				// Reset to empty first so a repeated call replays the animation from zero; the
 				// earlier call's tweens are killed so they stop driving the bar.
