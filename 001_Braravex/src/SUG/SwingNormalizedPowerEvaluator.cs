@@ -16,7 +16,7 @@ namespace Braravex.SUG {
         public override float Evaluate(float rawPower, float clubOptimalRawPower, float clubMaxRawPower) {
 
             float clippedValue = Math.Min(rawPower, clubMaxRawPower);
-            float normalizedPower = (float)clippedValue / (float) clubOptimalRawPower;
+            float normalizedPower = clippedValue / clubOptimalRawPower;
             return normalizedPower;
         }
     }
