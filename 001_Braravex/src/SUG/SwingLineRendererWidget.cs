@@ -22,11 +22,11 @@ namespace Braravex.SUG
         {
             // Variables
             // ------ -------------------------------------------------
-            readonly UnityEngine.Color32 positiveStartColor = new Color32((byte)50, (byte)50, (byte)255, (byte)50);
-            readonly UnityEngine.Color32 positiveEndColor = new Color32((byte)0, (byte)0, (byte)255, (byte)255);
+            readonly UnityEngine.Color32 positiveStartColor = new Color32(50, 50, 255, 50);
+            readonly UnityEngine.Color32 positiveEndColor = new Color32(0, 0, 255, 255);
 
-            readonly UnityEngine.Color32 negativeStartColor = new Color32((byte)100, (byte)100, (byte)255, (byte)50);
-            readonly UnityEngine.Color32 negativeEndColor = new Color32((byte)231, 20, (byte)133, (byte)255);
+            readonly UnityEngine.Color32 negativeStartColor = new Color32(100, 100, 255, 50);
+            readonly UnityEngine.Color32 negativeEndColor = new Color32(231, 20, 133, 255);
 
             const int LINE_SEGMENTS = 15;
 
@@ -38,7 +38,7 @@ namespace Braravex.SUG
             VectorLine vectorLine;
 
             List<Vector3> vectorLineStartingState;
-            List<Color32> colorStartingstate;
+            List<Color32> colorStartingState;
 
             bool isAnimating;
 
@@ -139,7 +139,7 @@ namespace Braravex.SUG
                 colors.RemoveAt(0); // Remove item at zero since should only be necessary in line drawing
                 this.colorReference = colors;
 
-                this.colorStartingstate = new List<Color32>(colors);
+                this.colorStartingState = new List<Color32>(colors);
 
                 // Pushes points to z = 10 for Draw3D.
                 mediumPoints = mediumPoints.Select(vector => new Vector3(vector.x, vector.y, 10)).ToList();
@@ -383,7 +383,7 @@ namespace Braravex.SUG
             {
                 // Copies the starting lists so the tweens do not change the saved state.
                 this.vectorLine.points3 = new List<Vector3>(vectorLineStartingState);
-                this.colorReference = new List<Color32>(this.colorStartingstate);
+                this.colorReference = new List<Color32>(this.colorStartingState);
                 this.imgPerfectCircle.GetComponent<RectTransform>().localScale = Vector3.zero;
                 this.vectorLine.Draw();
             }
