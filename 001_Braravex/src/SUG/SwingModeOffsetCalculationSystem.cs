@@ -23,7 +23,7 @@ namespace Braravex.SUG {
         /// Valid while the bearing stays within 12.5% of 180 degrees, that is ±22.5 degrees of the
         /// reference.
         /// </summary>
-        private const float VALID_DIRECTION_PERCENTAGE_TRESHOLD = 0.125f;
+        private const float VALID_DIRECTION_PERCENTAGE_THRESHOLD = 0.125f;
         private const float PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER = 0.05f; // 5% left or right
         private const float PIVOT_OFFSET_FOR_UNLOCKED_ROTATION_STATE_MIN_DURATION = 0.5f;
 
@@ -52,8 +52,8 @@ namespace Braravex.SUG {
                 // Ball contact fires when the pivot crosses the far edge of the ball area in the
                 // swing direction: upward past 0.55 for right-handers, downward past 0.45 for
                 // left-handers.
-                if ((IsRightHanded && (pivotOffsetX < 0.5f + PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER && value >= 0.5f + PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER))
-                 || (!IsRightHanded && (pivotOffsetX > 0.5f - PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER && value <= 0.5f - PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER))
+                if ((IsRightHanded && (pivotOffsetX < PIVOT_OFFSET_X_REST + PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER && value >= PIVOT_OFFSET_X_REST + PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER))
+                 || (!IsRightHanded && (pivotOffsetX > PIVOT_OFFSET_X_REST - PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER && value <= PIVOT_OFFSET_X_REST - PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER))
                 ) {
                     if (OnBallContact != null) {
                         // It only counts as a real hit while the recorder is running.
@@ -173,7 +173,7 @@ namespace Braravex.SUG {
                 // Example: a delta of −20 normalizes to 0.111, which is valid. A delta of 30
                 // normalizes to 0.167, which is not.
                 float normalizedDeltaToReferenceBearing = Mathf.Abs(deltaToReferenceBearing / 180f); //0f .. 1f
-                IsValid = (normalizedDeltaToReferenceBearing <= VALID_DIRECTION_PERCENTAGE_TRESHOLD);
+                IsValid = (normalizedDeltaToReferenceBearing <= VALID_DIRECTION_PERCENTAGE_THRESHOLD);
 
             }
 
@@ -252,7 +252,7 @@ namespace Braravex.SUG {
         /// Both bounds are exclusive, so exactly 0.45 or 0.55 counts as outside the ball area.
         /// </summary>
         private bool IsOffsetInsideBallArea(float value) {
-            return value > 0.5f - PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER && value < 0.5f + PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER; // e.g. (0.45 .. 0.55f)
+            return value > PIVOT_OFFSET_X_REST - PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER && value < PIVOT_OFFSET_X_REST + PIVOT_OFFSET_X_BALL_AREA_DELTA_FROM_CENTER; // e.g. (0.45 .. 0.55f)
         }
 
     }
