@@ -10,15 +10,15 @@ namespace Braravex.SUG
     /// </summary>
     public class SwingValidator
     {
-        private readonly float minStrengthTreshold;
+        private readonly float minStrengthThreshold;
         private readonly int minSampleCount;
-        private readonly int minSampleCountAboveStrengthTreshold;
+        private readonly int minSampleCountAboveStrengthThreshold;
 
-        public SwingValidator(float minStrengthTreshold, int minSampleCount, int minSampleCountAboveStrengthTreshold)
+        public SwingValidator(float minStrengthThreshold, int minSampleCount, int minSampleCountAboveStrengthThreshold)
         {
-            this.minStrengthTreshold = minStrengthTreshold;
+            this.minStrengthThreshold = minStrengthThreshold;
             this.minSampleCount = minSampleCount;
-            this.minSampleCountAboveStrengthTreshold = minSampleCountAboveStrengthTreshold;
+            this.minSampleCountAboveStrengthThreshold = minSampleCountAboveStrengthThreshold;
         }
 
         public bool Validate(RawSwing swing)
@@ -40,10 +40,10 @@ namespace Braravex.SUG
                         absZ = Math.Abs(result.z)
                     })
                     .Select(result => MathUtils.Max(result.absX, result.absY, result.absZ))
-                    .Count(result => result > minStrengthTreshold);
+                    .Count(result => result > minStrengthThreshold);
 
             // Samples exactly at the threshold do not count.
-            if (count < minSampleCountAboveStrengthTreshold)
+            if (count < minSampleCountAboveStrengthThreshold)
                 return false;
 
             return true;
