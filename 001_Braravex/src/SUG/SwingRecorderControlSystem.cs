@@ -12,7 +12,7 @@ namespace Braravex.SUG
         public event Action<bool> OnRecordingComplete;
         public event Action OnUserEvaluationReceived;
         public event Action OnUserSkillLevelReceived;
-        private SwingQualityEvaluator evaluationSystem;
+        private SwingQualityEvaluator qualityEvaluator;
 
         private SwingRecorderSystem recordingSystem;
         private SwingRecorderStorageSystem storageSystem;
@@ -28,7 +28,7 @@ namespace Braravex.SUG
         {
             recordingSystem = Main.GetSystem<SwingRecorderSystem>();
             storageSystem = Main.GetSystem<SwingRecorderStorageSystem>();
-            evaluationSystem = Main.GetSystem<SwingEvaluationSystem>().QualityEvaluator;
+            qualityEvaluator = Main.GetSystem<SwingEvaluationSystem>().QualityEvaluator;
         }
 
         public void Reset()
@@ -48,7 +48,7 @@ namespace Braravex.SUG
             bool isValid = recordingSystem.TryFinalizeSwing(out swingData);
             if (isValid)
             {
-                float quality = evaluationSystem.Evaluate(swingData);
+                float quality = qualityEvaluator.Evaluate(swingData);
                 // The storage system throws if a previous swing was never processed, so
                 // ReceiveUserEvaluation must follow each valid recording.
                 storageSystem.StoreRawSwingData(swingData);
