@@ -115,10 +115,10 @@ namespace Braravex.SUG
         /// </summary>
         public bool TryFinalizeSwing(out RawSwing rawSwing)
         {
-            var temp = currentSwing.Finalize();
+            var finalizedSwing = currentSwing.Finalize();
             currentSwing = null;
 
-            bool isValid = validator.Validate(temp);
+            bool isValid = validator.Validate(finalizedSwing);
             if (!isValid)
             {
                 rawSwing = null;
@@ -128,12 +128,12 @@ namespace Braravex.SUG
             // OnValidSwingRecorded is raised before OnSwingRecorded, and neither is raised for
             // invalid swings.
             if (OnValidSwingRecorded != null)
-                OnValidSwingRecorded(temp);
+                OnValidSwingRecorded(finalizedSwing);
 
             if (OnSwingRecorded != null)
-                OnSwingRecorded(temp);
+                OnSwingRecorded(finalizedSwing);
 
-            rawSwing = temp;
+            rawSwing = finalizedSwing;
             return true;
         }
 
