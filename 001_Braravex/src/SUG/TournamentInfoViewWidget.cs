@@ -32,26 +32,26 @@ namespace Braravex.SUG
 			headerTxt.Term = string.Format("GENERATED_Exportable/3_0_CITY{0}", data.Id);
 
 			Text headerText = Root.FindComponent<Text>("TxtHeader");
-			LocalizationKey key_1 = new LocalizationKey(string.Format("GENERATED_Exportable/3_0_CITY{0}", data.Id));
-			string headerString = key_1.GetTranslation();
+			LocalizationKey headerKey = new LocalizationKey(string.Format("GENERATED_Exportable/3_0_CITY{0}", data.Id));
+			string headerString = headerKey.GetTranslation();
 			headerText.text = headerString;
 			// A missing sprite loads as null, leaving the image empty.
 			Sprite headerSprite = Resources.Load<Sprite>(string.Format("Images/Sprites/Cities/IMG_HEADER_CITY{0}", data.Id));
 			Root.FindComponent<Image>("ImgScenery").sprite = headerSprite;
 
-			LocalizationKey key_2 = new LocalizationKey(string.Format("GENERATED_Exportable/3_1_BODY_1_CITY{0}", data.Id));
-			string areaDescription = key_2.GetTranslation();
+			LocalizationKey descriptionKey = new LocalizationKey(string.Format("GENERATED_Exportable/3_1_BODY_1_CITY{0}", data.Id));
+			string areaDescription = descriptionKey.GetTranslation();
 			Root.FindComponent<Text>("TxtTMDescription").text = areaDescription;
 
-			LocalizationKey key_3 = new LocalizationKey(string.Format("GENERATED_Exportable/3_1_BODY_2_CITY{0}", data.Id));
-			string areaDescription_2 = key_3.GetTranslation();
-			Root.FindComponent<Text>("TxtPlayArea").text = areaDescription_2;
+			LocalizationKey playAreaKey = new LocalizationKey(string.Format("GENERATED_Exportable/3_1_BODY_2_CITY{0}", data.Id));
+			string playAreaText = playAreaKey.GetTranslation();
+			Root.FindComponent<Text>("TxtPlayArea").text = playAreaText;
 			Sprite areaMap = Resources.Load<Sprite>(string.Format("Images/Sprites/Cities/IMG_AREA_CITY{0}", data.Id));
 			Root.FindComponent<Image>("ImgMap").sprite = areaMap;
 
-			LocalizationKey key_4 = new LocalizationKey(string.Format("GENERATED_Exportable/3_1_BODY_3_CITY{0}", data.Id));
-			string areaDescription_3 = key_4.GetTranslation();
-			Root.FindComponent<Text>("TxtInfo").text = areaDescription_3;
+			LocalizationKey infoKey = new LocalizationKey(string.Format("GENERATED_Exportable/3_1_BODY_3_CITY{0}", data.Id));
+			string infoText = infoKey.GetTranslation();
+			Root.FindComponent<Text>("TxtInfo").text = infoText;
 		}
 	}
 }
