@@ -42,8 +42,7 @@ namespace Braravex.SUG
         /// </summary>
         private void HandleOnValidationSuccessful()
         {
-            var dataProviderSystem = Main.GetSystem<SUGDataProvider>();
-            dataProviderSystem.RequestAsText<Config>(new OnAppStart(), SetOrPatchConfig, null);
+            Main.GetSystem<SUGDataProvider>().RequestAsText<Config>(new OnAppStart(), SetOrPatchConfig, null);
         }
 
         /// <summary>
