@@ -82,9 +82,7 @@ namespace Braravex.SUG
                 .ToList();
 
             // The cap is applied only after sorting, so the strongest swings are kept.
-            var resultRange = orderedResults.Take(maxResults).ToList();
-            
-            return resultRange;
+            return orderedResults.Take(maxResults).ToList();
         }
     }
 }
