@@ -22,9 +22,9 @@ public class AndroidSetupSystem : ISystem {
             var uiRoot = system.UiRoot;
             // Both panels must exist under the UI root, and UISystem must be registered, before
             // this runs.
-            var systemBarOffseRectTransform = uiRoot.FindComponent<RectTransform>("PnlSystemBarOffset");
+            var systemBarOffsetRectTransform = uiRoot.FindComponent<RectTransform>("PnlSystemBarOffset");
             // A top offset of 0 lets the panel reach the top edge.
-            systemBarOffseRectTransform.offsetMax = new Vector2(systemBarOffseRectTransform.offsetMax.x, 0);
+            systemBarOffsetRectTransform.offsetMax = new Vector2(systemBarOffsetRectTransform.offsetMax.x, 0);
             var systemBarBackground = uiRoot.FindComponent<RectTransform>("PnlSystemBarBG");
             systemBarBackground.gameObject.SetActive(false);
         }
