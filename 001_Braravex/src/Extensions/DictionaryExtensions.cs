@@ -11,8 +11,8 @@ namespace Braravex.Extensions
             if (source == null)
                 throw new ArgumentException("Parameter source can not be null.");
 
-            var occurances = source.Select(x => string.Format("{0}{1}{2}", x.Key.ToString(), keyValueSeparator, x.Value.ToString())).ToArray();
-            return string.Join(sequenceSeparator, occurances);
+            var entries = source.Select(x => string.Format("{0}{1}{2}", x.Key.ToString(), keyValueSeparator, x.Value.ToString())).ToArray();
+            return string.Join(sequenceSeparator, entries);
         }
 
         public static string ToString<TKey, TValue>(this BiDictionary<TKey, TValue> source, string keyValueSeparator, string sequenceSeparator)
@@ -20,8 +20,8 @@ namespace Braravex.Extensions
             if (source == null)
                 throw new ArgumentException("Parameter source can not be null.");
 
-            var occurances = source.Select(x => string.Format("{0}{1}{2}", x.Key.ToString(), keyValueSeparator, x.Value.ToString())).ToArray();
-            return string.Join(sequenceSeparator, occurances);
+            var entries = source.Select(x => string.Format("{0}{1}{2}", x.Key.ToString(), keyValueSeparator, x.Value.ToString())).ToArray();
+            return string.Join(sequenceSeparator, entries);
         }
     }
 }
