@@ -32,10 +32,9 @@ namespace Braravex.Core.UI
 
 			// Runs in the constructor, so a UIRootTag must already be in the scene when the system
 			// is created.
-			var obj = GameObjectUtility.FindObjectOfTypeSecure<UIRootTag>();
-			var roots = obj.gameObject;
+			var rootTag = GameObjectUtility.FindObjectOfTypeSecure<UIRootTag>();
 
-			this.uiRoot = roots.transform;
+			this.uiRoot = rootTag.gameObject.transform;
 			this.panels = new Dictionary<Type, UIPanel>();
 			this.statePanelMap = new Dictionary<GameState, List<UIPanel>>();
 		}
