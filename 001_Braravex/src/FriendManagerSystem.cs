@@ -27,10 +27,10 @@ public class FriendManagerSystem : ISystem
         });
     }
 
-    private void OnFriendsReceived(GetFriendsResponse obj)
+    private void OnFriendsReceived(GetFriendsResponse response)
     {
         var uriBuilder = Main.GetSystem<UriBuilderSystem>();
-        this.friends = obj.data.Friends.ToList();
+        this.friends = response.data.Friends.ToList();
 
         foreach (var friend in friends)
         {
@@ -71,12 +71,12 @@ public class FriendManagerSystem : ISystem
 
     public Texture2D GetProfilePicture(long id)
     {
-        Texture2D pp;
-        cachedProfilePictures.TryGetValue(id, out pp);
+        Texture2D picture;
+        cachedProfilePictures.TryGetValue(id, out picture);
 
-        if (pp != null)
+        if (picture != null)
         {
-            return pp;
+            return picture;
         }
 
         return null;
