@@ -173,8 +173,8 @@ namespace Braravex
       {
         // Clamped progress from 0 to 1; the loop ends on the frame it reaches exactly 1, so the
         // final position lands on the target.
-        var prct = Mathf.Clamp01((Time.time - startTime) / this.animationDuration);
-        var newPosition = Vector2.Lerp(origin, target, prct);
+        var progress = Mathf.Clamp01((Time.time - startTime) / this.animationDuration);
+        var newPosition = Vector2.Lerp(origin, target, progress);
         if (this.isStretched)
         {
           this.SetAnchors(newPosition);
@@ -183,7 +183,7 @@ namespace Braravex
         {
           this.Root.anchoredPosition = newPosition;
         }
-        if(prct == 1f)
+        if(progress == 1f)
         {
           break;
         }
