@@ -64,7 +64,7 @@ public class GyroToUIMapperMB : MonoBehaviour {
 	}
 
 	void AddAutoUpdateField(Func<string> func){
-		GameObject g = Instantiate(prefabText) as GameObject;
+		GameObject g = Instantiate(prefabText);
 		// With false, the prefab keeps its local layout under this object instead of keeping its
 		// world position.
 		g.transform.SetParent(transform,false);
