@@ -123,11 +123,11 @@ public class PlayerTagOverlaySystem
     /// <summary>
     /// Also unsubscribes the move handler; closing an overlay that is already gone is a no-op.
     /// </summary>
-    public void DestroyOverlayTag(long assignedId, Action destroy)
+    public void DestroyOverlayTag(long assignedId, Action moveHandler)
     {
         if (listPlayersOverlay.ContainsKey(assignedId))
         {
-            OnlineMaps.instance.OnChangePosition -= destroy;
+            OnlineMaps.instance.OnChangePosition -= moveHandler;
             GameObject.Destroy(listPlayersOverlay[assignedId]);
             listPlayersOverlay.Remove(assignedId);
         }
