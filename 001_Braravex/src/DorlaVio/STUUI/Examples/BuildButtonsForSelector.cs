@@ -42,14 +42,14 @@ namespace DorlaVio.STUUI.Examples
 
         void BuildButton(TemplateCollection collection)
         {
-            var but = Instantiate(buttonPrefab);
-            but.transform.SetParent(transform, false);
-            var txt = but.GetComponentInChildren<Text>();
+            var button = Instantiate(buttonPrefab);
+            button.transform.SetParent(transform, false);
+            var txt = button.GetComponentInChildren<Text>();
             txt.text = collection != null
                        ? collection.Name
                        : selector.mainCollection.Name;
             var collectionToSelect = collection;
-            but.onClick.AddListener(() =>
+            button.onClick.AddListener(() =>
                 {
                     selector.SelectTemplate(collectionToSelect);
                 });
