@@ -114,15 +114,15 @@ public class BiDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>
 		}
 	}
 
-	public TKey this[TValue key]
+	public TKey this[TValue val]
 	{
-		get { return dictionary2[key]; }
+		get { return dictionary2[val]; }
 		set
 		{
-			Remove(key);
+			Remove(val);
 			Remove(value);
-			dictionary1[value] = key;
-			dictionary2[key] = value;
+			dictionary1[value] = val;
+			dictionary2[val] = value;
 		}
 	}
 
