@@ -22,7 +22,7 @@ namespace Braravex.SUG.Systems
         /// </summary>
         public void PostInitialize()
         {
-            displaySystem = (InfoPanelDisplaySystem)Main.GetSystem<InfoPanelDisplaySystem>();
+            displaySystem = Main.GetSystem<InfoPanelDisplaySystem>();
 
             TM.TournamentModeControlSystem tournamentSystem = Main.GetSystem<TM.TournamentModeControlSystem>();
 
