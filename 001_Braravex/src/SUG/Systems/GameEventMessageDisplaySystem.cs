@@ -41,7 +41,7 @@ namespace Braravex.SUG.Systems
             tournamentSystem.OnSelectedTargetHole += HandleOnSelectedTargetHole;
             tournamentSystem.OnSetTargetHole += HandleOnSetTargetHole;
             tournamentSystem.OnEnterCollectBall += HandleOnEnterCollectBall;
-            tournamentSystem.OnEnterCollectPowerups += HandleOnEnterCollectSwings;
+            tournamentSystem.OnEnterCollectPowerups += HandleOnEnterCollectPowerups;
             tournamentSystem.OnEnterSelectTargetHole += HandleOnEnterSelectTargetHole;
             tournamentSystem.OnFinalHoleSelectedFailure += HandleSelectFinalHoleFailure;
         }
@@ -49,7 +49,7 @@ namespace Braravex.SUG.Systems
         /// <summary>
         /// Bound to OnEnterCollectPowerups, not to a swings event.
         /// </summary>
-        private void HandleOnEnterCollectSwings()
+        private void HandleOnEnterCollectPowerups()
         {
             displaySystem.TryShowInfoTopCompact(InfoTopDataType.COMPACT_COLLECT_POWERUPS);
         }
