@@ -8,6 +8,7 @@ namespace Braravex.SUG.Map {
   using Braravex.Unity.Engine;
   using Braravex.Engine.Map.Integrations;
   using Braravex.Collections.Generic;
+  using Braravex.SUG.Constants;
 
   public class BallLineRendererMarkerComponent : MarkerComponent {
     private const string RESOURCE_PATH_TEXTURE = "Images/Textures/BallFlightLine/T_Map_BallFlightLine";
@@ -142,8 +143,7 @@ namespace Braravex.SUG.Map {
         return;
       }
 
-      const float offsetPercentage = 0.0055f;
-      VectrosityOnlineMapsDrawUtility.DrawLine(line, (OnlineMapsTileSetControl)this.mapControlSystem.OnlineMapsControl, history, offsetPercentage);
+      VectrosityOnlineMapsDrawUtility.DrawLine(line, (OnlineMapsTileSetControl)this.mapControlSystem.OnlineMapsControl, history, Constant.Map.MapElementOffset.BALL_FLIGHT_LINE);
     }
 
   }

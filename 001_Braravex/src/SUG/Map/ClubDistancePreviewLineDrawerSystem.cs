@@ -3,6 +3,7 @@ using Braravex.Engine.Map.Integrations;
 using Braravex.Extensions;
 
 using Braravex.SUG;
+using Braravex.SUG.Constants;
 
 using Braravex.SUG.DR;
 using Braravex.Unity.Engine;
@@ -213,7 +214,7 @@ namespace Braravex.SUG.Map
 				this.centerPoint,
 				targetPoint
 			};
-			VectrosityOnlineMapsDrawUtility.DrawLine(vectorLine, onlineMapsControl, positions, 0.00111f);
+			VectrosityOnlineMapsDrawUtility.DrawLine(vectorLine, onlineMapsControl, positions, Constant.Map.MapElementOffset.CLUB_PREVIEW_LINE);
 		}
 	}
 }
