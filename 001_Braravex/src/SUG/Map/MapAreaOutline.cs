@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Braravex.Engine.Map;
 using Braravex.Engine.Map.Integrations;
 using Braravex.Extensions;
+using Braravex.SUG.Constants;
 using UnityEngine;
 using Vectrosity;
 
@@ -14,11 +15,6 @@ namespace Braravex.SUG.Map
     public class MapAreaOutline
     {
         private const string TEXTURE_RESOURCE_PATH = "Images/Textures/MapAreaOutlines/T_Map_MapAreaOutline";
-
-        /// <summary>
-        /// Passed to the draw utility as the tile size, named for no correction.
-        /// </summary>
-        private const float TILE_SIZE_NO_CORRECTION = 0.00111f;
 
         private readonly MapArea referenceArea;
 
@@ -79,7 +75,7 @@ namespace Braravex.SUG.Map
                 line,
                 (OnlineMapsTileSetControl)Main.GetSystem<MapControlSystem>().OnlineMapsControl,
                 CircularCoordinates,
-                TILE_SIZE_NO_CORRECTION);
+                Constant.Map.MapElementOffset.MAP_AREA_OUTLINE);
         }
 
         public void Redraw()
@@ -88,7 +84,7 @@ namespace Braravex.SUG.Map
                 line,
                 tilesetControl,
                 CircularCoordinates,
-                TILE_SIZE_NO_CORRECTION);
+                Constant.Map.MapElementOffset.MAP_AREA_OUTLINE);
         }
 
         public void Destroy()
