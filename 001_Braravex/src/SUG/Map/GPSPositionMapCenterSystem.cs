@@ -48,10 +48,9 @@ namespace Braravex.SUG.Map {
 
     public void PostInitialize() {
 
-      // This local shadows the field on purpose-free grounds of type: it is the GPS marker drawer,
-      // and its position updates drive recentering.
-      var mapControlSystem = Main.GetSystem<GPSPositionMarkerDrawerSystem>();
-      mapControlSystem.OnPositionChanged += (marker, geoPoint) => HandleOnLocationUpdated(geoPoint);
+      // The GPS marker drawer's position updates drive recentering.
+      var gpsMarkerDrawerSystem = Main.GetSystem<GPSPositionMarkerDrawerSystem>();
+      gpsMarkerDrawerSystem.OnPositionChanged += (marker, geoPoint) => HandleOnLocationUpdated(geoPoint);
 
       this.mapControlSystem = Main.GetSystem<MapControlSystem>();
       this.mapControlSystem.OnPositionChanged += HandleOnMapControlPositionChanged;
