@@ -41,21 +41,21 @@ namespace Braravex.SUG.UI
 		{
 			// GetComponentsInChildren also includes the root, so root Text components are coloured
 			// twice; harmless since the colour is the same.
-			var comps1 = Root.GetComponents<Text>();
+			var rootTexts = Root.GetComponents<Text>();
 
-			var comps2 = Root.GetComponentsInChildren<Text>();
+			var childTexts = Root.GetComponentsInChildren<Text>();
 
 			System.Collections.Generic.IEnumerable<Text> allText = null;
 
 			// Lot ot iffery here so that we don't run into any nullpointers.
-			if (comps1 != null) {
-				if (comps2 != null) {
-					allText = comps1.Concat(comps2);
+			if (rootTexts != null) {
+				if (childTexts != null) {
+					allText = rootTexts.Concat(childTexts);
 				} else {
-					allText = comps1;
+					allText = rootTexts;
 				}
 			} else {
-				allText = comps2;
+				allText = childTexts;
 			}
 
 			if (allText == null) {
