@@ -14,17 +14,17 @@ namespace Braravex.SUG.UI
   {
     private List<OverallStatisticsTableWidget> widgets;
 
-    public OverallStatisticsWidget(RectTransform rootTransform, List<DifficultyLevel> difficultLevels, List<DrivingRangeRoundResult> results) : base(rootTransform)
+    public OverallStatisticsWidget(RectTransform rootTransform, List<DifficultyLevel> difficultyLevels, List<DrivingRangeRoundResult> results) : base(rootTransform)
     {
       widgets = new List<OverallStatisticsTableWidget>();
       var pnlTableRoot = Root.FindComponent<RectTransform>("PnlStatisticsTableRoot");
 
-      foreach (var d in difficultLevels)
+      foreach (var d in difficultyLevels)
       {
         // Each table gets only the results whose Difficulty equals that level; a level with no
         // rounds still gets an empty table.
-        var difficultResults = results.Where(x => x.Difficulty == d).ToList();
-        var tableWidget = new OverallStatisticsTableWidget(d, difficultResults);
+        var difficultyResults = results.Where(x => x.Difficulty == d).ToList();
+        var tableWidget = new OverallStatisticsTableWidget(d, difficultyResults);
         tableWidget.SetParent(pnlTableRoot, false);
         widgets.Add(tableWidget);
       }
