@@ -12,10 +12,10 @@ namespace Braravex.SUG.UI
   {
     private const string PREFAB_PATH = "Prefabs/UI/Widgets/DRStatistics/PnlEntryWidget";
 
-    public DRStatisticsEntryWidget(string locaKey, object data, int rowIndex, bool useColorOverride) : base(PREFAB_PATH, rowIndex, useColorOverride, BACKGROUND_DARK_GREY)
+    public DRStatisticsEntryWidget(string label, object data, int rowIndex, bool useColorOverride) : base(PREFAB_PATH, rowIndex, useColorOverride, BACKGROUND_DARK_GREY)
     {
       var txtLabel = Root.FindComponent<UnityEngine.UI.Text>("TxtLabel");
-      txtLabel.text = locaKey;
+      txtLabel.text = label;
 
       var txtData = Root.FindComponent<UnityEngine.UI.Text>("TxtData");
       // Any value is shown through its ToString, so it must not be null.
