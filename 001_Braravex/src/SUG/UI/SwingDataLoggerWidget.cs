@@ -12,7 +12,7 @@ namespace Braravex.SUG.UI
   {
     public SwingDataLoggerWidget(RectTransform rootInstance) : base(rootInstance)
     {
-      var LSampler = Main.GetSystem<SwingRecorderSystem>().Sampler;
+      var sampler = Main.GetSystem<SwingRecorderSystem>().Sampler;
       // Unscaled time keeps the timestamps advancing even when the game's time scale is paused or
       // slowed.
       Register("t", () => Time.unscaledTime);
@@ -25,8 +25,8 @@ namespace Braravex.SUG.UI
       Register("GyroUserAcceleration", () => Input.gyro.userAcceleration);
       // Each getter calls GetSample on its own, so the raw and gravity-filtered values may come
       // from separate samples.
-      Register("Accelerometer", () => LSampler.GetSample().Value);
-      Register("GravityCancelledAccelerometer", () => LSampler.GetSample().GravityFilteredValue);
+      Register("Accelerometer", () => sampler.GetSample().Value);
+      Register("GravityCancelledAccelerometer", () => sampler.GetSample().GravityFilteredValue);
 
 
       var compass = Main.GetSystem<CompassInputProvider>();
