@@ -18,34 +18,34 @@ namespace Braravex.SUG.UI
 
     public PrerecordedSwingSelectorWidget(RectTransform rootInstance) : base(rootInstance)
     {
-      var LPrefab = ResourceManager.Self.Get<GameObject>(PREFAB_PATH);
-      var LDeserializer = Main.GetSystem<SwingRecorderSampleDeserializer>();
-      var LSvcEval = Main.GetSystem<SwingEvaluationSystem>();
-      var LQEval = LSvcEval.QualityEvaluator;
-      var LRPEval = LSvcEval.RawPowerEvaluator;
+      var btnPrefab = ResourceManager.Self.Get<GameObject>(PREFAB_PATH);
+      var deserializer = Main.GetSystem<SwingRecorderSampleDeserializer>();
+      var evaluationSystem = Main.GetSystem<SwingEvaluationSystem>();
+      var qualityEvaluator = evaluationSystem.QualityEvaluator;
+      var rawPowerEvaluator = evaluationSystem.RawPowerEvaluator;
       // At most 300 recorded swings are requested from storage.
-      var LAllSwings = LDeserializer.LoadAllFromPersistentStorage(300);
+      var allSwings = deserializer.LoadAllFromPersistentStorage(300);
       // Entries without a RawSwing are dropped, since both evaluators and replaying need it.
-      var LValidSwings = LAllSwings.Where(x => (x.RawSwing != null)).ToList();
-      Transform LPnlContent = Root.FindComponent<RectTransform>("Content");
+      var validSwings = allSwings.Where(x => (x.RawSwing != null)).ToList();
+      Transform pnlContent = Root.FindComponent<RectTransform>("Content");
 
-      foreach (var swing in LValidSwings)
+      foreach (var swing in validSwings)
       {
-        GameObject LBtnInst = GameObject.Instantiate(LPrefab);
-        LBtnInst.transform.SetParent(LPnlContent, false);
-        var btn = LBtnInst.FindComponent<Button>();
+        GameObject btnInstance = GameObject.Instantiate(btnPrefab);
+        btnInstance.transform.SetParent(pnlContent, false);
+        var btn = btnInstance.FindComponent<Button>();
         // The lambda captures the loop variable; in C# 5 and later foreach gives each iteration
         // its own copy, so every button replays its own swing.
         btn.onClick.AddListener(() => { HandleOnBtnUsePrerecordedSwingPressed(swing); });
-        var txtData = LBtnInst.FindComponent<Text>("TxtData");
-        StringBuilder LSb = new StringBuilder();
-        LSb.Append("UserID: ");
-        LSb.AppendLine(swing.UserName);
-        LSb.Append("RawPower: ");
-        LSb.AppendLine(LRPEval.Evaluate(swing.RawSwing).ToString());
-        LSb.Append("Quality: ");
-        LSb.AppendLine(LQEval.Evaluate(swing.RawSwing).ToString());
-        txtData.text = LSb.ToString();
+        var txtData = btnInstance.FindComponent<Text>("TxtData");
+        StringBuilder sb = new StringBuilder();
+        sb.Append("UserID: ");
+        sb.AppendLine(swing.UserName);
+        sb.Append("RawPower: ");
+        sb.AppendLine(rawPowerEvaluator.Evaluate(swing.RawSwing).ToString());
+        sb.Append("Quality: ");
+        sb.AppendLine(qualityEvaluator.Evaluate(swing.RawSwing).ToString());
+        txtData.text = sb.ToString();
       }
     }
 
