@@ -39,8 +39,7 @@ namespace Braravex.SUG.Map {
     /// </summary>
     public float Rotation {
       get {
-        var rotation = onlineMapsMarker.rotation * 360;
-        return rotation;
+        return onlineMapsMarker.rotation * 360;
       }
       private set {
         var rotation = value / 360f;
