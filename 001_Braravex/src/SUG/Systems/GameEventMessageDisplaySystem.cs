@@ -204,9 +204,9 @@ namespace Braravex.SUG.Systems
             });
         }
 
-        private void onSocialShareTriggered(string title)
+        private void onSocialShareTriggered(string message)
         {
-            Main.GetSystem<SocialShareSystem>().ShareAll(title, OnShareComplete);
+            Main.GetSystem<SocialShareSystem>().ShareAll(message, OnShareComplete);
         }
 
         /// <summary>
