@@ -77,15 +77,13 @@ namespace Braravex.SUG.Map
             for (int i = 0; i < 10; i++)
             {
                 var randomPoint = geoRect.RandomInsideArea(random);  
-                MarkerToken markerA = mapControlSystem.AddMarker(MarkerType.PLAYER_AVATAR, randomPoint);
-                staticTokens.Add(markerA);                
+                staticTokens.Add(mapControlSystem.AddMarker(MarkerType.PLAYER_AVATAR, randomPoint));
             }
 
             for (int i = 0; i < 3; i++)
             {
                 var randomPoint = geoRect.RandomInsideArea(random);
-                MarkerToken markerA = mapControlSystem.AddMarker(MarkerType.PLAYER_AVATAR_FRIEND, randomPoint);
-                staticTokens.Add(markerA);
+                staticTokens.Add(mapControlSystem.AddMarker(MarkerType.PLAYER_AVATAR_FRIEND, randomPoint));
             }
 
             movingTokens = new Dictionary<MarkerToken, Vector2>(); 
