@@ -22,7 +22,7 @@ namespace Braravex.SUG.Systems
         /// </summary>
         public void PostInitialize()
         {
-            displaySystem = (InfoPanelDisplaySystem)Main.GetSystem<InfoPanelDisplaySystem>();
+            displaySystem = Main.GetSystem<InfoPanelDisplaySystem>();
 
             TM.TournamentModeControlSystem tournamentSystem = Main.GetSystem<TM.TournamentModeControlSystem>();
 
@@ -41,7 +41,7 @@ namespace Braravex.SUG.Systems
             tournamentSystem.OnSelectedTargetHole += HandleOnSelectedTargetHole;
             tournamentSystem.OnSetTargetHole += HandleOnSetTargetHole;
             tournamentSystem.OnEnterCollectBall += HandleOnEnterCollectBall;
-            tournamentSystem.OnEnterCollectPowerups += HandleOnEnterCollectSwings;
+            tournamentSystem.OnEnterCollectPowerups += HandleOnEnterCollectPowerups;
             tournamentSystem.OnEnterSelectTargetHole += HandleOnEnterSelectTargetHole;
             tournamentSystem.OnFinalHoleSelectedFailure += HandleSelectFinalHoleFailure;
         }
@@ -49,7 +49,7 @@ namespace Braravex.SUG.Systems
         /// <summary>
         /// Bound to OnEnterCollectPowerups, not to a swings event.
         /// </summary>
-        private void HandleOnEnterCollectSwings()
+        private void HandleOnEnterCollectPowerups()
         {
             displaySystem.TryShowInfoTopCompact(InfoTopDataType.COMPACT_COLLECT_POWERUPS);
         }
@@ -204,9 +204,9 @@ namespace Braravex.SUG.Systems
             });
         }
 
-        private void onSocialShareTriggered(string title)
+        private void onSocialShareTriggered(string message)
         {
-            Main.GetSystem<SocialShareSystem>().ShareAll(title, OnShareComplete);
+            Main.GetSystem<SocialShareSystem>().ShareAll(message, OnShareComplete);
         }
 
         /// <summary>
