@@ -16,7 +16,7 @@ namespace Braravex.SUG
 
         private const string SPRITE_PATH_BASE = "Images/Sprites/UI/GolfClubs/";
         private const string POSTFIX_ICON = "_Icon";
-        private const string POSTIFX_SWING = "_Swing";
+        private const string POSTFIX_SWING = "_Swing";
 
         #endregion
         #region Fields
@@ -127,7 +127,7 @@ namespace Braravex.SUG
         /// Built from the name key's string form rather than uid, so it differs from the icon path
         /// pattern.
         /// </summary>
-        public string SpritePathSwing { get { return SPRITE_PATH_BASE + (string) nameKey + POSTIFX_SWING; } }
+        public string SpritePathSwing { get { return SPRITE_PATH_BASE + (string) nameKey + POSTFIX_SWING; } }
 
         public override string ToString()
         {
