@@ -54,9 +54,9 @@ namespace Braravex.SUG
 
             roundStatsWidget = new RoundStatisticsWidget(FindComponent<RectTransform>("PnlRoundStats"));
 
-            TournamentModeControlSystem ptms = Main.GetSystem<TournamentModeControlSystem>(); 
-            ptms.OnSelectedTargetHole += OnTargetHoleSelected;
-            ptms.OnHoleCompleted += OnHoleCompleted;
+            TournamentModeControlSystem tournamentModeControlSystem = Main.GetSystem<TournamentModeControlSystem>(); 
+            tournamentModeControlSystem.OnSelectedTargetHole += OnTargetHoleSelected;
+            tournamentModeControlSystem.OnHoleCompleted += OnHoleCompleted;
 
             Main.GetSystem<ReplayMetaDataProvider>().OnDistanceTravelledUpdated += OnDistanceTravelledUpdated;
         }

@@ -47,10 +47,10 @@ namespace Braravex.SUG
             RectTransform pnlTimeRemaining = FindComponent<RectTransform>("PnlTimeRemaining");
             txtTimeRemaining = pnlTimeRemaining.FindComponent<Text>();
 
-            TournamentModeControlSystem ptms = Main.GetSystem<TournamentModeControlSystem>();
-            ptms.OnSwingCountUpdated += HandleOnClubCountUpdated;
-            ptms.OnCompletedHoleCountUpdated += HandleOnCompletedHoleCountUpdated;
-            ptms.OnRemainingTimeUpdated += HandleOnRemainingTimeUpdated;
+            TournamentModeControlSystem tournamentModeControlSystem = Main.GetSystem<TournamentModeControlSystem>();
+            tournamentModeControlSystem.OnSwingCountUpdated += HandleOnClubCountUpdated;
+            tournamentModeControlSystem.OnCompletedHoleCountUpdated += HandleOnCompletedHoleCountUpdated;
+            tournamentModeControlSystem.OnRemainingTimeUpdated += HandleOnRemainingTimeUpdated;
         }
 
         // [External Input Handling]

@@ -25,15 +25,15 @@ namespace Braravex.SUG
 
 
 
-            TournamentModeControlSystem pctms = Main.GetSystem<TournamentModeControlSystem>();
+            TournamentModeControlSystem tournamentModeControlSystem = Main.GetSystem<TournamentModeControlSystem>();
 
             // These subscriptions are made once in Init and are never removed, so they keep firing
             // while the panel is hidden.
-            pctms.OnBallPickedUp += HandleOnBallPickedUp;
-            pctms.OnEnterTournament += HandleOnEnterTournament;
-            pctms.OnSwingSuccessful += HandleOnSwingSuccessful;
-            pctms.OnEnterSwingMode += HandleOnEnterSwingMode;
-            pctms.OnSetTargetHole += HandleOnSetTargetHole;
+            tournamentModeControlSystem.OnBallPickedUp += HandleOnBallPickedUp;
+            tournamentModeControlSystem.OnEnterTournament += HandleOnEnterTournament;
+            tournamentModeControlSystem.OnSwingSuccessful += HandleOnSwingSuccessful;
+            tournamentModeControlSystem.OnEnterSwingMode += HandleOnEnterSwingMode;
+            tournamentModeControlSystem.OnSetTargetHole += HandleOnSetTargetHole;
         }
 
         // [External Input Handling]

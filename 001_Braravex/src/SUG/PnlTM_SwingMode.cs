@@ -76,11 +76,11 @@ namespace Braravex.SUG
 
         private void HandleOnSwingRecorded(RawSwing swing)
         {
-            var ptms = Main.GetSystem<TournamentModeControlSystem>();
+            var tournamentModeControlSystem = Main.GetSystem<TournamentModeControlSystem>();
 
             // Both the complete and the error callback hide the overlay shown at button release,
             // so neither path leaves it stuck on screen.
-            ptms.ProcessSwing(
+            tournamentModeControlSystem.ProcessSwing(
                 swing, 
                 OnProcessSwingComplete, 
                 OnProcessSwingError);
