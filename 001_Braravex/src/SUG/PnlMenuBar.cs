@@ -17,9 +17,9 @@ namespace Braravex.SUG
 
 			GameStateSystem gsSystem = Main.GetSystem<GameStateSystem> ();
 
-			// The variable is named btnSettings but holds the BtnBack button, which fires ON_BACK.
-			Button btnSettings = FindComponent<Button> ("BtnBack");
-			btnSettings.onClick.AddListener (() => {
+			// The BtnBack button fires ON_BACK.
+			Button btnBack = FindComponent<Button> ("BtnBack");
+			btnBack.onClick.AddListener (() => {
 				gsSystem.Fire(GameStateSystem.ON_BACK);
 			});
 
