@@ -34,7 +34,7 @@ namespace Braravex.SUG
 			playbackSystem.OnEndPlaybackImmediate			+= HandleOnEndPlaybackImmediate;
 
 
-			RectTransform panelStats = FindComponent<RectTransform> ("PnlStatistics") as RectTransform;
+			RectTransform panelStats = FindComponent<RectTransform> ("PnlStatistics");
 			statisticsWidget = new ReplayStatisticsWidget(panelStats);
 
 			btnRestartReplay = FindComponent<Button>("BtnRestartReplay");
