@@ -123,11 +123,11 @@ namespace Braravex.SUG
         /// </summary>
         protected virtual void HandleOnCompassUpdateTick(Ticker ticker)
         {
-            float newHeading = UnityEngine.Input.compass.trueHeading;
-            float newBearing = UnityEngine.Input.compass.magneticHeading;
+            float trueHeading = UnityEngine.Input.compass.trueHeading;
+            float magneticHeading = UnityEngine.Input.compass.magneticHeading;
 
-            Bearing = newHeading;
-            Heading = newBearing;
+            Bearing = trueHeading;
+            Heading = magneticHeading;
         }
 
         public virtual void Tick()
