@@ -176,10 +176,10 @@ namespace Braravex.SUG
 
         void Prepare()
         {
-            GameStateSystem gsm = Main.GetSystem<GameStateSystem>();
+            GameStateSystem gameStateSystem = Main.GetSystem<GameStateSystem>();
             // When opened from the tournament map, the ids come from the current tournament and
             // the button goes back; otherwise the ids set by SetTournamentId are used.
-            if (gsm.LastState == SUGGameStates.S_4_0_TM_MAP)
+            if (gameStateSystem.LastState == SUGGameStates.S_4_0_TM_MAP)
             {
                 btnProceed.GetComponentInChildren<Text>().text = SOLBEVANLoc._BTN_BACK.GetTranslation();
                 
@@ -215,7 +215,7 @@ namespace Braravex.SUG
             Main.GetSystem<LoadingOverlayDisplaySystem>().Show();
 
             SUGDataProvider dataProvider = Main.GetSystem<SUGDataProvider>();
-            dataProvider.Request<TournamentPlayerResponse>(new GetTournamentPlayerSelf(tournamentId), OnPlayerDataLoaded, OnErrorOccured);
+            dataProvider.Request<TournamentPlayerResponse>(new GetTournamentPlayerSelf(tournamentId), OnPlayerDataLoaded, OnErrorOccurred);
         }
 
         void OnPlayerDataLoaded(TournamentPlayerResponse response)
@@ -232,7 +232,7 @@ namespace Braravex.SUG
         }
 
 
-        void OnErrorOccured(System.Exception e)
+        void OnErrorOccurred(System.Exception e)
         {
             Main.GetSystem<LoadingOverlayDisplaySystem>().Hide();
         }
@@ -246,11 +246,11 @@ namespace Braravex.SUG
 
             if (tglSelectFriends.isOn)
             {
-                dataProvider.Request<LeaderboardResponse>(new GetLeaderboardFriends(tournamentId, currentPage), OnLeaderboardLoaded, OnErrorOccured);
+                dataProvider.Request<LeaderboardResponse>(new GetLeaderboardFriends(tournamentId, currentPage), OnLeaderboardLoaded, OnErrorOccurred);
             }
             else
             {
-                dataProvider.Request<LeaderboardResponse>(new GetLeaderboard(tournamentId, currentPage), OnLeaderboardLoaded, OnErrorOccured);
+                dataProvider.Request<LeaderboardResponse>(new GetLeaderboard(tournamentId, currentPage), OnLeaderboardLoaded, OnErrorOccurred);
             }
         }
         void OnLeaderboardLoaded(LeaderboardResponse response)
@@ -266,7 +266,7 @@ namespace Braravex.SUG
             }
             else
             {
-                OnErrorOccured(new System.Exception("Leaderboard load fail Exception"));
+                OnErrorOccurred(new System.Exception("Leaderboard load fail Exception"));
             }
         }
 
