@@ -32,13 +32,13 @@ namespace Braravex.SUG
         {
             base.Show();
 
-            ReplayPlaybackSystem pbs = Main.GetSystem<ReplayPlaybackSystem>();
+            ReplayPlaybackSystem playbackSystem = Main.GetSystem<ReplayPlaybackSystem>();
 
             // Handlers are added in Show and removed in Hide, so Show and Hide must stay paired or
             // the handlers are added twice.
-            pbs.OnReplayDataReceived += PlaybackSystem_OnReplayDataReceived;
-            pbs.OnStartPlayback += HandleOnStartPlayback;
-            pbs.OnEndPlayback += PlaybackSystem_OnEndPlayback;
+            playbackSystem.OnReplayDataReceived += PlaybackSystem_OnReplayDataReceived;
+            playbackSystem.OnStartPlayback += HandleOnStartPlayback;
+            playbackSystem.OnEndPlayback += PlaybackSystem_OnEndPlayback;
 
             mapControlSystem.SetActive(true);
         }
@@ -48,15 +48,15 @@ namespace Braravex.SUG
             base.Hide();
 
 
-            ReplayPlaybackSystem pbs = Main.GetSystem<ReplayPlaybackSystem>();
+            ReplayPlaybackSystem playbackSystem = Main.GetSystem<ReplayPlaybackSystem>();
 
-            pbs.OnReplayDataReceived -= PlaybackSystem_OnReplayDataReceived;
-            pbs.OnStartPlayback -= HandleOnStartPlayback;
-            pbs.OnEndPlayback -= PlaybackSystem_OnEndPlayback;
+            playbackSystem.OnReplayDataReceived -= PlaybackSystem_OnReplayDataReceived;
+            playbackSystem.OnStartPlayback -= HandleOnStartPlayback;
+            playbackSystem.OnEndPlayback -= PlaybackSystem_OnEndPlayback;
 
             // Playback state is cleaned up only after the handlers are removed, so cleanup cannot
             // set off callbacks into this hidden panel.
-            pbs.CleanUp();
+            playbackSystem.CleanUp();
 
             mapControlSystem.SetActive(false);
         }
