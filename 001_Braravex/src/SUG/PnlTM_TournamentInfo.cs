@@ -78,8 +78,8 @@ namespace Braravex.SUG
 			data = null;
 			this.infoData = infoData;
 
-			var ds = Main.GetSystem<SUGDataProvider>();
-			ds.Request<TournamentData>(new GetTournamentInfo(infoData.Id), HandleOnEventDetailsReceived);
+			var dataProvider = Main.GetSystem<SUGDataProvider>();
+			dataProvider.Request<TournamentData>(new GetTournamentInfo(infoData.Id), HandleOnEventDetailsReceived);
 		}
 
 		protected virtual void HandleOnEventDetailsReceived(TournamentData data)

@@ -104,8 +104,8 @@ namespace Braravex.SUG
 			// Fired in both located branches, tutorial or not.
 			Main.GetSystem<GameStateSystem>().Fire(SUGGameStateTriggers.ON_PLAY);
 			} else {
-				var ips = Main.GetSystem<InfoPanelDisplaySystem>();
-				ips.TryShowInfoFullscreen(InfoFullscreenPopupType.NO_GPS_DR_GATE);
+				var infoPanelDisplaySystem = Main.GetSystem<InfoPanelDisplaySystem>();
+				infoPanelDisplaySystem.TryShowInfoFullscreen(InfoFullscreenPopupType.NO_GPS_DR_GATE);
 			}
 		}
 	}

@@ -30,8 +30,8 @@ namespace Braravex.SUG
 
 		private void HandleOnValidationSuccessful()
 		{
-			var ds = Main.GetSystem<SUGDataProvider>();
-			ds.Request<List<TournamentInfoData>>(new GetTournamentList(Main.GetSystem<SUGUserManagementSystem>().PlayerID), PopulateList);
+			var dataProvider = Main.GetSystem<SUGDataProvider>();
+			dataProvider.Request<List<TournamentInfoData>>(new GetTournamentList(Main.GetSystem<SUGUserManagementSystem>().PlayerID), PopulateList);
 		}
 
 		/// <summary>
@@ -84,19 +84,19 @@ namespace Braravex.SUG
 		private void HandleOnWidgetSelected(TournamentListEntryWidget widget)
 		{
 			var uiSystem = Main.GetSystem<UISystem>();
-			var gss = Main.GetSystem<GameStateSystem>();
+			var gameStateSystem = Main.GetSystem<GameStateSystem>();
 
 			var data = widget.Data;
 
 			if (data.State == TournamentState.NOT_STARTED) {
 				uiSystem.GetPanel<PnlTM_TournamentInfo_TooEarly>().SetEventDetails(data);
-				gss.Fire(SUGGameStateTriggers.ON_GOTO_TOURNAMENT_INFO_TOO_EARLY);
+				gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_TOURNAMENT_INFO_TOO_EARLY);
 			} else if (data.State == TournamentState.ACTIVE) {
 				uiSystem.GetPanel<PnlTM_TournamentInfo_Active>().SetEventDetails(data);
-				gss.Fire(SUGGameStateTriggers.ON_GOTO_TOURNAMENT_INFO);
+				gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_TOURNAMENT_INFO);
 			} else if (data.State == TournamentState.OVER) {
 				uiSystem.GetPanel<PnlTM_TournamentInfo_TooLate>().SetEventDetails(data);
-				gss.Fire(SUGGameStateTriggers.ON_GOTO_TOURNAMENT_INFO_TOO_LATE);
+				gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_TOURNAMENT_INFO_TOO_LATE);
 			} else {
 				// Any state other than the three handled ones throws.
 				throw new System.Exception("UnhandledTournamentState: " + data.State);
