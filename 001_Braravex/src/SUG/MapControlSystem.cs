@@ -109,11 +109,11 @@ namespace Braravex.SUG
             // Reads map, so this throws until PostInitialize has found the map.
             if (!mapMarkerRootInitialized)
             {
-                Transform markerRootPrefab = null;
-                if (map.transform.TryFindComponent(out markerRootPrefab, "Markers"))
+                Transform markerRoot = null;
+                if (map.transform.TryFindComponent(out markerRoot, "Markers"))
                 {
                     mapMarkerRootInitialized = true; 
-                    var meshRenderer = markerRootPrefab.FindComponent<MeshRenderer>();
+                    var meshRenderer = markerRoot.FindComponent<MeshRenderer>();
                     meshRenderer.sortingLayerName = "WORLD_MAP_MARKERS"; 
                 }
             }
