@@ -38,8 +38,8 @@ namespace Braravex.SUG
             btnStats.onClick.AddListener(() => { gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_STATS); });
 
             // Map information initialized.
-            RectTransform pnlMapInformation = FindComponent<RectTransform>("PnlTargetsComplete");
-            txtTargetsCompleted = pnlMapInformation.FindComponent<Text>();
+            RectTransform pnlTargetsComplete = FindComponent<RectTransform>("PnlTargetsComplete");
+            txtTargetsCompleted = pnlTargetsComplete.FindComponent<Text>();
 
             RectTransform pnlClubsRemaining = FindComponent<RectTransform>("PnlClubsRemaining");
             txtClubsRemaining = pnlClubsRemaining.FindComponent<Text>();
