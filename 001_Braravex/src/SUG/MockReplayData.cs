@@ -34,7 +34,7 @@ namespace Braravex.SUG
             {
                 // Delays add up. With 0, 4000, 500, 500, 200 and 2000, the points land at base
                 // plus 0, 4000, 4500, 5000, 5200 and 7200 ms.
-                timeTemp += mockRow.StartTime;
+                timeTemp += mockRow.Delay;
                 newData.Add(new GeoPoint(mockRow.GeoPoint.Longitude, mockRow.GeoPoint.Latitude, timeTemp));
             }
             
@@ -43,18 +43,18 @@ namespace Braravex.SUG
 
         private struct MockDataStruct
         {
-            private readonly long startTime;
+            private readonly long delay;
             private readonly GeoPoint geoPoint;
 
-            public MockDataStruct(long startTime, GeoPoint geoPoint)
+            public MockDataStruct(long delay, GeoPoint geoPoint)
             {
-                this.startTime = startTime;
+                this.delay = delay;
                 this.geoPoint = geoPoint;
             }
             
-            public long StartTime
+            public long Delay
             {
-                get { return this.startTime; }
+                get { return this.delay; }
             }
             
             public GeoPoint GeoPoint
