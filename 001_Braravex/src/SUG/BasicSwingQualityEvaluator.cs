@@ -69,11 +69,11 @@ namespace Braravex.SUG
             float result = collection.GetPercentageConditional(x => x == true);
             result = Mathf.Clamp(result, clampMin, clampMax);
             
-            float variance = clampMax - clampMin;
+            float range = clampMax - clampMin;
 
             // With clampMin 0.2 and clampMax 0.8, a clamped result of 0.5 becomes (0.5 - 0.2) /
             // 0.6 = 0.5.
-            float inverseLerp = (result - clampMin) / variance;
+            float inverseLerp = (result - clampMin) / range;
 
             return inverseLerp;
         }
