@@ -53,12 +53,12 @@ namespace Braravex.SUG
             double replayTimeSeconds = Math.Max(distanceInMeters * travelTimePerMeterSeconds, MIN_TRAVEL_TIME);
             // The cast to int limits the duration to about 24 days in milliseconds, far beyond any
             // distance on Earth at this rate.
-            long totalTimeDifferenceMills = (int)Math.Round(replayTimeSeconds * 1000.0);
+            long totalTimeDifferenceMillis = (int)Math.Round(replayTimeSeconds * 1000.0);
 
             // Timestamps start from the current time; playback only uses the difference between
             // points, so the absolute value matters only to readers of the data.
             long t1 = EpochTime.CurrentMilliseconds;
-            long t2 = t1 + totalTimeDifferenceMills;
+            long t2 = t1 + totalTimeDifferenceMillis;
 
             // Exactly two points, so the ball moves in one straight-line step from start to end.
             List<GeoPoint> data = new List<GeoPoint>()
