@@ -38,8 +38,8 @@ namespace Braravex.SUG
             btnStats.onClick.AddListener(() => { gameStateSystem.Fire(SUGGameStateTriggers.ON_GOTO_STATS); });
 
             // Map information initialized.
-            RectTransform pnlMapInformation = FindComponent<RectTransform>("PnlTargetsComplete");
-            txtTargetsCompleted = pnlMapInformation.FindComponent<Text>();
+            RectTransform pnlTargetsComplete = FindComponent<RectTransform>("PnlTargetsComplete");
+            txtTargetsCompleted = pnlTargetsComplete.FindComponent<Text>();
 
             RectTransform pnlClubsRemaining = FindComponent<RectTransform>("PnlClubsRemaining");
             txtClubsRemaining = pnlClubsRemaining.FindComponent<Text>();
@@ -47,10 +47,10 @@ namespace Braravex.SUG
             RectTransform pnlTimeRemaining = FindComponent<RectTransform>("PnlTimeRemaining");
             txtTimeRemaining = pnlTimeRemaining.FindComponent<Text>();
 
-            TournamentModeControlSystem ptms = Main.GetSystem<TournamentModeControlSystem>();
-            ptms.OnSwingCountUpdated += HandleOnClubCountUpdated;
-            ptms.OnCompletedHoleCountUpdated += HandleOnCompletedHoleCountUpdated;
-            ptms.OnRemainingTimeUpdated += HandleOnRemainingTimeUpdated;
+            TournamentModeControlSystem tournamentModeControlSystem = Main.GetSystem<TournamentModeControlSystem>();
+            tournamentModeControlSystem.OnSwingCountUpdated += HandleOnClubCountUpdated;
+            tournamentModeControlSystem.OnCompletedHoleCountUpdated += HandleOnCompletedHoleCountUpdated;
+            tournamentModeControlSystem.OnRemainingTimeUpdated += HandleOnRemainingTimeUpdated;
         }
 
         // [External Input Handling]
