@@ -11,14 +11,14 @@ namespace Braravex.SUG
     {
         private const string fileName = "sug_data";
         private const string fileExt = ".json";
-        private readonly SaveFileInfo fileType;
+        private readonly SaveFileInfo fileInfo;
 
         private Braravex.SUG.Persistency.PersistentData persistentData;
         private Braravex.IO.IOSystem ioSystem;
 
         public SUGPersistentDataSystem()
         {
-            this.fileType = new SaveFileInfo(fileName, fileExt, "1.0.0", false, false);
+            this.fileInfo = new SaveFileInfo(fileName, fileExt, "1.0.0", false, false);
             this.ioSystem = Main.GetSystem<Braravex.IO.IOSystem>();
 
             // Any load failure, such as a missing or corrupt file, falls back to fresh default
@@ -45,7 +45,7 @@ namespace Braravex.SUG
         /// </summary>
         public void Save()
         {
-            this.ioSystem.SaveJSON<Braravex.SUG.Persistency.PersistentData>(fileType, this.persistentData, null);
+            this.ioSystem.SaveJSON<Braravex.SUG.Persistency.PersistentData>(fileInfo, this.persistentData, null);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Braravex.SUG
         /// </summary>
         public void Load()
         {
-            this.persistentData = this.ioSystem.LoadJSON<Braravex.SUG.Persistency.PersistentData>(fileType, null);
+            this.persistentData = this.ioSystem.LoadJSON<Braravex.SUG.Persistency.PersistentData>(fileInfo, null);
         }
 
         public Braravex.SUG.Persistency.PersistentData GetData()
