@@ -34,7 +34,7 @@ namespace Braravex.Core.UI
 			// is created.
 			var rootTag = GameObjectUtility.FindObjectOfTypeSecure<UIRootTag>();
 
-			this.uiRoot = rootTag.gameObject.transform;
+			this.uiRoot = rootTag.transform;
 			this.panels = new Dictionary<Type, UIPanel>();
 			this.statePanelMap = new Dictionary<GameState, List<UIPanel>>();
 		}
